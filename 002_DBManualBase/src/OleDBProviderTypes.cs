@@ -1,0 +1,14 @@
+using System;
+
+namespace DBManual.Base
+{
+	//Database_OLEDBProvider Type Struct.
+	public struct OleDBProviderTypes {  // Struct statement.
+		/// <summary>
+		/// These values match the OleDBProviderName set in each database constructor.
+		/// </summary>
+		public const string SQLServer="MSSQL";
+		public const string Oracle="msdaora";
+	}
+
+}

@@ -1,0 +1,685 @@
+#region using
+
+using System;
+
+using System.Data;
+using System.Data.OleDb;
+
+#endregion
+
+namespace DBManual.Databases
+{
+	/// <summary>
+	/// Jet OLE DB reader for Access files. Every method opens its own connection and reads whole
+	/// schema rowsets, then filters them in memory by object name.
+	/// </summary>
+	public class MsAccessDatabase:BaseDatabase
+	{
+		#region Constructor
+		//---------------------------------------------------------------------
+		// constructor
+		//---------------------------------------------------------------------
+		public MsAccessDatabase():base()
+		{
+			OleDBProviderName="Microsoft.Jet.OLEDB.4.0";
+			HasPackages=false;
+		}
+		#endregion
+
+		#region Private Methods
+		//---------------------------------------------------------------------
+		// getschemaid
+		//---------------------------------------------------------------------
+		public Guid GetSchemaId(string type)
+		{
+			// Guid.Empty marks an unknown type code, and callers test for it to return 0 or null.
+			Guid ret_sch=Guid.Empty;
+			
+			switch(type)
+			{
+				// Type codes: "U" is tables, "V" is views, "P" is stored queries (procedures).
+				case "U":
+					ret_sch=OleDbSchemaGuid.Tables;
+					break;
+
+				case "V":
+					ret_sch=OleDbSchemaGuid.Views;
+				break;
+
+				case "P":
+					ret_sch=OleDbSchemaGuid.Procedures;
+				break;
+
+			}
+
+			return ret_sch;
+		}
+		#endregion
+
+		#region implement
+		//---------------------------------------------------------------------
+		// GetNumberOfObjects
+		//---------------------------------------------------------------------
+		public override int GetNumberOfObjects(string type)
+		{
+			// Returns 0 for a null or empty type, an unknown code or an empty rowset.
+			int ret_value=0;
+			if(type!=null && type.Length>0)
+			{
+				OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+				Guid id_schema=GetSchemaId(type);
+	
+				cn.Open();
+				if(id_schema.ToString()!=Guid.Empty.ToString())
+				{
+					DataSet ds=new DataSet();
+					ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
+					if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+					{
+						// Only the tables rowset has TABLE_TYPE. Filtering on 'TABLE' drops system
+						// and linked tables from the count.
+						if(ds.Tables[0].Columns.Contains("TABLE_TYPE"))
+						{
+							DataRow[] list_Tbl=ds.Tables[0].Select("TABLE_TYPE='TABLE'");
+							ret_value=list_Tbl.Length;
+						}
+						else
+						{
+						ret_value=ds.Tables[0].Rows.Count;
+					}
+				}
+
+				}
+
+				//Release resource
+				cn.Close();
+
+			}
+			return ret_value;
+		}
+		#endregion implement
+
+		#region implement
+		//---------------------------------------------------------------------
+		// GetDependsOnObject
+		//---------------------------------------------------------------------
+		public override System.Data.DataSet GetDependsOnObject(string objectName)
+		{
+			return null;
+		}
+		#endregion implement
+
+		#region implement
+		//---------------------------------------------------------------------
+		// GetDatabaseObjects
+		//---------------------------------------------------------------------
+		public override DataSet GetDatabaseObjects(string type)
+		{
+			// Returns null for an empty or unknown type. If the rowset is empty, res stays null,
+			// which is also returned.
+			DataSet res=null;
+			
+			if(type!=null && type.Length>0)
+			{
+				Guid id_schema=GetSchemaId(type);
+
+				if(id_schema.ToString()!=Guid.Empty.ToString())
+				{
+					DataSet ds=new DataSet();
+					OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+	
+					cn.Open();
+					ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
+					if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+					{
+						res=new DataSet();
+						res.Tables.Add("Info");
+						res.Tables["Info"].Columns.Add("OBJECT_Name");
+						DataRow[] list=null;
+						if(ds.Tables[0].Columns.Contains("TABLE_TYPE"))
+						{
+							list=ds.Tables[0].Select("TABLE_TYPE='TABLE'");
+						}
+						else
+						{
+							// An empty filter selects every row, for views and procedures.
+							list=ds.Tables[0].Select("");
+						}
+						if(list.Length>0)
+						{
+							for(int i=0;i<list.Length;i++)
+							{
+								DataRow row=res.Tables["Info"].NewRow();
+								
+								switch(type)
+								{
+									case "U":
+										// Column lookup in DataRow is case-insensitive, so
+										// "TABLE_Name" matches TABLE_NAME.
+										row["OBJECT_Name"]=list[i]["TABLE_Name"];
+										break;
+									
+									case "V":
+										row["OBJECT_Name"]=list[i]["TABLE_Name"];
+										break;
+
+									case "P":
+										row["OBJECT_Name"]=list[i]["PROCEDURE_Name"];
+										break;
+
+								}
+								res.Tables["Info"].Rows.Add(row);
+							}
+						}
+					}
+					//Release resource
+					cn.Close();
+					if(ds!=null)
+						ds.Dispose();
+					return res;
+
+				}
+				else
+				{
+					return null;
+				}
+			}
+			else
+			{
+				return null;
+			}
+
+		}
+		#endregion
+		
+		#region implement
+		//---------------------------------------------------------------------
+		// GetDescription
+		//---------------------------------------------------------------------
+		public override string GetDescription(string objectName)
+		{
+
+			// Returns "" when no table matches. objectName goes unescaped into the filter, so a
+			// quote in the name breaks the expression.
+			string ret_Descr="";
+			Guid id_schema=OleDbSchemaGuid.Tables;
+				DataSet ds=new DataSet();
+				OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+	
+				cn.Open();
+				ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
+				if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+				{
+					DataRow[] list=ds.Tables[0].Select("TABLE_NAME='" + objectName + "'");
+					if(list.Length>0)
+					{
+						ret_Descr=list[0]["Description"]==System.DBNull.Value?"":list[0]["Description"].ToString();
+					}
+				}
+				else
+				{
+					// Views are tried only when the tables rowset is empty. Because they are added
+					// as a second table while the checks read Tables[0], this branch always tests
+					// the empty table again.
+					ds.Tables.Add(cn.GetOleDbSchemaTable(OleDbSchemaGuid.Views,null));
+					if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+					{
+						DataRow[] list=ds.Tables[0].Select("TABLE_NAME='" + objectName + "'");
+						if(list.Length>0)
+						{
+							ret_Descr=list[0]["Description"]==System.DBNull.Value?"":list[0]["Description"].ToString();
+					}
+				}
+				}
+
+				//Release resource
+				cn.Close();
+
+			return ret_Descr;
+
+		}
+		#endregion
+
+		#region implement
+
+		//---------------------------------------------------------------------
+		// gettype
+		//---------------------------------------------------------------------
+		public string GetType(string typeId)
+		{
+			// Provider type rows are loaded once per instance and reused by later calls.
+			if(_ProviderTypes==null || _ProviderTypes.Tables.Count==0)
+			{
+				_ProviderTypes=new DataSet();
+				OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+	
+				cn.Open();
+				_ProviderTypes.Tables.Add(cn.GetOleDbSchemaTable(OleDbSchemaGuid.Provider_Types,null));
+				cn.Close();
+			}
+			
+			string ret_val=typeId.ToString();
+			if(_ProviderTypes!=null && _ProviderTypes.Tables.Count>0 && _ProviderTypes.Tables[0].Rows.Count>0)
+			{
+				try
+				{
+					// Select errors, such as a typeId that is not a number, are swallowed and
+					// leave the raw typeId as the result.
+					DataRow[] Rows=_ProviderTypes.Tables[0].Select("Data_Type=" + typeId.ToString());
+					if(Rows.Length>0)
+					{
+						ret_val=Rows[0]["Type_Name"].ToString();
+					}
+				}
+				catch{}
+			}
+			return ret_val;
+		}
+		#endregion implement implement
+
+		#region implement
+			
+		//---------------------------------------------------------------------
+		// GetFields
+		//---------------------------------------------------------------------
+		DataSet _ProviderTypes;
+			
+		/// <summary>
+		/// Builds one "Fields" row per column of objectName in ordinal order, then marks
+		/// nullability, foreign keys and primary keys. Returns null for an empty name or an empty
+		/// columns rowset.
+		/// </summary>
+		public override DataSet GetFields(string objectName,string objectType)
+		{
+			DataSet ret_value=null;
+			if(objectName!=null && objectName.Length>0)
+			{
+			DataSet cnn=new DataSet();
+			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+	
+			conn.Open();
+			cnn.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Columns,null));
+			if(cnn!=null && cnn.Tables.Count>0 && cnn.Tables[0].Rows.Count>0)
+			{
+				ret_value=new DataSet();
+				ret_value.Tables.Add("Fields");
+				ret_value.Tables["Fields"].Columns.Add("OBJECT_name");
+				ret_value.Tables["Fields"].Columns.Add("OBJECT_DETAIL_ColumnName");
+				ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldType");
+				ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldLenght");
+				ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldDescription");
+				ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldIsKey");
+				ret_value.Tables["Fields"].Columns.Add("nullable");
+				ret_value.Tables["Fields"].Columns.Add("isOutParam");
+				ret_value.Tables["Fields"].Columns.Add("offset");
+
+				DataRow[] rs=cnn.Tables[0].Select("TABLE_NAME='" + objectName + "'","ORDINAL_POSITION");
+				if(rs.Length>0)
+				{
+					for(int i=0;i<rs.Length;i++)
+					{
+
+						DataRow row=ret_value.Tables[0].NewRow();
+						row["OBJECT_name"]=objectName;
+						row["OBJECT_DETAIL_ColumnName"]=rs[i]["COLUMN_NAME"]==null?"":rs[i]["COLUMN_NAME"].ToString();
+						if(rs[i]["DATA_TYPE"]!=System.DBNull.Value)
+						{
+							// DATA_TYPE 3 with these flags is shown as Autonumber, and 130 with
+							// those flags as Memo. Anything else gets the provider type name.
+							// COLUMN_FLAGS is unboxed as long, so a different boxed type throws
+							// here.
+							if(Convert.ToInt32(rs[i]["DATA_TYPE"])==3 && ((long)rs[i]["COLUMN_FLAGS"])==90)
+							{
+								row["OBJECT_FieldType"] ="Autonumber";
+							}
+							else
+								if(Convert.ToInt32(rs[i]["DATA_TYPE"])==130 && ((long)rs[i]["COLUMN_FLAGS"])==234)
+							{
+								row["OBJECT_FieldType"] ="Memo";
+							}
+							else
+							{
+								row["OBJECT_FieldType"] =GetType(rs[i]["DATA_TYPE"].ToString());
+							}
+
+						}
+						// Schema rowset values are DBNull rather than null when empty, so
+						// DBNull.ToString() yields "" anyway.
+						row["OBJECT_FieldLenght"]=rs[i]["CHARACTER_MAXIMUM_LENGTH"]==null?"":rs[i]["CHARACTER_MAXIMUM_LENGTH"].ToString();
+						row["OBJECT_FieldDescription"]=rs[i]["Description"]==null?"":rs[i]["Description"].ToString();
+						row["OBJECT_FieldIsKey"]="";
+						row["isOutParam"]="";
+						// Default 0. It is replaced below only for columns matched by name in the
+						// reader schema.
+						row["nullable"]=0;
+						row["offset"]=rs[i]["ORDINAL_POSITION"];
+
+						ret_value.Tables[0].Rows.Add(row);
+
+					}
+
+					// WHERE 1=2 returns no rows but still yields the column schema. A "]" in the
+					// name is doubled so it stays inside the brackets.
+					OleDbCommand cd=new OleDbCommand("select * from ["+ objectName.Replace("]","]]") + "] WHERE 1=2",conn);
+					OleDbDataReader rdr=cd.ExecuteReader();
+						
+						System.Data.DataTable sc=rdr.GetSchemaTable();
+						if(sc!=null && sc.Rows.Count>0)
+						{
+							for(int i=0;i<sc.Rows.Count;i++)
+							{
+							rs=ret_value.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + sc.Rows[i]["ColumnName"].ToString() +"'");
+
+							if(rs.Length>0)
+							{
+								// AllowDBNull is used only for LongText-typed fields. Every other
+								// field stays 0.
+								rs[0]["nullable"]=
+									string.Compare(rs[0]["OBJECT_FieldType"].ToString(),"LongText",true)==0?
+									Convert.ToInt32((bool)sc.Rows[i]["AllowDBNull"]):0;
+							}
+							}
+						}
+					rdr.Close();
+					cd.Dispose();
+					// Foreign keys run first so that primary keys then overwrite the marker with
+					// "1" on columns that are both.
+					GetForeignKeys(ret_value,objectName);
+					GetPrimaryKeys(ret_value,objectName);
+				}
+			}
+			// delete and free memory
+			if(cnn!=null)
+				cnn.Dispose();
+
+			conn.Close();
+			}
+			return ret_value;
+		}
+		#endregion implement implement
+
+		#region implement
+		//---------------------------------------------------------------------
+		// GetTrigger
+		//---------------------------------------------------------------------
+		public override DataSet GetTrigger(string objectName)
+		{
+			return null;
+		}
+		#endregion implement
+
+		#region implement
+		//---------------------------------------------------------------------
+		// GetTriggers
+		//---------------------------------------------------------------------
+		public override DataSet GetTriggers(string objectName)
+		{
+			return null;
+		}
+		#endregion implement
+
+		#region implement
+		//---------------------------------------------------------------------
+		// GetComment
+		//---------------------------------------------------------------------
+		public override string GetComment(string objectName, string objectType)
+		{
+			// The first match in the views rowset wins over procedures. Returns "" when neither
+			// matches.
+			string ret_val="";
+			
+			Guid id_schema=OleDbSchemaGuid.Views;
+			
+				DataSet ds=new DataSet();
+				OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+				cn.Open();
+				ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
+
+				ds.Tables.Add(cn.GetOleDbSchemaTable(OleDbSchemaGuid.Procedures,null));
+				// Both rowsets are read before closing, so the lookups below work offline.
+				cn.Close();
+
+				if(ds!=null && ds.Tables.Count>0)
+				{
+					DataRow[] list=ds.Tables[0].Select("TABLE_NAME='" + objectName + "'");
+					if(list.Length>0)
+					{
+						ret_val=list[0]["VIEW_DEFINITION"].ToString();
+					}
+					else
+					{
+						list=ds.Tables[1].Select("PROCEDURE_NAME='" + objectName + "'");
+						if(list.Length>0)
+						{
+							ret_val=list[0]["PROCEDURE_DEFINITION"].ToString();
+						}
+					}
+			}
+			return ret_val;
+		}
+		#endregion Get_Comment
+
+		#region implement
+			
+		//---------------------------------------------------------------------
+		// get_indexes
+		//---------------------------------------------------------------------
+		public override DataSet GetIndexes(string objectName)
+		{
+			// Returns an empty DataSet with no tables when nothing matches, so callers must check
+			// Tables.Count.
+			DataSet ret_set=new DataSet();
+			DataSet cnn=new DataSet();
+		
+			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+			conn.Open();
+			ret_set.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Indexes,null));
+			if(ret_set!=null && ret_set.Tables.Count>0 && ret_set.Tables[0].Rows.Count>0)
+			{
+
+			DataRow[] rs=ret_set.Tables[0].Select("TABLE_NAME='" + objectName + "'","INDEX_NAME");
+			if(rs.Length>0  )
+			{	
+				cnn.Tables.Add("Indexes");		
+				cnn.Tables[0].Columns.Add("IndexName");
+				cnn.Tables[0].Columns.Add("isUnique");
+				for(int i=0;i<rs.Length;i++)
+				{
+					DataRow row=cnn.Tables[0].NewRow();
+					row["IndexName"]=rs[i]["INDEX_NAME"].ToString();
+					// Any UNIQUE text other than "false", in any case, is shown as "Unique".
+					row["isUnique"]=string.Compare(rs[i]["UNIQUE"].ToString(),"false",true)==0?"":"Unique";
+					cnn.Tables[0].Rows.Add(row);
+				}
+			}
+			}
+			conn.Close();
+			
+			return cnn;
+		}
+
+		#endregion implement
+
+		#region implement
+		//---------------------------------------------------------------------
+		// getrelationship
+		//---------------------------------------------------------------------
+		public override DataSet GetRelationships(string objectName)
+		{
+			DataSet ret_set=new DataSet();
+			DataSet cnn=new DataSet();
+		
+			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+			conn.Open();
+			ret_set.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys,null));
+			if(ret_set!=null && ret_set.Tables.Count>0 && ret_set.Tables[0].Rows.Count>0)
+			{
+				DataTable table=ret_set.Tables[0];
+				// Matches both directions. LinkTable is the other end of each relationship, while
+				// master and detail keep the PK and FK columns.
+				DataRow[] rs=table.Select("FK_TABLE_NAME='" + objectName + 
+					"' or PK_TABLE_NAME='" + objectName + "'");
+					
+				if(rs.Length>0)
+				{	
+					cnn.Tables.Add("RelationShips");		
+					cnn.Tables[0].Columns.Add("LinkTable");
+					cnn.Tables[0].Columns.Add("MasterColumn");
+					cnn.Tables[0].Columns.Add("DetailColumn");
+					for(int i=0;i<rs.Length;i++)
+					{
+						DataRow row=cnn.Tables[0].NewRow();
+						// When a table references itself, the PK side wins and LinkTable is the
+						// same table.
+						if(string.Compare(objectName,rs[i]["PK_TABLE_NAME"].ToString(),true)==0)
+						{
+							row["LinkTable"]=rs[i]["FK_TABLE_NAME"].ToString();
+						}
+						else
+						{
+							row["LinkTable"]=rs[i]["PK_TABLE_NAME"].ToString();
+						}
+						row["MasterColumn"]=rs[i]["PK_COLUMN_NAME"].ToString();
+						row["DetailColumn"]=rs[i]["FK_COLUMN_NAME"].ToString();
+						cnn.Tables[0].Rows.Add(row);
+					}
+				}
+			}
+			conn.Close();
+			
+			return cnn;
+		}
+		#endregion Get_RelationShips
+
+		#region implement
+		//---------------------------------------------------------------------
+		// GetPackagesObjects
+		//---------------------------------------------------------------------
+		public override DataSet GetPackagesObjects(string objectName)
+		{
+			return null;
+		}
+		#endregion
+
+		#region implement
+		//---------------------------------------------------------------------
+		// GetSourceCode
+		//---------------------------------------------------------------------
+		public override string GetSourceCode(string groupName,string objectName)
+		{
+			string ret_val="";
+			// Only views return text, and only the first view's definition. objectName is ignored,
+			// and any other group returns "".
+			if(groupName=="V")
+			{
+			Guid id_schema=OleDbSchemaGuid.Views;
+			
+				DataSet ds=new DataSet();
+				OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+				cn.Open();
+				ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
+				if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+				{
+						ret_val=ds.Tables[0].Rows[0]["VIEW_DEFINITION"].ToString();
+					}
+				cn.Close();
+			}
+
+				return ret_val;
+
+		}
+		#endregion implement
+
+		#region implement
+		//---------------------------------------------------------------------
+		// Get_Primary_Keys
+		//---------------------------------------------------------------------
+		public DataSet GetPrimaryKeys(DataSet ds,string objectName)
+		{
+			// Marks primary key columns "1" in ds.Tables[0] in place and returns the same ds. ds
+			// must already hold the Fields table.
+			DataSet res=new DataSet();
+			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+			conn.Open();
+			res.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Primary_Keys ,null));
+			conn.Close();
+			if(res!=null && res.Tables.Count>0 && res.Tables[0].Rows.Count>0)
+			{
+				DataRow[] rs=res.Tables[0].Select("TABLE_Name='" + objectName + "'");
+				if(rs.Length>0)
+				{
+					for(int i=0;i<rs.Length;i++)
+					{
+						DataRow[] rd=ds.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + rs[i]["COLUMN_NAME"] + "'");
+						if(rd.Length>0)
+							rd[0]["OBJECT_FieldIsKey"]="1";
+					}
+					
+				}
+			}
+			// delete and free memory
+			if(res!=null)
+				res.Dispose();
+			// AcceptChanges clears row states, so edits made here and by earlier steps stop
+			// showing as changes.
+			ds.AcceptChanges();
+
+			return ds;
+		}
+
+		#endregion implement
+
+		#region implement
+		//---------------------------------------------------------------------
+		// Get_ForeignKeys
+		//---------------------------------------------------------------------
+		public DataSet GetForeignKeys(DataSet ds,string objectName)
+		{
+			DataSet res=new DataSet();
+			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
+			conn.Open();
+			res.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys,null));
+			conn.Close();
+			if(res!=null && res.Tables.Count>0 && res.Tables[0].Rows.Count>0)
+			{
+				DataRow[] rs=res.Tables[0].Select("FK_TABLE_Name='" + objectName + "'");
+				if(rs.Length>0)
+				{
+					for(int i=0;i<rs.Length;i++)
+					{
+						// Only the first field with a matching name is marked. A column in several
+						// foreign keys gets one link line per key.
+						DataRow[] rd=ds.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + rs[i]["FK_COLUMN_NAME"] + "'");
+						if(rd.Length>0)
+						{
+							rd[0]["OBJECT_FieldIsKey"]="FK";
+							if(rd[0]["OBJECT_FieldDescription"]!=null && rd[0]["OBJECT_FieldDescription"].ToString().Length>0)
+							{
+								rd[0]["OBJECT_FieldDescription"]+="<br>";
+							}
+							// The link target is "DBManual.U." plus the master table name with
+							// spaces removed plus ".html". For example "Order Items" becomes
+							// DBManual.U.OrderItems.html, while the link text keeps the original
+							// name.
+							rd[0]["OBJECT_FieldDescription"]+="Master table: <a href=\"DBManual.U."
+								+ rs[i]["PK_Table_Name"].ToString().Replace(" ","") + ".html\">"
+								+ rs[i]["PK_Table_Name"]
+							+ "</a>";
+						}
+					}
+					
+				}
+			}
+			// delete and free memory
+			if(res!=null)
+				res.Dispose();
+			ds.AcceptChanges();
+
+			return ds;
+		}
+
+		#endregion
+
+
+	}
+}
