@@ -10,6 +10,7 @@ using DBManual.Projects;
 using System.Diagnostics;
 using System.Reflection;
 using System.Globalization;
+using DBManualConsole;
 
 namespace DBManual
 {

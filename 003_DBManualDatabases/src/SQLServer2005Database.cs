@@ -250,9 +250,9 @@ namespace DBManual.Databases
                 NewParameter("@objectName", strMyObjectName[1])).Tables[0];
             if ((dtResult != null) && (dtResult.Rows.Count != 0))
             {
-                // Turns line breaks and spaces into HTML for display in a page. Replace only
-                // matches Environment.NewLine, so a lone "\n" in the source stays as it is.
-                return dtResult.Rows[0]["SourceCode"].ToString().Replace(System.Environment.NewLine, "<br>").Replace(" ", "&nsbp;");
+                // The source is returned as it is: the template encodes it and turns its line
+                // breaks into <br> for display in a page.
+                return dtResult.Rows[0]["SourceCode"].ToString();
             }
             return "";
 		}

@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using DBManual.Base;
 using DBManual.Databases;
+using BaseDatabase = DBManual.Databases.BaseDatabase;
 
 namespace DBManual.Templates
 {
@@ -75,9 +76,10 @@ namespace DBManual.Templates
 		[System.ComponentModel.Description("Gets or sets the directory in which the documentation files will be generated.")]
 		public string OutputDirectory
 		{
-			// Always ends in a backslash, so callers can append a file name directly. An empty
-			// setting yields "\\", which is the root of the current drive.
-			get {return _outputDirectory + (_outputDirectory.EndsWith("\\") ? "" : "\\");}
+			// Always ends in a backslash (the platform's separator, to which backslashes are turned
+			// where it is another), so callers can append a file name directly. An empty setting
+			// yields "\\", which is the root of the current drive.
+			get {return (_outputDirectory + (_outputDirectory.EndsWith("\\") ? "" : "\\")).Replace('\\', Path.DirectorySeparatorChar);}
 			set {_outputDirectory=value==null?"":value.Trim();}
 					   
 		}

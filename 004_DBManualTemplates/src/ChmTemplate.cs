@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using DBManual.Base;
 using DBManual.Databases;
+using BaseDatabase = DBManual.Databases.BaseDatabase;
 using System.Diagnostics;
 
 namespace DBManual.Templates

@@ -63,7 +63,7 @@ namespace DBManual.Templates
 			// The first column is 250 pixels wide for the contents tree. The rest goes to the main
 			// frame.
 			sw.WriteLine("<frameset cols=\"250,*\" framespacing=\"6\" bordercolor=\"#6699CC\">");
-			sw.WriteLine("<frame name=\"contents\" src=\"contents.html\" frameborder=\"0\" scrolling=\"no\">");
+			sw.WriteLine("<frame name=\"contents\" src=\"Contents.html\" frameborder=\"0\" scrolling=\"no\">");
 			// The main frame opens on DBManual.html, which CreateBaseHtmlPage writes.
 			sw.WriteLine("<frame name=\"main\" src=\"DBManual.html\" frameborder=\"1\">");
 			sw.WriteLine("<noframes>");
@@ -567,7 +567,7 @@ namespace DBManual.Templates
 			if (CopyrightText.Length != 0)
 			{
 				// The separator before the link is written only when a disclaimer link follows.
-				sbResult.Append("<td width=\"250\" align=\"right\"><font size=1>Copyright: " + CopyrightText + (CopyrightHref.Length != 0 ? "&nbsp;l|&nbsp;" : ""));
+				sbResult.Append("<td width=\"250\" align=\"right\"><font size=1>Copyright: " + CopyrightText + (CopyrightHref.Length != 0 ? "&nbsp;|&nbsp;" : ""));
 			}
 
 			if (CopyrightHref.Length != 0)
@@ -615,7 +615,7 @@ namespace DBManual.Templates
 						sw.WriteLine("<div class=\"syntax\">");
 						// The body is HTML-encoded before line breaks become <br>, so the inserted
 						// tags are not escaped.
-						sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["TriggerBody"].ToString()).Replace(System.Environment.NewLine, "<br>").Replace(" ", "&nbsp;l"));
+						sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["TriggerBody"].ToString()).Replace(System.Environment.NewLine, "<br>").Replace(" ", "&nbsp;"));
 						sw.WriteLine("</div></div>");
 					}
 				}
@@ -703,9 +703,10 @@ namespace DBManual.Templates
 							sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_FieldLenght"].ToString()));
 							sw.WriteLine("</td>");
 							sw.WriteLine("<td align=\"center\">");
-							// An empty nullable value is skipped before Convert.ToInt32, which
-							// would throw on an empty string. Only exactly 1 shows the check mark.
-							if (ds.Tables[0].Rows[i]["nullable"] != null)
+							// A missing nullable column (a SqlServer2005 routine's parameters) or
+							// an empty value is skipped before Convert.ToInt32, which would throw
+							// on an empty string. Only exactly 1 shows the check mark.
+							if (ds.Tables[0].Columns.Contains("nullable") && ds.Tables[0].Rows[i]["nullable"] != null)
 							{
 								if (ds.Tables[0].Rows[i]["nullable"].ToString().Length != 0)
 								{
@@ -717,8 +718,9 @@ namespace DBManual.Templates
 							}
 							sw.WriteLine("</td>");
 							// The description column is optional in the result. If it is missing,
-							// the cell stays empty.
-							sw.WriteLine("<td align=\"left\" width=\"40%\">" + (ds.Tables[0].Columns.Contains("OBJECT_FieldDescription") ? HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_FieldDescription"].ToString()) : "") + "</td>");
+							// the cell stays empty. It is written as HTML: the database classes add
+							// the master table's link to a foreign key's description.
+							sw.WriteLine("<td align=\"left\" width=\"40%\">" + (ds.Tables[0].Columns.Contains("OBJECT_FieldDescription") ? ds.Tables[0].Rows[i]["OBJECT_FieldDescription"].ToString() : "") + "</td>");
 							sw.WriteLine("</tr>");
 						}
 						sw.WriteLine("</table>");
@@ -819,7 +821,7 @@ namespace DBManual.Templates
 							sw.WriteLine("<tr VALIGN=\"top\">");
 							sw.WriteLine("<td width=\"30%\">");
 							sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
-							sw.WriteLine("<a target=\"_self\" href=\"DBManual.tr." + HttpUtility.HtmlAttributeEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString()) + "</a>");
+							sw.WriteLine("<a target=\"_self\" href=\"DBManual.TR." + HttpUtility.HtmlAttributeEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString()) + "</a>");
 							sw.WriteLine("</td>");
 							// A detail page is generated for each listed trigger while its row is
 							// written. The current object is passed as the trigger's table.
@@ -842,7 +844,7 @@ namespace DBManual.Templates
 				sw.WriteLine("<div class=\"syntax\">");
 				// Tabs become spaces before encoding. Newlines become <br> after encoding, so the
 				// tags survive.
-				sw.WriteLine(HttpUtility.HtmlEncode(comment.Replace("\t", " ").Replace("&nbsp;l", " ")).Replace(System.Environment.NewLine, "<br>"));
+				sw.WriteLine(HttpUtility.HtmlEncode(comment.Replace("\t", " ").Replace("&nbsp;", " ")).Replace(System.Environment.NewLine, "<br>"));
 				sw.WriteLine("</div></div>");
 
 			}
@@ -873,15 +875,15 @@ namespace DBManual.Templates
 								objectTypePage = "";
 								show_type = false;
 								// The codes are matched with surrounding spaces trimmed.
-								// Spelled-out type names are also accepted for views, functions
-								// and triggers. An unmatched type leaves show_type false, and the
-								// row is skipped.
+								// Spelled-out type names are also accepted for procedures, views,
+								// functions, triggers and packages. An unmatched type leaves
+								// show_type false, and the row is skipped.
 								if (rows[i]["ObjectType"].ToString().Trim().Equals("U"))
 								{
 									objectTypePage = DBManual.Constants.DBObjectsType.U;
 									show_type = this.ShowTables;
 								}
-								else if (rows[i]["ObjectType"].ToString().Trim().Equals("P"))
+								else if (rows[i]["ObjectType"].ToString().Trim().Equals("P") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("PROCEDURE"))
 								{
 									objectTypePage = DBManual.Constants.DBObjectsType.P;
 									show_type = this.ShowStoredProcedures;
@@ -891,7 +893,7 @@ namespace DBManual.Templates
 									objectTypePage = DBManual.Constants.DBObjectsType.V;
 									show_type = this.ShowViews;
 								}
-								else if (rows[i]["ObjectType"].ToString().Trim().Equals("TF") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("PROCEDURE"))
+								else if (rows[i]["ObjectType"].ToString().Trim().Equals("TF") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("FUNCTION"))
 								{
 									objectTypePage = DBManual.Constants.DBObjectsType.TF;
 									show_type = this.ShowFunctions;
@@ -1119,7 +1121,7 @@ namespace DBManual.Templates
 				// Tabs are replaced before HtmlEncode, and newlines are replaced after it, so the
 				// inserted <br> tags are not escaped.
 				comment = comment.Replace("\t", " ");
-				comment = comment.Replace("&nbsp;l", " ");
+				comment = comment.Replace("&nbsp;", " ");
 				comment = HttpUtility.HtmlEncode(comment);
 				comment = comment.Replace(System.Environment.NewLine, "<br>");
 				sw.WriteLine(comment);
@@ -1183,9 +1185,10 @@ namespace DBManual.Templates
 				sw.WriteLine("<div id=\"nstext\">");
 				sw.WriteLine("<h4 class=\"dtH4\">Code</h4>");
 				sw.WriteLine("<div class=\"syntax\">");
-				// Encoding comes first, then newline replacement, so the code displays as text
-				// with its line breaks kept.
-				sw.WriteLine(HttpUtility.HtmlEncode(code).Replace(System.Environment.NewLine, "<br>").Replace(" ", "&nbsp;l"));
+				// The "&nbsp;" that GetSourceCode puts for spaces is undone, then encoding comes
+				// first, then newline replacement, so the code displays as text with its line
+				// breaks kept.
+				sw.WriteLine(HttpUtility.HtmlEncode(code.Replace("&nbsp;", " ")).Replace(System.Environment.NewLine, "<br>").Replace(" ", "&nbsp;"));
 				sw.WriteLine("</div></div>");
 
 			}

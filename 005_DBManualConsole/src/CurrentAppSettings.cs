@@ -27,7 +27,16 @@ namespace DBManualConsole
 			get { return currentProject; }
 			set{currentProject = value;}
 		}
-		
+
+		/// <summary>
+		/// Path of the help compiler for Compiled Html Files (set by the Options dialog)
+		/// </summary>
+		public static string ChmPath
+		{
+			get { return chmPath; }
+			set { chmPath = value; }
+		}
+
 
 		#endregion
 
@@ -37,6 +46,11 @@ namespace DBManualConsole
 		/// Starts as an empty project until a configuration file is opened.
 		/// </summary>
 		private static Project currentProject = new Project();
+
+		/// <summary>
+		/// Starts at chmcmd, the HTML Help compiler of Debian's fp-utils.
+		/// </summary>
+		private static string chmPath = "/usr/bin/chmcmd";
 
 		#endregion
 	}

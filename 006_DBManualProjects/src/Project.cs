@@ -5,6 +5,8 @@ using System.IO;
 using DBManual.Databases;
 using DBManual.Templates;
 using DBManual.Base;
+using BaseDatabase = DBManual.Databases.BaseDatabase;
+using OracleDatabase = DBManual.Databases.OracleDatabase;
 using System.ComponentModel;
 using System.Globalization;
 
