@@ -92,14 +92,15 @@ namespace System.Data.OleDb
 			}
 			if (schema == OleDbSchemaGuid.Tables || schema == OleDbSchemaGuid.Views)
 			{
-				AddColumns(rowset, "TABLE_NAME", typeof(string), "TABLE_TYPE", typeof(string), "VIEW_DEFINITION", typeof(string), "DESCRIPTION", typeof(string));
+				bool views = schema == OleDbSchemaGuid.Views;
+				AddColumns(rowset, "TABLE_NAME", typeof(string), views ? "VIEW_DEFINITION" : "TABLE_TYPE", typeof(string), "DESCRIPTION", typeof(string));
 				foreach (DataRow item in Query("SELECT name, type, sql FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite_%' ORDER BY name").Rows)
 				{
 					bool isView = item["type"].ToString() == "view";
-					if (isView || schema == OleDbSchemaGuid.Tables)
-					{
-						rowset.Rows.Add(item["name"], isView ? "VIEW" : "TABLE", isView ? Regex.Replace(item["sql"].ToString(), @"^CREATE\s+VIEW\s+.+?\s+AS\s+", "", RegexOptions.IgnoreCase | RegexOptions.Singleline) : null, null);
-					}
+					if (!views)
+						rowset.Rows.Add(item["name"], isView ? "VIEW" : "TABLE", null);
+					else if (isView)
+						rowset.Rows.Add(item["name"], Regex.Replace(item["sql"].ToString(), @"^CREATE\s+VIEW\s+.+?\s+AS\s+", "", RegexOptions.IgnoreCase | RegexOptions.Singleline), null);
 				}
 				return rowset;
 			}

@@ -1,0 +1,20 @@
+-- Stand-in Access database "Shop" (MsAccess kind): an ordinary SQLite database with real tables,
+-- keys, an index and a view, in the Access file's place. The OLE DB stand-in computes Jet's schema
+-- rowsets from it.
+CREATE TABLE Customers (
+	CustomerID INTEGER PRIMARY KEY,
+	Name VARCHAR(50) NOT NULL,
+	Email VARCHAR(100),
+	Notes MEMO
+);
+CREATE TABLE Orders (
+	OrderID INTEGER PRIMARY KEY,
+	CustomerID INTEGER REFERENCES Customers (CustomerID),
+	OrderDate DATETIME NOT NULL,
+	Amount CURRENCY
+);
+CREATE INDEX CustomerID ON Orders (CustomerID);
+CREATE UNIQUE INDEX OrderDate ON Orders (OrderDate, CustomerID);
+CREATE VIEW CustomerOrders AS SELECT Customers.Name, Orders.OrderID, Orders.Amount FROM Customers INNER JOIN Orders ON Orders.CustomerID = Customers.CustomerID;
+INSERT INTO Customers VALUES (1, 'Northwind Traders', 'orders@northwind.example', NULL);
+INSERT INTO Orders VALUES (1, 1, '2026-12-01', 120.50);
