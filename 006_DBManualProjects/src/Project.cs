@@ -144,11 +144,18 @@ namespace DBManual.Projects
                     break;
 			}
 			// Calling this method again creates new objects. Handlers stay attached to the old
-			// ones, and those old objects are no longer used by this project.
+			// ones, and those old objects are no longer used by this project. The names are
+			// recorded, so a saved project opens again with the same classes.
 			if(this.currentdatabase != null)
+			{
+				this.currentdatabase.Provider = databaseType;
 				this.currentdatabase.OnError += new BaseDatabase.DatabaseErrorEventHandler(ErrorOccured);
+			}
 			if(this.currenttemplate != null)
+			{
+				this.currenttemplate.Template = templateType;
 				this.currenttemplate.OnStatusChange += new BaseTemplate.DBDocumenterStatusEventHandler(StatusChanged);
+			}
 		}
 
 		private void OpenProject(string fileName)
