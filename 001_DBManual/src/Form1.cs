@@ -607,7 +607,7 @@ namespace DBManual
 		{
 			//Add recent opened datasources
 			mnuRecentProjects.Enabled =false;
-			if (File.Exists(Application.StartupPath + @"\Recent.xml"))
+			if (File.Exists(Path.Combine(Application.StartupPath, "Recent.xml")))
 			{
 				DataSet ds = ReadRecentXMLFile();
 				if (ds != null)
@@ -630,7 +630,7 @@ namespace DBManual
 		private DataSet ReadRecentXMLFile()
 		{
 			DataSet dsPub = new DataSet();
-			if (File.Exists(Application.StartupPath + @"\Recent.xml"))
+			if (File.Exists(Path.Combine(Application.StartupPath, "Recent.xml")))
 			{
 				XmlReaderSettings settings = new XmlReaderSettings();
 				// Recent.xml sits beside the executable. While it is read, DTDs are rejected and
@@ -1036,7 +1036,7 @@ namespace DBManual
 			{
 				// This relative path resolves against the current working directory, not against
 				// Application.StartupPath.
-				System.Diagnostics.Process.Start("help\\index.html");
+				System.Diagnostics.Process.Start(Path.Combine("help", "index.html"));
 			}
 			catch
 			{
