@@ -14,7 +14,7 @@ namespace DBManual
 		public frmAbout()
 		{
 			InitializeComponent();
-			lblAbout.Text = "DB Manual - V1.3" + Environment.NewLine + "Version " + Application.ProductVersion + Environment.NewLine + Environment.NewLine + "Copyright Northwind Labs";
+			lblAbout.Text = "DB Manual - V1.3" + Environment.NewLine + Environment.NewLine + "Copyright Northwind Labs";
 		}
 
 		#region Windows Form Designer generated code

@@ -28,7 +28,7 @@ namespace DBManual
 			this.lblBuyNow.Location = new System.Drawing.Point(12, 12);
 			this.lblBuyNow.Name = "lblBuyNow";
 			this.lblBuyNow.Size = new System.Drawing.Size(330, 60);
-			this.lblBuyNow.Text = "This is an evaluation version of DB Manual: only 50% of the objects are documented. Visit www.product-site.example to buy the full version.";
+			this.lblBuyNow.Text = "This is an evaluation version of DB Manual: only 50% of the documentation will be available. Visit www.product-site.example to buy the full version.";
 			// 
 			// btnContinue
 			// 
