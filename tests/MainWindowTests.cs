@@ -36,12 +36,16 @@ namespace DBManual.Tests
 		{
 			Project project = new Project("MsAccess", "Compiled Html Files");
 			project.CurrentDatabase.Name = "Shop";
+			project.CurrentTemplate.OutputDirectory = "out";
 			string file = Path.GetTempFileName();
 			Assert.True(project.Save(file));
 			Project opened = new Project(file);
 			Assert.IsType<MsAccessDatabase>(opened.CurrentDatabase);
 			Assert.IsType<ChmTemplate>(opened.CurrentTemplate);
 			Assert.Equal("Shop", opened.CurrentDatabase.Name);
+			// A second round keeps the folder as the first save wrote it.
+			Assert.True(opened.Save(file));
+			Assert.Equal(project.CurrentTemplate.OutputDirectory, new Project(file).CurrentTemplate.OutputDirectory);
 		}
 	}
 }

@@ -76,10 +76,10 @@ namespace DBManual.Templates
 		[System.ComponentModel.Description("Gets or sets the directory in which the documentation files will be generated.")]
 		public string OutputDirectory
 		{
-			// Always ends in a backslash (the platform's separator, to which backslashes are turned
-			// where it is another), so callers can append a file name directly. An empty setting
-			// yields "\\", which is the root of the current drive.
-			get {return (_outputDirectory + (_outputDirectory.EndsWith("\\") ? "" : "\\")).Replace('\\', Path.DirectorySeparatorChar);}
+			// Always ends in the platform's separator (backslashes are turned into it where it is
+			// another), so callers can append a file name directly. An empty setting yields the
+			// separator alone, which is the root of the current drive.
+			get {string directory=_outputDirectory.Replace('\\', Path.DirectorySeparatorChar); return directory + (directory.EndsWith(Path.DirectorySeparatorChar.ToString()) ? "" : Path.DirectorySeparatorChar.ToString());}
 			set {_outputDirectory=value==null?"":value.Trim();}
 					   
 		}
