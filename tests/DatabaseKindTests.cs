@@ -88,6 +88,10 @@ namespace DBManual.Tests
 			Assert.Contains("Memo", customers);
 			Assert.Contains("checked.gif", customers);
 			Assert.Contains("PrimaryKey", customers);
+			Assert.Contains("People and firms that place orders.", customers);
+			Assert.Contains("Address to which order confirmations are sent.", customers);
+			Assert.Contains("href=\"DBManual.P.OrdersOfCustomer.html\"", Repository.Page(folder, "DBManual.StoredProcedures.html"));
+			Assert.Contains("PARAMETERS [Customer] Long; SELECT Orders.OrderID", Repository.Page(folder, "DBManual.P.OrdersOfCustomer.html"));
 			string orders = Repository.Page(folder, "DBManual.U.Orders.html");
 			Assert.Contains("Master table: <a href=\"DBManual.U.Customers.html\">Customers</a>", orders);
 			Assert.Contains("Currency", orders);

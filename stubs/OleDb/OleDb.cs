@@ -3,6 +3,11 @@
 // the assemblies that use it, where it takes the place of Mono's. The database named by
 // "Data Source=" is a SQLite stand-in (StandInDatabase.cs), whatever the provider; for the Jet
 // provider it is an ordinary database whose schema rowsets are computed from SQLite's own schema.
+// What Jet keeps in its system objects is held in two tables of the stand-in's own, which every
+// rowset leaves out as Jet leaves out its MSys* system tables: MSysStoredQueries (Name, Definition)
+// holds the stored queries of the Procedures rowset, and MSysDescriptions (ObjectName, ColumnName,
+// Description) the descriptions of tables, views and queries (ColumnName NULL) and of columns.
+// A database without them has no stored queries and no descriptions.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -84,23 +89,32 @@ namespace System.Data.OleDb
 				}
 				return rowset;
 			}
+			Dictionary<string, string> descriptions = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+			foreach (DataRow item in OwnTable("MSysDescriptions", "ObjectName, ColumnName, Description").Rows)
+			{
+				descriptions[item["ObjectName"] + "\0" + item["ColumnName"]] = item["Description"].ToString();
+			}
 			if (schema == OleDbSchemaGuid.Procedures)
 			{
-				// SQLite keeps no stored queries.
 				AddColumns(rowset, "PROCEDURE_NAME", typeof(string), "PROCEDURE_DEFINITION", typeof(string), "DESCRIPTION", typeof(string));
+				foreach (DataRow item in OwnTable("MSysStoredQueries", "Name, Definition").Rows)
+				{
+					rowset.Rows.Add(item["Name"], item["Definition"], Description(descriptions, item["Name"], null));
+				}
 				return rowset;
 			}
 			if (schema == OleDbSchemaGuid.Tables || schema == OleDbSchemaGuid.Views)
 			{
 				bool views = schema == OleDbSchemaGuid.Views;
 				AddColumns(rowset, "TABLE_NAME", typeof(string), views ? "VIEW_DEFINITION" : "TABLE_TYPE", typeof(string), "DESCRIPTION", typeof(string));
-				foreach (DataRow item in Query("SELECT name, type, sql FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite_%' ORDER BY name").Rows)
+				foreach (DataRow item in Query("SELECT name, type, sql FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite_%' AND name NOT LIKE 'MSys%' ORDER BY name").Rows)
 				{
+					object description = Description(descriptions, item["name"], null);
 					bool isView = item["type"].ToString() == "view";
 					if (!views)
-						rowset.Rows.Add(item["name"], isView ? "VIEW" : "TABLE", null);
+						rowset.Rows.Add(item["name"], isView ? "VIEW" : "TABLE", description);
 					else if (isView)
-						rowset.Rows.Add(item["name"], Regex.Replace(item["sql"].ToString(), @"^CREATE\s+VIEW\s+.+?\s+AS\s+", "", RegexOptions.IgnoreCase | RegexOptions.Singleline), null);
+						rowset.Rows.Add(item["name"], Regex.Replace(item["sql"].ToString(), @"^CREATE\s+VIEW\s+.+?\s+AS\s+", "", RegexOptions.IgnoreCase | RegexOptions.Singleline), description);
 				}
 				return rowset;
 			}
@@ -121,14 +135,14 @@ namespace System.Data.OleDb
 			{
 				AddColumns(rowset, "PK_TABLE_NAME", typeof(string), "PK_COLUMN_NAME", typeof(string), "FK_TABLE_NAME", typeof(string), "FK_COLUMN_NAME", typeof(string));
 			}
-			foreach (DataRow item in Query("SELECT name, type FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite_%' ORDER BY name").Rows)
+			foreach (DataRow item in Query("SELECT name, type FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite_%' AND name NOT LIKE 'MSys%' ORDER BY name").Rows)
 			{
 				string table = item["name"].ToString();
 				if (schema == OleDbSchemaGuid.Columns)
 				{
 					foreach (DataRow column in Pragma("table_info", table).Rows)
 					{
-						AddColumn(rowset, table, column);
+						AddColumn(rowset, table, column, Description(descriptions, table, column["name"]));
 					}
 				}
 				else if (schema == OleDbSchemaGuid.Primary_Keys || schema == OleDbSchemaGuid.Indexes)
@@ -170,7 +184,7 @@ namespace System.Data.OleDb
 		/// <summary>
 		/// One Columns row: the OLE DB type code and column flags that Jet would give the declared type.
 		/// </summary>
-		private static void AddColumn(DataTable rowset, string table, DataRow column)
+		private static void AddColumn(DataTable rowset, string table, DataRow column, object description)
 		{
 			string declared = column["type"].ToString().ToUpperInvariant();
 			Match size = Regex.Match(declared, @"\((\d+)");
@@ -187,7 +201,16 @@ namespace System.Data.OleDb
 			// DBCOLUMNFLAGS: MAYDEFER 0x2, WRITEUNKNOWN 0x8, ISFIXEDLENGTH 0x10, ISNULLABLE 0x20, MAYBENULL 0x40, ISLONG 0x80.
 			long flags = 0x2 | 0x8 | 0x40 | (type != 130 && type != 128 ? 0x10 : 0) | (nullable ? 0x20 : 0) | (isLong ? 0x80 : 0);
 			rowset.Rows.Add(table, column["name"], Convert.ToInt64(column["cid"]) + 1, type, flags,
-				type == 130 && size.Success ? (object)long.Parse(size.Groups[1].Value) : DBNull.Value, nullable, null);
+				type == 130 && size.Success ? (object)long.Parse(size.Groups[1].Value) : DBNull.Value, nullable, description);
+		}
+
+		/// <summary>
+		/// The description that MSysDescriptions holds for an object (column null) or one of its columns, else DBNull.
+		/// </summary>
+		private static object Description(Dictionary<string, string> descriptions, object objectName, object column)
+		{
+			string description;
+			return descriptions.TryGetValue(objectName + "\0" + column, out description) ? (object)description : DBNull.Value;
 		}
 
 		private static void AddColumns(DataTable rowset, params object[] columns)
@@ -196,6 +219,15 @@ namespace System.Data.OleDb
 			{
 				rowset.Columns.Add((string)columns[i], (Type)columns[i + 1]);
 			}
+		}
+
+		/// <summary>
+		/// The rows of one of the stand-in's own tables, none when the database has no such table.
+		/// </summary>
+		private DataTable OwnTable(string table, string columns)
+		{
+			bool exists = Query("SELECT name FROM sqlite_master WHERE type = 'table' AND name = '" + table + "'").Rows.Count > 0;
+			return exists ? Query("SELECT " + columns + " FROM " + table) : new DataTable();
 		}
 
 		private DataTable Pragma(string pragma, string name)
