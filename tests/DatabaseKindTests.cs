@@ -40,7 +40,25 @@ namespace DBManual.Tests
 			Assert.Equal(4, fields.Rows.Count);
 			Assert.Equal("CustomerID", fields.Rows[1]["OBJECT_DETAIL_ColumnName"]);
 			Assert.Equal("9", fields.Rows[3]["OBJECT_FieldLenght"].ToString().Trim());
+			// nvarchar and sysname share an xtype; each column still gives one row.
+			DataTable customerFields = new BaseObject("U", "Customers", connection).GetFields().Tables[0];
+			Assert.Equal(3, customerFields.Rows.Count);
+			Assert.Equal("nvarchar", customerFields.Rows[1]["OBJECT_FieldType"]);
 			Assert.StartsWith("CREATE VIEW vwCustomerOrders", new BaseObject("V", "vwCustomerOrders", connection).GetComment());
+			Assert.EndsWith("SET @OrderID = SCOPE_IDENTITY()\nEND", new BaseObject("P", "spAddOrder", connection).GetComment());
+		}
+
+		private class Documenter : BaseDocumenter
+		{
+			public Documenter(string fileName) : base(fileName)
+			{
+			}
+		}
+
+		[Fact]
+		public void BaseDocumenterOfAMissingFileKeepsTheDefaults()
+		{
+			Assert.Equal(".\\documentation\\", new Documenter("missing.xml").OutputDirectory);
 		}
 
 		[Fact]

@@ -167,10 +167,12 @@ namespace DBManual.Base
 			{  
 				// The OLE DB provider name is prefixed to the shared connection string, so it must
 				// come from the subclass constructor.
-				OleDbConnection dbTest=new OleDbConnection("PROVIDER="+OleDBProviderName+";"+ConnectionString);
-				dbTest.Open();					
-				dbTest.Close();                				
-				dbTest.Dispose();
+				// The connection is disposed also when Open fails.
+				using (OleDbConnection dbTest=new OleDbConnection("PROVIDER="+OleDBProviderName+";"+ConnectionString))
+				{
+					dbTest.Open();					
+					dbTest.Close();                				
+				}
 				// On success the last error is replaced by an empty one, so an old message is not
 				// left behind.
 				Error=new ErrorInfo();

@@ -60,7 +60,7 @@ namespace DBManual.Base
             get
             {
                 // The result always ends with a backslash, for example "out" gives "out\" and ""
-                // gives "\". This needs the field to have been set first.
+                // gives "\". Both constructors set the field first.
                 return _outputDirectory + ((_outputDirectory.EndsWith(@"\")) ? "" : @"\");
             }
             set { _outputDirectory = (value == null) ? "" : value.Trim(); }
@@ -125,10 +125,10 @@ namespace DBManual.Base
         }
 
         /// <summary>
-        /// Reset is not called here, so any property the file does not supply keeps its type
-        /// default: null for strings and false for the flags.
+        /// Starts from the defaults of Reset, so any property the file does not supply, or all of
+        /// them when the file is missing, keeps its default.
         /// </summary>
-        public BaseDocumenter(string fileName)
+        public BaseDocumenter(string fileName) : this()
         {
             if (File.Exists(fileName))
             {

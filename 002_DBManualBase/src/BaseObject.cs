@@ -74,10 +74,12 @@ namespace DBManual.Base
 		{					
 			string objectQuery="select sysobjects.name as [OBJECT_Name], syscolumns.name as [OBJECT_DETAIL_ColumnName],"; 														  
 				objectQuery=objectQuery+"  systypes.name as [OBJECT_FieldType],";
-				objectQuery=objectQuery+" str(syscolumns.length) as [OBJECT_FieldLenght], cast(sysproperties.value as nchar) as [OBJECT_FieldDescription],";
+				objectQuery=objectQuery+" str(syscolumns.length) as [OBJECT_FieldLenght], cast(sysproperties.value as nvarchar(4000)) as [OBJECT_FieldDescription],";
 				objectQuery=objectQuery+" cast(syscolumns.colstat as nchar) as [OBJECT_FieldIsKey]";
 				objectQuery=objectQuery+" from ((sysobjects inner join syscolumns on sysobjects.ID = syscolumns.ID)";
-				objectQuery=objectQuery+" inner join systypes on systypes.xtype=syscolumns.xtype)";
+				// The type is matched on xusertype, which names one type row, where several (such as
+				// nvarchar and sysname) share an xtype.
+				objectQuery=objectQuery+" inner join systypes on systypes.xusertype=syscolumns.xusertype)";
 				// The column description is matched on the column order number, so each column
 				// gets the property stored for its position.
 				objectQuery=objectQuery+" left join sysproperties on (sysproperties.id=syscolumns.id and sysproperties.smallid  = syscolumns.colorder)";
@@ -91,15 +93,19 @@ namespace DBManual.Base
 		//Retrieve object comments.
 		public string GetComment()
 		{
-			// Long definitions can span several syscomments rows, and only the first row's text is
-			// returned.
-			string sql = "select syscomments.text from  syscomments inner join sysobjects on sysobjects.ID = syscomments.ID WHERE name=@name" ;
+			// Long definitions span several syscomments rows, which are joined in their colid order.
+			string sql = "select syscomments.text from  syscomments inner join sysobjects on sysobjects.ID = syscomments.ID WHERE name=@name order by syscomments.colid" ;
 
 			DataSet oResult= SqlHelper.ExecuteDataset(ConnectionString,CommandType.Text,sql,new SqlParameter("@name",Name));
 			DataTable comments = oResult.Tables[0];
 			if (comments!=null && comments.Rows.Count>0)
 			{
-				return comments.Rows[0]["text"].ToString();
+				string text="";
+				foreach (DataRow comment in comments.Rows)
+				{
+					text=text+comment["text"].ToString();
+				}
+				return text;
 			}
 			else
 				return "";

@@ -13,27 +13,28 @@ INSERT INTO sysobjects VALUES
  (9, 'FK_Orders_Customers', 'F', 0, 2),
  (10, 'sp_helpdiagrams', 'P', 2, 0);
 
-CREATE TABLE systypes (xtype INTEGER, name TEXT, status INTEGER);
-INSERT INTO systypes VALUES (56, 'int', 0), (61, 'datetime', 0), (106, 'decimal', 0), (231, 'nvarchar', 0), (231, 'sysname', 0);
+-- A type row is named by its xusertype; sysname shares nvarchar's xtype.
+CREATE TABLE systypes (xtype INTEGER, xusertype INTEGER, name TEXT, status INTEGER);
+INSERT INTO systypes VALUES (56, 56, 'int', 0), (61, 61, 'datetime', 0), (106, 106, 'decimal', 0), (231, 231, 'nvarchar', 0), (231, 256, 'sysname', 0);
 
-CREATE TABLE syscolumns (id INTEGER, name TEXT, colid INTEGER, colorder INTEGER, xtype INTEGER, length INTEGER, colstat INTEGER, isOutParam INTEGER, offset INTEGER, isnullable INTEGER);
+CREATE TABLE syscolumns (id INTEGER, name TEXT, colid INTEGER, colorder INTEGER, xtype INTEGER, xusertype INTEGER, length INTEGER, colstat INTEGER, isOutParam INTEGER, offset INTEGER, isnullable INTEGER);
 INSERT INTO syscolumns VALUES
- (1, 'CustomerID', 1, 1, 56, 4, 1, 0, 2, 0),
- (1, 'Name', 2, 2, 231, 100, 0, 0, -1, 0),
- (1, 'Email', 3, 3, 231, 200, 0, 0, -2, 1),
- (2, 'OrderID', 1, 1, 56, 4, 1, 0, 2, 0),
- (2, 'CustomerID', 2, 2, 56, 4, 0, 0, 6, 0),
- (2, 'OrderDate', 3, 3, 61, 8, 0, 0, 10, 0),
- (2, 'Amount', 4, 4, 106, 9, 0, 0, 18, 1),
- (3, 'CustomerName', 1, 1, 231, 100, 0, 0, -1, 0),
- (3, 'OrderID', 2, 2, 56, 4, 0, 0, 2, 0),
- (3, 'Amount', 3, 3, 106, 9, 0, 0, 6, 1),
- (4, '@CustomerID', 1, 1, 56, 4, 0, 0, 0, 1),
- (4, '@Amount', 2, 2, 106, 9, 0, 0, 0, 1),
- (4, '@OrderID', 3, 3, 56, 4, 0, 1, 0, 1),
- (5, '@CustomerID', 1, 1, 56, 4, 0, 0, 0, 1),
- (5, 'OrderID', 2, 2, 56, 4, 0, 0, 2, 1),
- (5, 'Amount', 3, 3, 106, 9, 0, 0, 6, 1);
+ (1, 'CustomerID', 1, 1, 56, 56, 4, 1, 0, 2, 0),
+ (1, 'Name', 2, 2, 231, 231, 100, 0, 0, -1, 0),
+ (1, 'Email', 3, 3, 231, 231, 200, 0, 0, -2, 1),
+ (2, 'OrderID', 1, 1, 56, 56, 4, 1, 0, 2, 0),
+ (2, 'CustomerID', 2, 2, 56, 56, 4, 0, 0, 6, 0),
+ (2, 'OrderDate', 3, 3, 61, 61, 8, 0, 0, 10, 0),
+ (2, 'Amount', 4, 4, 106, 106, 9, 0, 0, 18, 1),
+ (3, 'CustomerName', 1, 1, 231, 231, 100, 0, 0, -1, 0),
+ (3, 'OrderID', 2, 2, 56, 56, 4, 0, 0, 2, 0),
+ (3, 'Amount', 3, 3, 106, 106, 9, 0, 0, 6, 1),
+ (4, '@CustomerID', 1, 1, 56, 56, 4, 0, 0, 0, 1),
+ (4, '@Amount', 2, 2, 106, 106, 9, 0, 0, 0, 1),
+ (4, '@OrderID', 3, 3, 56, 56, 4, 0, 1, 0, 1),
+ (5, '@CustomerID', 1, 1, 56, 56, 4, 0, 0, 0, 1),
+ (5, 'OrderID', 2, 2, 56, 56, 4, 0, 0, 2, 1),
+ (5, 'Amount', 3, 3, 106, 106, 9, 0, 0, 6, 1);
 
 CREATE TABLE sysproperties (id INTEGER, smallid INTEGER, type INTEGER, name TEXT, value TEXT);
 INSERT INTO sysproperties VALUES
@@ -46,27 +47,30 @@ INSERT INTO sysproperties VALUES
  (4, 0, 3, 'MS_Description', 'Adds an order for a customer and returns its number.'),
  (5, 0, 3, 'MS_Description', 'The orders of one customer.');
 
+-- A long text spans several rows, numbered by colid (spAddOrder's are stored out of order).
 CREATE TABLE syscomments (id INTEGER, colid INTEGER, text TEXT);
 INSERT INTO syscomments VALUES
  (3, 1, 'CREATE VIEW vwCustomerOrders AS
 SELECT Customers.Name AS CustomerName, Orders.OrderID, Orders.Amount
 FROM Customers INNER JOIN Orders ON Orders.CustomerID = Customers.CustomerID'),
+ (4, 2, '	SET @OrderID = SCOPE_IDENTITY()
+END'),
  (4, 1, 'CREATE PROCEDURE spAddOrder @CustomerID int, @Amount decimal(9, 2), @OrderID int OUTPUT AS
 BEGIN
 	INSERT INTO Orders (CustomerID, OrderDate, Amount) VALUES (@CustomerID, GETDATE(), @Amount)
-	SET @OrderID = SCOPE_IDENTITY()
-END'),
+'),
  (5, 1, 'CREATE FUNCTION fnCustomerOrders (@CustomerID int) RETURNS TABLE AS
 RETURN (SELECT OrderID, Amount FROM Orders WHERE CustomerID = @CustomerID)'),
  (6, 1, 'CREATE TRIGGER TR_Orders_Insert ON Orders FOR INSERT AS
 UPDATE Orders SET OrderDate = GETDATE() WHERE OrderID IN (SELECT OrderID FROM inserted) AND OrderDate IS NULL');
 
-CREATE TABLE sysindexes (id INTEGER, indid INTEGER, name TEXT, used INTEGER, keys BLOB);
+-- status 2 marks a unique index (2048 a primary key).
+CREATE TABLE sysindexes (id INTEGER, indid INTEGER, name TEXT, status INTEGER, used INTEGER, keys BLOB);
 INSERT INTO sysindexes VALUES
- (1, 1, 'PK_Customers', 1, X'0100'),
- (2, 1, 'PK_Orders', 1, X'0100'),
- (2, 2, 'IX_Orders_CustomerID', 1, X'0200'),
- (2, 3, '_WA_Sys_OrderDate', 0, NULL);
+ (1, 1, 'PK_Customers', 2050, 1, X'0100'),
+ (2, 1, 'PK_Orders', 2050, 1, X'0100'),
+ (2, 2, 'IX_Orders_CustomerID', 0, 1, X'0200'),
+ (2, 3, '_WA_Sys_OrderDate', 0, 0, NULL);
 
 CREATE TABLE sysforeignkeys (constid INTEGER, fkeyid INTEGER, fkey INTEGER, rkeyid INTEGER, rkey INTEGER, keyno INTEGER);
 INSERT INTO sysforeignkeys VALUES (9, 2, 2, 1, 1, 1);
