@@ -22,6 +22,8 @@ namespace DBManual.Tests
 			Assert.Contains("href=\"DBManual.TR.TR_Orders_Insert.html\"", orders);
 			Assert.Contains("href=\"DBManual.TF.fnCustomerOrders.html\"", orders);
 			Assert.Contains("CREATE&nbsp;TRIGGER&nbsp;TR_Orders_Insert", Repository.Page(folder, "DBManual.TR.TR_Orders_Insert.html"));
+			// spAddOrder's source spans two syscomments rows.
+			Assert.Contains("VALUES (@CustomerID, GETDATE(), @Amount)<br> SET @OrderID = SCOPE_IDENTITY()<br>END", Repository.Page(folder, "DBManual.P.spAddOrder.html"));
 			string view = Repository.Page(folder, "DBManual.V.vwCustomerOrders.html");
 			Assert.Contains("CREATE VIEW vwCustomerOrders AS<br>", view);
 			Assert.Contains("href=\"DBManual.U.Customers.html\"", view);

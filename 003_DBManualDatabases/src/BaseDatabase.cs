@@ -226,11 +226,12 @@ public abstract class BaseDatabase
 
 		try
 		{
-			System.Data.OleDb.OleDbConnection oConn=new System.Data.OleDb.OleDbConnection("PROVIDER="+ OleDBProviderName +";" +ConnectionString);
-			oConn.Open();
-			oConn.Close();
-			// Dispose runs only on success. A failing Open leaves the connection undisposed.
-			oConn.Dispose();
+			// The connection is disposed also when Open fails.
+			using (System.Data.OleDb.OleDbConnection oConn=new System.Data.OleDb.OleDbConnection("PROVIDER="+ OleDBProviderName +";" +ConnectionString))
+			{
+				oConn.Open();
+				oConn.Close();
+			}
 			return true;
 
 		}

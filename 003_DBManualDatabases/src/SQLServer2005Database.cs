@@ -202,13 +202,11 @@ namespace DBManual.Databases
                     result.Tables[0].Columns.Add("OBJECT_FieldDescription", System.Type.GetType("System.String"));
                     for (int iff = 0; iff < result.Tables[1].Rows.Count; iff++)
                     {
-                        // The column name from the property goes straight into a Select filter
-                        // quote, so a name containing a single quote breaks the filter expression.
-                        DataRow[] rows = result.Tables[0].Select("OBJECT_DETAIL_ColumnName ='" + result.Tables[1].Rows[iff]["objName"].ToString() + "'");
+                        // Single quotes in the column name are doubled so it stays one filter
+                        // literal. A description whose column is not in table 0 is passed over.
+                        DataRow[] rows = result.Tables[0].Select("OBJECT_DETAIL_ColumnName ='" + result.Tables[1].Rows[iff]["objName"].ToString().Replace("'", "''") + "'");
                         if (rows != null && rows.Length > 0)
                             rows[0]["OBJECT_FieldDescription"] = result.Tables[1].Rows[iff]["Column_Description"].ToString();
-                        else
-                            rows[0]["OBJECT_FieldDescription"] = "";
                     }
 
                     // GetKeys returns the same DataSet after setting key flags and calling
@@ -321,9 +319,9 @@ namespace DBManual.Databases
 		{
             if (!ds.Tables[0].Columns.Contains("OBJECT_FieldIsKey")) ds.Tables[0].Columns.Add("OBJECT_FieldIsKey");
 
-            // The join is on constraint name alone, so a same-named constraint in another schema
-            // can add extra rows.
-            string strSQL = "select COLUMN_Name as ColumnName, CONSTRAINT_TYPE from information_schema.key_column_usage a INNER JOIN information_schema.TABLE_CONSTRAINTS b ON a.CONSTRAINT_Name = b.CONSTRAINT_Name where a.constraint_schema=@schemaName AND a.TABLE_Name=@tableName";
+            // The join is on the constraint's schema and name, so a same-named constraint in another
+            // schema adds no rows.
+            string strSQL = "select COLUMN_Name as ColumnName, CONSTRAINT_TYPE from information_schema.key_column_usage a INNER JOIN information_schema.TABLE_CONSTRAINTS b ON a.CONSTRAINT_Schema = b.CONSTRAINT_Schema AND a.CONSTRAINT_Name = b.CONSTRAINT_Name where a.constraint_schema=@schemaName AND a.TABLE_Name=@tableName";
 
             DataTable dtValue = SqlHelper.ExecuteDataset(this.ConnectionString, CommandType.Text, strSQL,
                 NewParameter("@schemaName", schemaName),
@@ -333,7 +331,7 @@ namespace DBManual.Databases
 			{
 				for (int i=0;i<dtValue.Rows.Count;i++)
 				{
-					DataRow[] rows = ds.Tables[0].Select("OBJECT_DETAIL_ColumnName ='" + dtValue.Rows[i]["ColumnName"].ToString() + "'");
+					DataRow[] rows = ds.Tables[0].Select("OBJECT_DETAIL_ColumnName ='" + dtValue.Rows[i]["ColumnName"].ToString().Replace("'", "''") + "'");
 					if (rows!=null && rows.Length>0)
 					{
 						rows[0]["OBJECT_FieldIsKey"] = "FK";

@@ -132,13 +132,18 @@ namespace DBManual.Databases
         public override string GetComment(string objectName, string objectType)
         {
 
-            // Returns only the first syscomments row, so source longer than one row comes back
-            // truncated.
-            string strSQL = "select syscomments.text from  syscomments inner join sysobjects on sysobjects.ID = syscomments.ID WHERE name=@objectName";
+            // Source longer than one syscomments row spans several, which are joined in their colid
+            // order.
+            string strSQL = "select syscomments.text from  syscomments inner join sysobjects on sysobjects.ID = syscomments.ID WHERE name=@objectName order by syscomments.colid";
             DataTable dtResult = SqlHelper.ExecuteDataset(ConnectionString, CommandType.Text, strSQL, NewParameter("@objectName", objectName)).Tables[0];
             if ((dtResult != null) && (dtResult.Rows.Count != 0))
             {
-                return dtResult.Rows[0]["text"].ToString();
+                string text = "";
+                foreach (DataRow row in dtResult.Rows)
+                {
+                    text += row["text"].ToString();
+                }
+                return text;
             }
             return "";
 
@@ -146,10 +151,10 @@ namespace DBManual.Databases
 
         public override DataSet GetIndexes(string objectName)
         {
-            string strSQL = "select sysindexes.name as IndexName, 1 as isUnique from sysindexes inner join sysobjects on sysobjects.id = sysindexes.id";
+            string strSQL = "select sysindexes.name as IndexName, (sysindexes.status & 2) / 2 as isUnique from sysindexes inner join sysobjects on sysobjects.id = sysindexes.id";
             strSQL += " where sysobjects.name = @objectName";
-            // The used>0 and non-null keys filters keep rows that carry index keys. isUnique is a
-            // constant 1 and does not come from the index.
+            // The used>0 and non-null keys filters keep rows that carry index keys. isUnique is 1
+            // for an index whose status has the unique bit (2), else 0.
             strSQL += " and sysindexes.used>0";
             strSQL += " and not keys is null";
             return SqlHelper.ExecuteDataset(ConnectionString, CommandType.Text, strSQL, NewParameter("@objectName", objectName));
@@ -209,7 +214,7 @@ namespace DBManual.Databases
                 {
                     for (int i = 0; i < dtValue.Rows.Count; i++)
                     {
-                        DataRow[] rows = ds.Tables[0].Select("OBJECT_Detail_ColumnName='" + dtValue.Rows[i]["ColumnName"].ToString() + "'");
+                        DataRow[] rows = ds.Tables[0].Select("OBJECT_Detail_ColumnName='" + dtValue.Rows[i]["ColumnName"].ToString().Replace("'", "''") + "'");
                         if (rows != null && rows.Length > 0)
                         {
                             rows[0]["OBJECT_FieldIsKey"] = "1";
@@ -241,7 +246,7 @@ namespace DBManual.Databases
 				{
 					for (int i=0;i<dtValue.Rows.Count;i++)
 					{
-						DataRow[] rows = ds.Tables[0].Select("OBJECT_DETAIL_ColumnName ='" + dtValue.Rows[i]["ColumnName"].ToString() + "'");
+						DataRow[] rows = ds.Tables[0].Select("OBJECT_DETAIL_ColumnName ='" + dtValue.Rows[i]["ColumnName"].ToString().Replace("'", "''") + "'");
 						if (rows!=null && rows.Length>0)
 						{
 							rows[0]["OBJECT_FieldIsKey"] = "FK";
