@@ -91,12 +91,24 @@ namespace DBManual.Tests
 			Assert.Contains("UPDATE&nbsp;orders&nbsp;SET&nbsp;order_date", ship);
 			Assert.DoesNotContain("&amp;", ship);
 			Assert.DoesNotContain("DELETE", ship);
+			// cancel_order's END IF does not end the procedure.
+			Assert.Contains("END&nbsp;IF;<br>&nbsp;&nbsp;END&nbsp;cancel_order;", Repository.Page(folder, "DBManual.PA.ORDER_PKG.cancel_order.html"));
 			string orders = Repository.Page(folder, "DBManual.U.ORDERS.html");
 			Assert.Contains("<img src=\"key.gif\" />", orders);
 			Assert.Contains("NONUNIQUE", orders);
 			Assert.Contains("href=\"DBManual.P.ADD_ORDER.html\"", orders);
 			Assert.Contains("href=\"DBManual.TF.ORDER_TOTAL.html\"", orders);
 			Assert.Contains("SELECT c.name AS customer_name", Repository.Page(folder, "DBManual.V.CUSTOMER_ORDERS.html"));
+			// The schema's own account reads ALL_SOURCE.
+			Assert.Contains("INSERT INTO orders (order_id", Repository.Page(folder, "DBManual.P.ADD_ORDER.html"));
+			Assert.Contains(":NEW.ORDER_DATE&nbsp;:=&nbsp;SYSDATE;", Repository.Page(folder, "DBManual.TR.ORDERS_BI.html"));
+			// A key of two columns pairs them by position.
+			DataTable returns = Repository.Open("Oracle").CurrentDatabase.GetRelationships("LINE_RETURNS").Tables[0];
+			Assert.Equal(2, returns.Rows.Count);
+			foreach (DataRow pair in returns.Rows)
+			{
+				Assert.Equal(pair["MasterColumn"], pair["DetailColumn"]);
+			}
 		}
 
 		[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Text;
+using System.Text.RegularExpressions;
 using Oracle.DataAccess.Client;
 
 namespace DBManual.Databases
@@ -25,20 +26,28 @@ namespace DBManual.Databases
 			DataSet dsResult=new DataSet();
 			dsResult.Locale = System.Globalization.CultureInfo.InvariantCulture;
 			OracleConnection myConn=new OracleConnection(this.ConnectionString);
-			myConn.Open();
-			
-			OracleCommand mycommand=new OracleCommand(strSQL,myConn);
-			// Parameters bind by name, not position, so their order in the call need not match the
-			// SQL. A name used twice binds once.
-			mycommand.BindByName=true;
-			if(parameters!=null)
+			// The connection is closed also when the query fails.
+			try
 			{
-				mycommand.Parameters.AddRange(parameters);
+				myConn.Open();
+				
+				OracleCommand mycommand=new OracleCommand(strSQL,myConn);
+				// Parameters bind by name, not position, so their order in the call need not match
+				// the SQL. A name used twice binds once.
+				mycommand.BindByName=true;
+				if(parameters!=null)
+				{
+					mycommand.Parameters.AddRange(parameters);
+				}
+				OracleDataAdapter myadapter=new OracleDataAdapter(mycommand);
+				myadapter.Fill(dsResult);
+				mycommand.Dispose();
 			}
-			OracleDataAdapter myadapter=new OracleDataAdapter(mycommand);
-			myadapter.Fill(dsResult);
-			myConn.Close();
-			myConn.Dispose();
+			finally
+			{
+				myConn.Close();
+				myConn.Dispose();
+			}
 			return dsResult;
 		}
 		
@@ -157,7 +166,7 @@ namespace DBManual.Databases
 		public override DataSet GetTrigger(string objectName)
 		{
 			string sql="select TRIGGER_Name as TriggerName, Trigger_Body as TriggerBody from ALL_TRIGGERS where owner = :ownerName";
-			sql+=" AND " + "upper(TABLE_NAME)=:objName";
+			sql+=" AND " + "upper(TRIGGER_NAME)=:objName";
 			
 			return ExecuteDataSet(sql, new OracleParameter("ownerName", this.InitialCatalog.ToUpper()), new OracleParameter("objName", objectName.ToUpper()));
 		}
@@ -238,9 +247,9 @@ namespace DBManual.Databases
 				DataRow[] myrows;
 				for(int i=0;i<ds.Tables[0].Rows.Count;i++)
 				{
-					// The column name is placed in a DataTable filter inside single quotes, so the
-					// name must not itself contain a quote.
-					myrows=dsResult.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + ds.Tables[0].Rows[i]["COLUMN_Name"].ToString()+"'");
+					// The column name is placed in a DataTable filter inside single quotes, with its
+					// own quotes doubled.
+					myrows=dsResult.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + ds.Tables[0].Rows[i]["COLUMN_Name"].ToString().Replace("'","''")+"'");
 					if(myrows.Length>0)
 					{
 						if(ds.Tables[0].Rows[i]["constraint_type"].ToString().ToUpper().Equals("P"))
@@ -264,7 +273,7 @@ namespace DBManual.Databases
 		{
 			StringBuilder sbsql=new StringBuilder("");
 			
-			string strsql="select text from DBA_Source WHERE OWNER=:ownerName";
+			string strsql="select text from ALL_SOURCE WHERE OWNER=:ownerName";
 			strsql+=" AND NAME=:objName";
 			strsql+=" ORDER BY line";
 			DataSet ds=new DataSet();
@@ -318,6 +327,8 @@ namespace DBManual.Databases
 			sql+=" where  detailTable.R_CONSTRAINT_NAME = masterTable.CONSTRAINT_NAME";
 			sql+=" AND detailColumns.constraint_name = detailTable.CONSTRAINT_NAME";
 			sql+=" AND masterColumns.CONSTRAINT_NAME = masterTable.CONSTRAINT_Name";
+			// The columns of a key of several columns are paired by their position in it.
+			sql+=" AND detailColumns.POSITION = masterColumns.POSITION";
 			
 			sql+=" AND detailTable.OWNER = :ownerName";
 			sql+=" AND masterTable.OWNER = :ownerName";
@@ -412,6 +423,7 @@ namespace DBManual.Databases
 				string strsql="select * from all_source where owner=:ownerName";
 				strsql+=" and type='PACKAGE BODY'";
 				strsql+=" AND upper(name)=:groupName";
+				strsql+=" ORDER BY line";
 				DataSet ds=ExecuteDataSet(strsql, new OracleParameter("ownerName", this.InitialCatalog.ToUpper()), new OracleParameter("groupName", groupName.ToUpper()));
 				ds.Locale = System.Globalization.CultureInfo.InvariantCulture;
 				if(ds!=null && ds.Tables.Count!=0 && ds.Tables[0].Rows.Count!=0)
@@ -422,15 +434,17 @@ namespace DBManual.Databases
 					string text="";
 					int length=0;
 					int pos=-1;
+					int blocks=0;
 					bool found=false;
 					for(int i=0;i<ds.Tables[0].Rows.Count;i++)
 					{
 						text=ds.Tables[0].Rows[i]["TEXT"].ToString();
-						// A line containing PROCEDURE anywhere starts a candidate. When the name
-						// matches, copying begins. Later source lines are then appended until a
-						// line that, trimmed, starts with END and ends with ';'.
+						// Before copying, a line containing PROCEDURE anywhere starts a candidate.
+						// When the name matches, copying begins. Later source lines are then
+						// appended until the procedure's own END, bare or with its name, closes the
+						// last block that a BEGIN opened; END IF, END LOOP and END CASE close none.
 						pos=text.ToUpper().IndexOf("PROCEDURE");
-						if(pos>=0)
+						if(pos>=0 && !found)
 						{
 							text=text.Substring(pos+9);
 							length=text.IndexOf('(');
@@ -448,10 +462,19 @@ namespace DBManual.Databases
 						else if (found)
 						{
 							sbsql.Append(text.Replace(" ","&nbsp;") + Environment.NewLine);
-							if(text.Trim().Replace("\n","").ToUpper().StartsWith("END") && text.Trim().Replace("\n","").ToUpper().EndsWith(";"))
+							string line=text.Trim().Replace("\n","").ToUpper();
+							if(Regex.IsMatch(line,@"\bBEGIN\b"))
 							{
-								found=false;
-								break;
+								blocks++;
+							}
+							if(Regex.IsMatch(line,@"^END\b") && !Regex.IsMatch(line,@"^END\s+(IF|LOOP|CASE)\b") && line.EndsWith(";"))
+							{
+								blocks--;
+								if(blocks<=0 && (line=="END;" || line.Replace(" ","")=="END"+objectName.ToUpper()+";"))
+								{
+									found=false;
+									break;
+								}
 							}
 
 						}
