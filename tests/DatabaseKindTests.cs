@@ -129,6 +129,9 @@ namespace DBManual.Tests
 			Assert.Contains("Currency", orders);
 			Assert.Contains("Unique", orders);
 			Assert.Contains("SELECT Customers.Name, Orders.OrderID", Repository.Page(folder, "DBManual.V.CustomerOrders.html"));
+			DBManual.Databases.BaseDatabase database = Repository.Open("MsAccess").CurrentDatabase;
+			Assert.Contains("Orders.OrderID", database.GetSourceCode("V", "CustomerOrders"));
+			Assert.Contains("Customers.Email", database.GetSourceCode("V", "CustomerEmails"));
 		}
 
 		[Theory]

@@ -70,29 +70,35 @@ namespace DBManual.Databases
 				Guid id_schema=GetSchemaId(type);
 	
 				cn.Open();
-				if(id_schema.ToString()!=Guid.Empty.ToString())
+				try
 				{
-					DataSet ds=new DataSet();
-					ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
-					if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+					if(id_schema.ToString()!=Guid.Empty.ToString())
 					{
-						// Only the tables rowset has TABLE_TYPE. Filtering on 'TABLE' drops system
-						// and linked tables from the count.
-						if(ds.Tables[0].Columns.Contains("TABLE_TYPE"))
+						DataSet ds=new DataSet();
+						ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
+						if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
 						{
-							DataRow[] list_Tbl=ds.Tables[0].Select("TABLE_TYPE='TABLE'");
-							ret_value=list_Tbl.Length;
+							// Only the tables rowset has TABLE_TYPE. Filtering on 'TABLE' drops system
+							// and linked tables from the count.
+							if(ds.Tables[0].Columns.Contains("TABLE_TYPE"))
+							{
+								DataRow[] list_Tbl=ds.Tables[0].Select("TABLE_TYPE='TABLE'");
+								ret_value=list_Tbl.Length;
+							}
+							else
+							{
+							ret_value=ds.Tables[0].Rows.Count;
 						}
-						else
-						{
-						ret_value=ds.Tables[0].Rows.Count;
 					}
-				}
+
+					}
 
 				}
-
-				//Release resource
-				cn.Close();
+				finally
+				{
+					//Release resource
+					cn.Close();
+				}
 
 			}
 			return ret_value;
@@ -129,51 +135,57 @@ namespace DBManual.Databases
 					OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 	
 					cn.Open();
-					ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
-					if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+					try
 					{
-						res=new DataSet();
-						res.Tables.Add("Info");
-						res.Tables["Info"].Columns.Add("OBJECT_Name");
-						DataRow[] list=null;
-						if(ds.Tables[0].Columns.Contains("TABLE_TYPE"))
+						ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
+						if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
 						{
-							list=ds.Tables[0].Select("TABLE_TYPE='TABLE'");
-						}
-						else
-						{
-							// An empty filter selects every row, for views and procedures.
-							list=ds.Tables[0].Select("");
-						}
-						if(list.Length>0)
-						{
-							for(int i=0;i<list.Length;i++)
+							res=new DataSet();
+							res.Tables.Add("Info");
+							res.Tables["Info"].Columns.Add("OBJECT_Name");
+							DataRow[] list=null;
+							if(ds.Tables[0].Columns.Contains("TABLE_TYPE"))
 							{
-								DataRow row=res.Tables["Info"].NewRow();
-								
-								switch(type)
+								list=ds.Tables[0].Select("TABLE_TYPE='TABLE'");
+							}
+							else
+							{
+								// An empty filter selects every row, for views and procedures.
+								list=ds.Tables[0].Select("");
+							}
+							if(list.Length>0)
+							{
+								for(int i=0;i<list.Length;i++)
 								{
-									case "U":
-										// Column lookup in DataRow is case-insensitive, so
-										// "TABLE_Name" matches TABLE_NAME.
-										row["OBJECT_Name"]=list[i]["TABLE_Name"];
-										break;
+									DataRow row=res.Tables["Info"].NewRow();
+								
+									switch(type)
+									{
+										case "U":
+											// Column lookup in DataRow is case-insensitive, so
+											// "TABLE_Name" matches TABLE_NAME.
+											row["OBJECT_Name"]=list[i]["TABLE_Name"];
+											break;
 									
-									case "V":
-										row["OBJECT_Name"]=list[i]["TABLE_Name"];
-										break;
+										case "V":
+											row["OBJECT_Name"]=list[i]["TABLE_Name"];
+											break;
 
-									case "P":
-										row["OBJECT_Name"]=list[i]["PROCEDURE_Name"];
-										break;
+										case "P":
+											row["OBJECT_Name"]=list[i]["PROCEDURE_Name"];
+											break;
 
+									}
+									res.Tables["Info"].Rows.Add(row);
 								}
-								res.Tables["Info"].Rows.Add(row);
 							}
 						}
 					}
-					//Release resource
-					cn.Close();
+					finally
+					{
+						//Release resource
+						cn.Close();
+					}
 					if(ds!=null)
 						ds.Dispose();
 					return res;
@@ -199,41 +211,45 @@ namespace DBManual.Databases
 		public override string GetDescription(string objectName)
 		{
 
-			// Returns "" when no table matches. objectName goes unescaped into the filter, so a
-			// quote in the name breaks the expression.
+			// Returns "" when no table matches. Quotes in objectName are doubled in the filter.
 			string ret_Descr="";
 			Guid id_schema=OleDbSchemaGuid.Tables;
 				DataSet ds=new DataSet();
 				OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 	
 				cn.Open();
-				ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
-				if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+				try
 				{
-					DataRow[] list=ds.Tables[0].Select("TABLE_NAME='" + objectName + "'");
-					if(list.Length>0)
-					{
-						ret_Descr=list[0]["Description"]==System.DBNull.Value?"":list[0]["Description"].ToString();
-					}
-				}
-				else
-				{
-					// Views are tried only when the tables rowset is empty. Because they are added
-					// as a second table while the checks read Tables[0], this branch always tests
-					// the empty table again.
-					ds.Tables.Add(cn.GetOleDbSchemaTable(OleDbSchemaGuid.Views,null));
+					ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
 					if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
 					{
-						DataRow[] list=ds.Tables[0].Select("TABLE_NAME='" + objectName + "'");
+						DataRow[] list=ds.Tables[0].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'");
 						if(list.Length>0)
 						{
 							ret_Descr=list[0]["Description"]==System.DBNull.Value?"":list[0]["Description"].ToString();
+						}
 					}
-				}
-				}
+					else
+					{
+						// Views are tried only when the tables rowset is empty. They are added as
+						// the second table, which the checks read.
+						ds.Tables.Add(cn.GetOleDbSchemaTable(OleDbSchemaGuid.Views,null));
+						if(ds!=null && ds.Tables.Count>1 && ds.Tables[1].Rows.Count>0)
+						{
+							DataRow[] list=ds.Tables[1].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'");
+							if(list.Length>0)
+							{
+								ret_Descr=list[0]["Description"]==System.DBNull.Value?"":list[0]["Description"].ToString();
+						}
+					}
+					}
 
-				//Release resource
-				cn.Close();
+				}
+				finally
+				{
+					//Release resource
+					cn.Close();
+				}
 
 			return ret_Descr;
 
@@ -254,8 +270,14 @@ namespace DBManual.Databases
 				OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 	
 				cn.Open();
-				_ProviderTypes.Tables.Add(cn.GetOleDbSchemaTable(OleDbSchemaGuid.Provider_Types,null));
-				cn.Close();
+				try
+				{
+					_ProviderTypes.Tables.Add(cn.GetOleDbSchemaTable(OleDbSchemaGuid.Provider_Types,null));
+				}
+				finally
+				{
+					cn.Close();
+				}
 			}
 			
 			string ret_val=typeId.ToString();
@@ -298,101 +320,112 @@ namespace DBManual.Databases
 			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 	
 			conn.Open();
-			cnn.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Columns,null));
-			if(cnn!=null && cnn.Tables.Count>0 && cnn.Tables[0].Rows.Count>0)
+			try
 			{
-				ret_value=new DataSet();
-				ret_value.Tables.Add("Fields");
-				ret_value.Tables["Fields"].Columns.Add("OBJECT_name");
-				ret_value.Tables["Fields"].Columns.Add("OBJECT_DETAIL_ColumnName");
-				ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldType");
-				ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldLenght");
-				ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldDescription");
-				ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldIsKey");
-				ret_value.Tables["Fields"].Columns.Add("nullable");
-				ret_value.Tables["Fields"].Columns.Add("isOutParam");
-				ret_value.Tables["Fields"].Columns.Add("offset");
-
-				DataRow[] rs=cnn.Tables[0].Select("TABLE_NAME='" + objectName + "'","ORDINAL_POSITION");
-				if(rs.Length>0)
+				cnn.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Columns,null));
+				if(cnn!=null && cnn.Tables.Count>0 && cnn.Tables[0].Rows.Count>0)
 				{
-					for(int i=0;i<rs.Length;i++)
+					ret_value=new DataSet();
+					ret_value.Tables.Add("Fields");
+					ret_value.Tables["Fields"].Columns.Add("OBJECT_name");
+					ret_value.Tables["Fields"].Columns.Add("OBJECT_DETAIL_ColumnName");
+					ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldType");
+					ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldLenght");
+					ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldDescription");
+					ret_value.Tables["Fields"].Columns.Add("OBJECT_FieldIsKey");
+					ret_value.Tables["Fields"].Columns.Add("nullable");
+					ret_value.Tables["Fields"].Columns.Add("isOutParam");
+					ret_value.Tables["Fields"].Columns.Add("offset");
+
+					DataRow[] rs=cnn.Tables[0].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'","ORDINAL_POSITION");
+					if(rs.Length>0)
 					{
-
-						DataRow row=ret_value.Tables[0].NewRow();
-						row["OBJECT_name"]=objectName;
-						row["OBJECT_DETAIL_ColumnName"]=rs[i]["COLUMN_NAME"]==null?"":rs[i]["COLUMN_NAME"].ToString();
-						if(rs[i]["DATA_TYPE"]!=System.DBNull.Value)
+						for(int i=0;i<rs.Length;i++)
 						{
-							// DATA_TYPE 3 with these flags is shown as Autonumber, and 130 with
-							// those flags as Memo. Anything else gets the provider type name.
-							// COLUMN_FLAGS is unboxed as long, so a different boxed type throws
-							// here.
-							if(Convert.ToInt32(rs[i]["DATA_TYPE"])==3 && ((long)rs[i]["COLUMN_FLAGS"])==90)
+
+							DataRow row=ret_value.Tables[0].NewRow();
+							row["OBJECT_name"]=objectName;
+							row["OBJECT_DETAIL_ColumnName"]=rs[i]["COLUMN_NAME"]==null?"":rs[i]["COLUMN_NAME"].ToString();
+							if(rs[i]["DATA_TYPE"]!=System.DBNull.Value)
 							{
-								row["OBJECT_FieldType"] ="Autonumber";
+								// DATA_TYPE 3 with these flags is shown as Autonumber, and 130 with
+								// those flags as Memo. Anything else gets the provider type name.
+								// COLUMN_FLAGS is unboxed as long, so a different boxed type throws
+								// here.
+								if(Convert.ToInt32(rs[i]["DATA_TYPE"])==3 && ((long)rs[i]["COLUMN_FLAGS"])==90)
+								{
+									row["OBJECT_FieldType"] ="Autonumber";
+								}
+								else
+									if(Convert.ToInt32(rs[i]["DATA_TYPE"])==130 && ((long)rs[i]["COLUMN_FLAGS"])==234)
+								{
+									row["OBJECT_FieldType"] ="Memo";
+								}
+								else
+								{
+									row["OBJECT_FieldType"] =GetType(rs[i]["DATA_TYPE"].ToString());
+								}
+
 							}
-							else
-								if(Convert.ToInt32(rs[i]["DATA_TYPE"])==130 && ((long)rs[i]["COLUMN_FLAGS"])==234)
-							{
-								row["OBJECT_FieldType"] ="Memo";
-							}
-							else
-							{
-								row["OBJECT_FieldType"] =GetType(rs[i]["DATA_TYPE"].ToString());
-							}
+							// Schema rowset values are DBNull rather than null when empty, so
+							// DBNull.ToString() yields "" anyway.
+							row["OBJECT_FieldLenght"]=rs[i]["CHARACTER_MAXIMUM_LENGTH"]==null?"":rs[i]["CHARACTER_MAXIMUM_LENGTH"].ToString();
+							row["OBJECT_FieldDescription"]=rs[i]["Description"]==null?"":rs[i]["Description"].ToString();
+							row["OBJECT_FieldIsKey"]="";
+							row["isOutParam"]="";
+							// Default 0. It is replaced below only for columns matched by name in the
+							// reader schema.
+							row["nullable"]=0;
+							row["offset"]=rs[i]["ORDINAL_POSITION"];
+
+							ret_value.Tables[0].Rows.Add(row);
 
 						}
-						// Schema rowset values are DBNull rather than null when empty, so
-						// DBNull.ToString() yields "" anyway.
-						row["OBJECT_FieldLenght"]=rs[i]["CHARACTER_MAXIMUM_LENGTH"]==null?"":rs[i]["CHARACTER_MAXIMUM_LENGTH"].ToString();
-						row["OBJECT_FieldDescription"]=rs[i]["Description"]==null?"":rs[i]["Description"].ToString();
-						row["OBJECT_FieldIsKey"]="";
-						row["isOutParam"]="";
-						// Default 0. It is replaced below only for columns matched by name in the
-						// reader schema.
-						row["nullable"]=0;
-						row["offset"]=rs[i]["ORDINAL_POSITION"];
 
-						ret_value.Tables[0].Rows.Add(row);
+						// WHERE 1=2 returns no rows but still yields the column schema. A "]" in the
+						// name is doubled so it stays inside the brackets.
+						OleDbCommand cd=new OleDbCommand("select * from ["+ objectName.Replace("]","]]") + "] WHERE 1=2",conn);
+						OleDbDataReader rdr=cd.ExecuteReader();
+						try
+						{
+								System.Data.DataTable sc=rdr.GetSchemaTable();
+								if(sc!=null && sc.Rows.Count>0)
+								{
+									for(int i=0;i<sc.Rows.Count;i++)
+									{
+									rs=ret_value.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + sc.Rows[i]["ColumnName"].ToString().Replace("'","''") +"'");
 
+									if(rs.Length>0)
+									{
+										// AllowDBNull is used only for LongText-typed fields. Every other
+										// field stays 0.
+										rs[0]["nullable"]=
+											string.Compare(rs[0]["OBJECT_FieldType"].ToString(),"LongText",true)==0?
+											Convert.ToInt32((bool)sc.Rows[i]["AllowDBNull"]):0;
+									}
+									}
+								}
+						}
+						finally
+						{
+							rdr.Close();
+							cd.Dispose();
+						}
+						// Foreign keys run first so that primary keys then overwrite the marker with
+						// "1" on columns that are both.
+						GetForeignKeys(ret_value,objectName);
+						GetPrimaryKeys(ret_value,objectName);
 					}
-
-					// WHERE 1=2 returns no rows but still yields the column schema. A "]" in the
-					// name is doubled so it stays inside the brackets.
-					OleDbCommand cd=new OleDbCommand("select * from ["+ objectName.Replace("]","]]") + "] WHERE 1=2",conn);
-					OleDbDataReader rdr=cd.ExecuteReader();
-						
-						System.Data.DataTable sc=rdr.GetSchemaTable();
-						if(sc!=null && sc.Rows.Count>0)
-						{
-							for(int i=0;i<sc.Rows.Count;i++)
-							{
-							rs=ret_value.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + sc.Rows[i]["ColumnName"].ToString() +"'");
-
-							if(rs.Length>0)
-							{
-								// AllowDBNull is used only for LongText-typed fields. Every other
-								// field stays 0.
-								rs[0]["nullable"]=
-									string.Compare(rs[0]["OBJECT_FieldType"].ToString(),"LongText",true)==0?
-									Convert.ToInt32((bool)sc.Rows[i]["AllowDBNull"]):0;
-							}
-							}
-						}
-					rdr.Close();
-					cd.Dispose();
-					// Foreign keys run first so that primary keys then overwrite the marker with
-					// "1" on columns that are both.
-					GetForeignKeys(ret_value,objectName);
-					GetPrimaryKeys(ret_value,objectName);
 				}
-			}
-			// delete and free memory
-			if(cnn!=null)
-				cnn.Dispose();
+				// delete and free memory
+				if(cnn!=null)
+					cnn.Dispose();
 
-			conn.Close();
+			}
+			finally
+			{
+				conn.Close();
+			}
 			}
 			return ret_value;
 		}
@@ -433,22 +466,28 @@ namespace DBManual.Databases
 				DataSet ds=new DataSet();
 				OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 				cn.Open();
-				ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
+				try
+				{
+					ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
 
-				ds.Tables.Add(cn.GetOleDbSchemaTable(OleDbSchemaGuid.Procedures,null));
-				// Both rowsets are read before closing, so the lookups below work offline.
-				cn.Close();
+					ds.Tables.Add(cn.GetOleDbSchemaTable(OleDbSchemaGuid.Procedures,null));
+					// Both rowsets are read before closing, so the lookups below work offline.
+				}
+				finally
+				{
+					cn.Close();
+				}
 
 				if(ds!=null && ds.Tables.Count>0)
 				{
-					DataRow[] list=ds.Tables[0].Select("TABLE_NAME='" + objectName + "'");
+					DataRow[] list=ds.Tables[0].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'");
 					if(list.Length>0)
 					{
 						ret_val=list[0]["VIEW_DEFINITION"].ToString();
 					}
 					else
 					{
-						list=ds.Tables[1].Select("PROCEDURE_NAME='" + objectName + "'");
+						list=ds.Tables[1].Select("PROCEDURE_NAME='" + objectName.Replace("'","''") + "'");
 						if(list.Length>0)
 						{
 							ret_val=list[0]["PROCEDURE_DEFINITION"].ToString();
@@ -473,27 +512,33 @@ namespace DBManual.Databases
 		
 			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 			conn.Open();
-			ret_set.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Indexes,null));
-			if(ret_set!=null && ret_set.Tables.Count>0 && ret_set.Tables[0].Rows.Count>0)
+			try
 			{
-
-			DataRow[] rs=ret_set.Tables[0].Select("TABLE_NAME='" + objectName + "'","INDEX_NAME");
-			if(rs.Length>0  )
-			{	
-				cnn.Tables.Add("Indexes");		
-				cnn.Tables[0].Columns.Add("IndexName");
-				cnn.Tables[0].Columns.Add("isUnique");
-				for(int i=0;i<rs.Length;i++)
+				ret_set.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Indexes,null));
+				if(ret_set!=null && ret_set.Tables.Count>0 && ret_set.Tables[0].Rows.Count>0)
 				{
-					DataRow row=cnn.Tables[0].NewRow();
-					row["IndexName"]=rs[i]["INDEX_NAME"].ToString();
-					// Any UNIQUE text other than "false", in any case, is shown as "Unique".
-					row["isUnique"]=string.Compare(rs[i]["UNIQUE"].ToString(),"false",true)==0?"":"Unique";
-					cnn.Tables[0].Rows.Add(row);
+
+				DataRow[] rs=ret_set.Tables[0].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'","INDEX_NAME");
+				if(rs.Length>0  )
+				{	
+					cnn.Tables.Add("Indexes");		
+					cnn.Tables[0].Columns.Add("IndexName");
+					cnn.Tables[0].Columns.Add("isUnique");
+					for(int i=0;i<rs.Length;i++)
+					{
+						DataRow row=cnn.Tables[0].NewRow();
+						row["IndexName"]=rs[i]["INDEX_NAME"].ToString();
+						// Any UNIQUE text other than "false", in any case, is shown as "Unique".
+						row["isUnique"]=string.Compare(rs[i]["UNIQUE"].ToString(),"false",true)==0?"":"Unique";
+						cnn.Tables[0].Rows.Add(row);
+					}
+				}
 				}
 			}
+			finally
+			{
+				conn.Close();
 			}
-			conn.Close();
 			
 			return cnn;
 		}
@@ -511,41 +556,47 @@ namespace DBManual.Databases
 		
 			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 			conn.Open();
-			ret_set.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys,null));
-			if(ret_set!=null && ret_set.Tables.Count>0 && ret_set.Tables[0].Rows.Count>0)
+			try
 			{
-				DataTable table=ret_set.Tables[0];
-				// Matches both directions. LinkTable is the other end of each relationship, while
-				// master and detail keep the PK and FK columns.
-				DataRow[] rs=table.Select("FK_TABLE_NAME='" + objectName + 
-					"' or PK_TABLE_NAME='" + objectName + "'");
+				ret_set.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys,null));
+				if(ret_set!=null && ret_set.Tables.Count>0 && ret_set.Tables[0].Rows.Count>0)
+				{
+					DataTable table=ret_set.Tables[0];
+					// Matches both directions. LinkTable is the other end of each relationship, while
+					// master and detail keep the PK and FK columns.
+					DataRow[] rs=table.Select("FK_TABLE_NAME='" + objectName.Replace("'","''") + 
+						"' or PK_TABLE_NAME='" + objectName.Replace("'","''") + "'");
 					
-				if(rs.Length>0)
-				{	
-					cnn.Tables.Add("RelationShips");		
-					cnn.Tables[0].Columns.Add("LinkTable");
-					cnn.Tables[0].Columns.Add("MasterColumn");
-					cnn.Tables[0].Columns.Add("DetailColumn");
-					for(int i=0;i<rs.Length;i++)
-					{
-						DataRow row=cnn.Tables[0].NewRow();
-						// When a table references itself, the PK side wins and LinkTable is the
-						// same table.
-						if(string.Compare(objectName,rs[i]["PK_TABLE_NAME"].ToString(),true)==0)
+					if(rs.Length>0)
+					{	
+						cnn.Tables.Add("RelationShips");		
+						cnn.Tables[0].Columns.Add("LinkTable");
+						cnn.Tables[0].Columns.Add("MasterColumn");
+						cnn.Tables[0].Columns.Add("DetailColumn");
+						for(int i=0;i<rs.Length;i++)
 						{
-							row["LinkTable"]=rs[i]["FK_TABLE_NAME"].ToString();
+							DataRow row=cnn.Tables[0].NewRow();
+							// When a table references itself, the PK side wins and LinkTable is the
+							// same table.
+							if(string.Compare(objectName,rs[i]["PK_TABLE_NAME"].ToString(),true)==0)
+							{
+								row["LinkTable"]=rs[i]["FK_TABLE_NAME"].ToString();
+							}
+							else
+							{
+								row["LinkTable"]=rs[i]["PK_TABLE_NAME"].ToString();
+							}
+							row["MasterColumn"]=rs[i]["PK_COLUMN_NAME"].ToString();
+							row["DetailColumn"]=rs[i]["FK_COLUMN_NAME"].ToString();
+							cnn.Tables[0].Rows.Add(row);
 						}
-						else
-						{
-							row["LinkTable"]=rs[i]["PK_TABLE_NAME"].ToString();
-						}
-						row["MasterColumn"]=rs[i]["PK_COLUMN_NAME"].ToString();
-						row["DetailColumn"]=rs[i]["FK_COLUMN_NAME"].ToString();
-						cnn.Tables[0].Rows.Add(row);
 					}
 				}
 			}
-			conn.Close();
+			finally
+			{
+				conn.Close();
+			}
 			
 			return cnn;
 		}
@@ -568,8 +619,8 @@ namespace DBManual.Databases
 		public override string GetSourceCode(string groupName,string objectName)
 		{
 			string ret_val="";
-			// Only views return text, and only the first view's definition. objectName is ignored,
-			// and any other group returns "".
+			// Only views return text: the definition of the view named objectName. Any other group
+			// returns "".
 			if(groupName=="V")
 			{
 			Guid id_schema=OleDbSchemaGuid.Views;
@@ -577,12 +628,22 @@ namespace DBManual.Databases
 				DataSet ds=new DataSet();
 				OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 				cn.Open();
-				ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
-				if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+				try
 				{
-						ret_val=ds.Tables[0].Rows[0]["VIEW_DEFINITION"].ToString();
+					ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
+					if(ds!=null && ds.Tables.Count>0 && ds.Tables[0].Rows.Count>0)
+					{
+						DataRow[] list=ds.Tables[0].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'");
+						if(list.Length>0)
+						{
+							ret_val=list[0]["VIEW_DEFINITION"].ToString();
+						}
 					}
-				cn.Close();
+				}
+				finally
+				{
+					cn.Close();
+				}
 			}
 
 				return ret_val;
@@ -601,16 +662,22 @@ namespace DBManual.Databases
 			DataSet res=new DataSet();
 			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 			conn.Open();
-			res.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Primary_Keys ,null));
-			conn.Close();
+			try
+			{
+				res.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Primary_Keys ,null));
+			}
+			finally
+			{
+				conn.Close();
+			}
 			if(res!=null && res.Tables.Count>0 && res.Tables[0].Rows.Count>0)
 			{
-				DataRow[] rs=res.Tables[0].Select("TABLE_Name='" + objectName + "'");
+				DataRow[] rs=res.Tables[0].Select("TABLE_Name='" + objectName.Replace("'","''") + "'");
 				if(rs.Length>0)
 				{
 					for(int i=0;i<rs.Length;i++)
 					{
-						DataRow[] rd=ds.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + rs[i]["COLUMN_NAME"] + "'");
+						DataRow[] rd=ds.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + rs[i]["COLUMN_NAME"].ToString().Replace("'","''") + "'");
 						if(rd.Length>0)
 							rd[0]["OBJECT_FieldIsKey"]="1";
 					}
@@ -638,18 +705,24 @@ namespace DBManual.Databases
 			DataSet res=new DataSet();
 			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 			conn.Open();
-			res.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys,null));
-			conn.Close();
+			try
+			{
+				res.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys,null));
+			}
+			finally
+			{
+				conn.Close();
+			}
 			if(res!=null && res.Tables.Count>0 && res.Tables[0].Rows.Count>0)
 			{
-				DataRow[] rs=res.Tables[0].Select("FK_TABLE_Name='" + objectName + "'");
+				DataRow[] rs=res.Tables[0].Select("FK_TABLE_Name='" + objectName.Replace("'","''") + "'");
 				if(rs.Length>0)
 				{
 					for(int i=0;i<rs.Length;i++)
 					{
 						// Only the first field with a matching name is marked. A column in several
 						// foreign keys gets one link line per key.
-						DataRow[] rd=ds.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + rs[i]["FK_COLUMN_NAME"] + "'");
+						DataRow[] rd=ds.Tables[0].Select("OBJECT_DETAIL_ColumnName='" + rs[i]["FK_COLUMN_NAME"].ToString().Replace("'","''") + "'");
 						if(rd.Length>0)
 						{
 							rd[0]["OBJECT_FieldIsKey"]="FK";

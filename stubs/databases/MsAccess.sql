@@ -1,5 +1,5 @@
 -- Stand-in Access database "Shop" (MsAccess kind): an ordinary SQLite database with real tables,
--- keys, an index and a view, in the Access file's place. The OLE DB stand-in computes Jet's schema
+-- keys, indexes and views, in the Access file's place. The OLE DB stand-in computes Jet's schema
 -- rowsets from it; its own tables MSysStoredQueries and MSysDescriptions hold the stored query and
 -- the descriptions that Jet would keep in its system objects.
 CREATE TABLE Customers (
@@ -17,6 +17,7 @@ CREATE TABLE Orders (
 CREATE INDEX CustomerID ON Orders (CustomerID);
 CREATE UNIQUE INDEX OrderDate ON Orders (OrderDate, CustomerID);
 CREATE VIEW CustomerOrders AS SELECT Customers.Name, Orders.OrderID, Orders.Amount FROM Customers INNER JOIN Orders ON Orders.CustomerID = Customers.CustomerID;
+CREATE VIEW CustomerEmails AS SELECT Customers.Name, Customers.Email FROM Customers;
 INSERT INTO Customers VALUES (1, 'Northwind Traders', 'orders@northwind.example', NULL);
 INSERT INTO Orders VALUES (1, 1, '2026-12-01', 120.50);
 CREATE TABLE MSysStoredQueries (Name TEXT PRIMARY KEY, Definition TEXT NOT NULL);
