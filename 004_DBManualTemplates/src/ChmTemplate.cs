@@ -5,6 +5,7 @@ using DBManual.Base;
 using DBManual.Databases;
 using BaseDatabase = DBManual.Databases.BaseDatabase;
 using System.Diagnostics;
+using System.Web;
 
 namespace DBManual.Templates
 {
@@ -67,126 +68,134 @@ namespace DBManual.Templates
 			// Table of contents: one root entry for the database, with a group per object kind. A
 			// kind whose query returns null, no table or no rows gets no group at all.
 			textfile = new StreamWriter(this.OutputDirectory + "TableofContents.hhc", false);
-			textfile.WriteLine("<!DOCTYPE HTML PUBLIC \"-//IETF//DTD HTML//EN\">");
-			textfile.WriteLine("<HTML><HEAD></HEAD><BODY>");
-			textfile.WriteLine("<OBJECT type=\"text/site properties\">");
-			textfile.WriteLine(" <param name=\"ImageType\" value=\"Folder\">");
-            textfile.WriteLine("</OBJECT>");
-			textfile.WriteLine("<ul>"); 
-			textfile.WriteLine("<LI> <OBJECT type=\"text/sitemap\">");
-			textfile.WriteLine("<param name=\"Name\" value=\"" + currentDatabase.Name + "\">");
-			textfile.WriteLine("<param name=\"Local\" value=\"DBManual.html\">");
-			textfile.WriteLine("</OBJECT>");
-			textfile.WriteLine("<ul>"); 
-
-			#region Tables
-			if(this.ShowTables)
+			try
 			{
-				dsDocumentData=currentDatabase.GetDatabaseObjects("U");
-				if(dsDocumentData != null && dsDocumentData.Tables.Count!=0 && dsDocumentData.Tables[0].Rows.Count!=0)
+				textfile.WriteLine("<!DOCTYPE HTML PUBLIC \"-//IETF//DTD HTML//EN\">");
+				textfile.WriteLine("<HTML><HEAD></HEAD><BODY>");
+				textfile.WriteLine("<OBJECT type=\"text/site properties\">");
+				textfile.WriteLine(" <param name=\"ImageType\" value=\"Folder\">");
+	            textfile.WriteLine("</OBJECT>");
+				textfile.WriteLine("<ul>"); 
+				textfile.WriteLine("<LI> <OBJECT type=\"text/sitemap\">");
+				textfile.WriteLine("<param name=\"Name\" value=\"" + HttpUtility.HtmlAttributeEncode(currentDatabase.Name) + "\">");
+				textfile.WriteLine("<param name=\"Local\" value=\"DBManual.html\">");
+				textfile.WriteLine("</OBJECT>");
+				textfile.WriteLine("<ul>"); 
+
+				#region Tables
+				if(this.ShowTables)
 				{
-					textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
-					textfile.WriteLine("<param name=\"Name\" value=\"Tables\">");
-					textfile.WriteLine("<param name=\"Local\" value=\"DBManual.Tables.html\">");
-					textfile.WriteLine("</OBJECT>");
-					textfile.WriteLine("<ul>"); 
-
-
-					int i;
-					for (i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
+					dsDocumentData=currentDatabase.GetDatabaseObjects("U");
+					if(dsDocumentData != null && dsDocumentData.Tables.Count!=0 && dsDocumentData.Tables[0].Rows.Count!=0)
 					{
 						textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
-						// The name goes into the attribute unescaped, so a double quote in an
-						// object name ends the value early.
-						textfile.WriteLine("<param name=\"Name\" value=\"" + dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString() + "\">");
-						// The link target is DBManual.<kind letter>.<name with spaces
-						// removed>.html, so it must match the page names the MsdnTemplate writes.
-						// Two names that differ only by spaces lead to the same page.
-						textfile.WriteLine("<param name=\"Local\" value=\"DBManual." + "U." + dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "") + ".html\">");
+						textfile.WriteLine("<param name=\"Name\" value=\"Tables\">");
+						textfile.WriteLine("<param name=\"Local\" value=\"DBManual.Tables.html\">");
 						textfile.WriteLine("</OBJECT>");
+						textfile.WriteLine("<ul>"); 
+
+
+						int i;
+						for (i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
+						{
+							textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
+							// The name is encoded for the attribute, so a double quote in an object name
+							// stays inside the value.
+							textfile.WriteLine("<param name=\"Name\" value=\"" + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "\">");
+							// The link target is DBManual.<kind letter>.<name with spaces
+							// removed>.html, so it must match the page names the MsdnTemplate writes.
+							// Two names that differ only by spaces lead to the same page.
+							textfile.WriteLine("<param name=\"Local\" value=\"DBManual." + "U." + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\">");
+							textfile.WriteLine("</OBJECT>");
+						}
+						textfile.WriteLine("</ul>" + Environment.NewLine); 
 					}
-					textfile.WriteLine("</ul>" + Environment.NewLine); 
+					if (dsDocumentData!=null) dsDocumentData.Dispose();
 				}
-				if (dsDocumentData!=null) dsDocumentData.Dispose();
-			}
-			#endregion
+				#endregion
 
-			#region Views
-			// Views and stored procedures follow the same pattern as tables, with the kind letters
-			// V and P.
-			if(this.ShowViews)
-			{
-				dsDocumentData=currentDatabase.GetDatabaseObjects("V");
-				if(dsDocumentData != null && dsDocumentData.Tables.Count != 0 && dsDocumentData.Tables[0].Rows.Count != 0)
+				#region Views
+				// Views and stored procedures follow the same pattern as tables, with the kind letters
+				// V and P.
+				if(this.ShowViews)
 				{
-					textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
-					textfile.WriteLine("<param name=\"Name\" value=\"Views\">");
-					textfile.WriteLine("<param name=\"Local\" value=\"DBManual.Views.html\">");
-					textfile.WriteLine("</OBJECT>");
-					textfile.WriteLine("<ul>"); 
-
-					int i;
-					for (i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
+					dsDocumentData=currentDatabase.GetDatabaseObjects("V");
+					if(dsDocumentData != null && dsDocumentData.Tables.Count != 0 && dsDocumentData.Tables[0].Rows.Count != 0)
 					{
 						textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
-						textfile.WriteLine("<param name=\"Name\" value=\"" + dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString() + "\">");
-						textfile.WriteLine("<param name=\"Local\" value=\"DBManual." + "V." + dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "") + ".html\">");
+						textfile.WriteLine("<param name=\"Name\" value=\"Views\">");
+						textfile.WriteLine("<param name=\"Local\" value=\"DBManual.Views.html\">");
 						textfile.WriteLine("</OBJECT>");
+						textfile.WriteLine("<ul>"); 
+
+						int i;
+						for (i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
+						{
+							textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
+							textfile.WriteLine("<param name=\"Name\" value=\"" + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "\">");
+							textfile.WriteLine("<param name=\"Local\" value=\"DBManual." + "V." + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\">");
+							textfile.WriteLine("</OBJECT>");
+						}
+						textfile.WriteLine("</ul>" + Environment.NewLine); 
 					}
-					textfile.WriteLine("</ul>" + Environment.NewLine); 
+					if (dsDocumentData!=null) dsDocumentData.Dispose();
 				}
-				if (dsDocumentData!=null) dsDocumentData.Dispose();
-			}
-			#endregion
+				#endregion
 
-			#region Stored Procedures
-			// ShowFunctions and ShowPackages are copied to the page generator, but they add
-			// nothing to this table of contents.
-			if(this.ShowStoredProcedures)
-			{
-				dsDocumentData=currentDatabase.GetDatabaseObjects("P");
-				if(dsDocumentData != null && dsDocumentData.Tables.Count != 0 && dsDocumentData.Tables[0].Rows.Count != 0)
+				#region Stored Procedures
+				// ShowFunctions and ShowPackages are copied to the page generator, but they add
+				// nothing to this table of contents.
+				if(this.ShowStoredProcedures)
 				{
-					textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
-					textfile.WriteLine("<param name=\"Name\" value=\"Stored Procedures\">");
-					textfile.WriteLine("<param name=\"Local\" value=\"DBManual.StoredProcedures.html\">");
-					textfile.WriteLine("</OBJECT>");
-					textfile.WriteLine("<ul>"); 
-
-					int i;
-					for (i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
+					dsDocumentData=currentDatabase.GetDatabaseObjects("P");
+					if(dsDocumentData != null && dsDocumentData.Tables.Count != 0 && dsDocumentData.Tables[0].Rows.Count != 0)
 					{
 						textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
-						textfile.WriteLine("<param name=\"Name\" value=\"" + dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString() + "\">");
-						textfile.WriteLine("<param name=\"Local\" value=\"DBManual." + "P." + dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "") + ".html\">");
+						textfile.WriteLine("<param name=\"Name\" value=\"Stored Procedures\">");
+						textfile.WriteLine("<param name=\"Local\" value=\"DBManual.StoredProcedures.html\">");
 						textfile.WriteLine("</OBJECT>");
-					}
-					textfile.WriteLine("</ul>" + Environment.NewLine); 
-				}
-				if (dsDocumentData!=null) dsDocumentData.Dispose();
-			}
-			#endregion
+						textfile.WriteLine("<ul>"); 
 
-			// This closes the list opened under the root entry. The root list opened before it is
-			// left open.
-			textfile.Write("</ul>");
-			textfile.Write("</body></html>");
-			textfile.Close();
+						int i;
+						for (i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
+						{
+							textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
+							textfile.WriteLine("<param name=\"Name\" value=\"" + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "\">");
+							textfile.WriteLine("<param name=\"Local\" value=\"DBManual." + "P." + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\">");
+							textfile.WriteLine("</OBJECT>");
+						}
+						textfile.WriteLine("</ul>" + Environment.NewLine); 
+					}
+					if (dsDocumentData!=null) dsDocumentData.Dispose();
+				}
+				#endregion
+
+				// This closes the list opened under the root entry, then the root list.
+				textfile.Write("</ul>");
+				textfile.Write("</ul>");
+				textfile.Write("</body></html>");
+			}
+			finally
+			{
+				textfile.Close();
+			}
 			#endregion
 			
 			#region Compile
 			// ChmPath must point to the help compiler executable. The project file name is quoted
 			// so database names containing spaces still work.
-			Process compiler = new Process();
-			compiler.StartInfo.WorkingDirectory = this.OutputDirectory;
-			compiler.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-			compiler.StartInfo.FileName = this.ChmPath;
-			compiler.StartInfo.Arguments = "\"" + currentDatabase.Name + ".hhp\"";
-			compiler.StartInfo.CreateNoWindow = true;
-			compiler.Start();
-			// Blocks until the compiler exits, so the help file is complete when Create returns.
-			// The exit code is not checked.
-			compiler.WaitForExit();
+			using (Process compiler = new Process())
+			{
+				compiler.StartInfo.WorkingDirectory = this.OutputDirectory;
+				compiler.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+				compiler.StartInfo.FileName = this.ChmPath;
+				compiler.StartInfo.Arguments = "\"" + currentDatabase.Name + ".hhp\"";
+				compiler.StartInfo.CreateNoWindow = true;
+				compiler.Start();
+				// Blocks until the compiler exits, so the help file is complete when Create
+				// returns. The exit code is not checked.
+				compiler.WaitForExit();
+			}
 			#endregion
 		}
 

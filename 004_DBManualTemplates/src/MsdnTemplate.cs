@@ -307,9 +307,11 @@ namespace DBManual.Templates
 
 				sw.WriteLine(" </body></html>");
 			}
-			catch (Exception Ex)
+			catch (Exception)
 			{
-				string Error = Ex.Message;
+				// The error goes on to the caller, so a build that stops midway is not reported as
+				// done; the finally block still closes the file.
+				throw;
 			}
 			finally
 			{
@@ -328,77 +330,83 @@ namespace DBManual.Templates
 		private void CreateBaseHtmlPage(BaseDatabase currentDatabase)
 		{
 			StreamWriter sw = new StreamWriter(this.OutputDirectory + "DBManual.html",false);
-			sw.WriteLine(this.GetHeaderBar("General overview"));
-
-			sw.WriteLine("<div id=\"nstext\">");
-			sw.WriteLine("<h4 class=\"dtH4\">Overview</h4>");
-			sw.WriteLine("<div class=\"tablediv\">");
-			sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-
-			if (this.ShowTables)
+			try
 			{
-				sw.WriteLine("<tr VALIGN=\"top\">");
-				sw.WriteLine("<td width=\"50%\">");
-				sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-				sw.WriteLine("<a target=\"_self\" href=\"DBManual.Tables.html\">Tables</a>");
-				sw.WriteLine("</td>");
-				// Each count comes straight from the database. In evaluation mode it can be larger
-				// than the number of objects listed.
-				sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.U) + "</td>");
-				this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.U, "Tables", "Tables");
-			}
-			if (this.ShowViews)
-			{
-				sw.WriteLine("<tr VALIGN=\"top\">");
-				sw.WriteLine("<td width=\"50%\">");
-				sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-				sw.WriteLine("<a target=\"_self\" href=\"DBManual.Views.html\">Views</a>");
-				sw.WriteLine("</td>");
-				sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.V) + "</td>");
-				this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.V, "Views", "Views");
+				sw.WriteLine(this.GetHeaderBar("General overview"));
 
-			}
-			if (this.ShowStoredProcedures)
-			{
-				sw.WriteLine("<tr VALIGN=\"top\">");
-				sw.WriteLine("<td width=\"50%\">");
-				sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-				sw.WriteLine("<a target=\"_self\" href=\"DBManual.StoredProcedures.html\">Stored Procedures</a>");
-				sw.WriteLine("</td>");
-				sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.P) + "</td>");
-				this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.P, "Stored procedures", "StoredProcedures");
-			}
-			if (this.ShowFunctions)
-			{
-				sw.WriteLine("<tr VALIGN=\"top\">");
-				sw.WriteLine("<td width=\"50%\">");
-				sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-				sw.WriteLine("<a target=\"_self\" href=\"DBManual.Functions.html\">Functions</a>");
-				sw.WriteLine("</td>");
-				sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.TF) + "</td>");
-				this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.TF, "Functions", "Functions");
-			}
-			if (this.ShowPackages && currentDatabase.HasPackages)
-			{
-				sw.WriteLine("<tr VALIGN=\"top\">");
-				sw.WriteLine("<td width=\"50%\">");
-				sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-				sw.WriteLine("<a target=\"_self\" href=\"DBManual.Packages.html\">Packages</a>");
-				sw.WriteLine("</td>");
-				sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.PA) + "</td>");
-				// Package objects go through the same group index as other types. Their links use
-				// type PA.
-				this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.PA, "Packages", "Packages");
+				sw.WriteLine("<div id=\"nstext\">");
+				sw.WriteLine("<h4 class=\"dtH4\">Overview</h4>");
+				sw.WriteLine("<div class=\"tablediv\">");
+				sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
 
+				if (this.ShowTables)
+				{
+					sw.WriteLine("<tr VALIGN=\"top\">");
+					sw.WriteLine("<td width=\"50%\">");
+					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Tables.html\">Tables</a>");
+					sw.WriteLine("</td>");
+					// Each count comes straight from the database. In evaluation mode it can be larger
+					// than the number of objects listed.
+					sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.U) + "</td>");
+					this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.U, "Tables", "Tables");
+				}
+				if (this.ShowViews)
+				{
+					sw.WriteLine("<tr VALIGN=\"top\">");
+					sw.WriteLine("<td width=\"50%\">");
+					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Views.html\">Views</a>");
+					sw.WriteLine("</td>");
+					sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.V) + "</td>");
+					this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.V, "Views", "Views");
+
+				}
+				if (this.ShowStoredProcedures)
+				{
+					sw.WriteLine("<tr VALIGN=\"top\">");
+					sw.WriteLine("<td width=\"50%\">");
+					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<a target=\"_self\" href=\"DBManual.StoredProcedures.html\">Stored Procedures</a>");
+					sw.WriteLine("</td>");
+					sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.P) + "</td>");
+					this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.P, "Stored procedures", "StoredProcedures");
+				}
+				if (this.ShowFunctions)
+				{
+					sw.WriteLine("<tr VALIGN=\"top\">");
+					sw.WriteLine("<td width=\"50%\">");
+					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Functions.html\">Functions</a>");
+					sw.WriteLine("</td>");
+					sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.TF) + "</td>");
+					this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.TF, "Functions", "Functions");
+				}
+				if (this.ShowPackages && currentDatabase.HasPackages)
+				{
+					sw.WriteLine("<tr VALIGN=\"top\">");
+					sw.WriteLine("<td width=\"50%\">");
+					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Packages.html\">Packages</a>");
+					sw.WriteLine("</td>");
+					sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.PA) + "</td>");
+					// Package objects go through the same group index as other types. Their links use
+					// type PA.
+					this.CreateGroupIndexHtmlPage(currentDatabase, DBManual.Constants.DBObjectsType.PA, "Packages", "Packages");
+
+				}
+				sw.WriteLine("</table>");
+				sw.WriteLine("</div>");
+
+				sw.WriteLine("<br><br>");
+				sw.WriteLine(this.GetFooterBar());
+
+				sw.WriteLine("</body></html>");
 			}
-			sw.WriteLine("</table>");
-			sw.WriteLine("</div>");
-
-			sw.WriteLine("<br><br>");
-			sw.WriteLine(this.GetFooterBar());
-
-			sw.WriteLine("</body></html>");
-			sw.Close();
+			finally
+			{
+				sw.Close();
+			}
 
 		}
 
@@ -414,43 +422,49 @@ namespace DBManual.Templates
 			// Page names go through URL encoding. The fixed names passed in contain only letters,
 			// so they stay as they are.
 			StreamWriter sw = new StreamWriter(OutputDirectory + "DBManual." + HttpUtility.UrlEncode(pageName) + ".html", false);
-			sw.WriteLine(GetHeaderBar("Overview " + title));
-
-			System.Data.DataSet ds = currentDatabase.GetDatabaseObjects(type);
-			if (ds != null)
+			try
 			{
-				if (ds.Tables.Count != 0)
-				{
-					if (ds.Tables[0].Rows.Count != 0)
-					{
-						int obj_no = this.isEvaluationVersion && ds.Tables[0].Rows.Count > 10 ? System.Convert.ToInt32(ds.Tables[0].Rows.Count / 2) : ds.Tables[0].Rows.Count;
+				sw.WriteLine(GetHeaderBar("Overview " + title));
 
-						sw.WriteLine("<div id=\"nstext\">");
-						sw.WriteLine("<div class=\"tablediv\">");
-						sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-						for (int i = 0; i < obj_no; i++)
+				System.Data.DataSet ds = currentDatabase.GetDatabaseObjects(type);
+				if (ds != null)
+				{
+					if (ds.Tables.Count != 0)
+					{
+						if (ds.Tables[0].Rows.Count != 0)
 						{
-							sw.WriteLine("<tr><td width=\"50%\">");
-							sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-							// Spaces are removed from the link target so it matches the detail
-							// file name.
-							sw.WriteLine("<a target=\"_self\" href=\"DBManual." + type + "." + HttpUtility.UrlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\" target=\"main\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "</a>");
-							sw.WriteLine("</td>");
-							sw.WriteLine("<td></td></tr>");
+							int obj_no = this.isEvaluationVersion && ds.Tables[0].Rows.Count > 10 ? System.Convert.ToInt32(ds.Tables[0].Rows.Count / 2) : ds.Tables[0].Rows.Count;
+
+							sw.WriteLine("<div id=\"nstext\">");
+							sw.WriteLine("<div class=\"tablediv\">");
+							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
+							for (int i = 0; i < obj_no; i++)
+							{
+								sw.WriteLine("<tr><td width=\"50%\">");
+								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+								// Spaces are removed from the link target so it matches the detail
+								// file name.
+								sw.WriteLine("<a target=\"_self\" href=\"DBManual." + type + "." + HttpUtility.UrlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\" target=\"main\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "</a>");
+								sw.WriteLine("</td>");
+								sw.WriteLine("<td></td></tr>");
+							}
+							sw.WriteLine("</div></table></div>");
 						}
-						sw.WriteLine("</div></table></div>");
 					}
 				}
-			}
-			if (ds != null)
-			{
-				ds.Dispose();
-			}
-			sw.WriteLine("<br><br>");
-			sw.WriteLine(GetFooterBar());
+				if (ds != null)
+				{
+					ds.Dispose();
+				}
+				sw.WriteLine("<br><br>");
+				sw.WriteLine(GetFooterBar());
 
-			sw.WriteLine("</body></html>");
-			sw.Close();
+				sw.WriteLine("</body></html>");
+			}
+			finally
+			{
+				sw.Close();
+			}
 
 		}
 
@@ -460,57 +474,62 @@ namespace DBManual.Templates
 			// which URL-encodes the same value, so a name with characters that change under
 			// encoding would not match.
 			System.IO.StreamWriter sw = new StreamWriter(this.OutputDirectory + "DBManual." + type + "." + pageName + ".html", false);
-
-			sw.WriteLine(this.GetHeaderBar("Overview " + title));
-
-			System.Data.DataSet ds = currentDatabase.GetPackagesObjects(pageName);
-
-			if (ds != null)
+			try
 			{
-				if (ds.Tables.Count != 0)
-				{
-					if (ds.Tables[0].Rows.Count != 0)
-					{
-						// In evaluation mode the loop runs a fixed 10 times. The row-count check
-						// below stops it early for shorter lists. Otherwise every row is listed.
-						int objects_no = this.isEvaluationVersion ? 10 : ds.Tables[0].Rows.Count;
+				sw.WriteLine(this.GetHeaderBar("Overview " + title));
 
-						sw.WriteLine("<div id=\"nstext\">");
-						sw.WriteLine("<div class=\"tablediv\">");
-						sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-						int iMethodetje = 0;
-						for (int i = 0; i < objects_no; i++)
+				System.Data.DataSet ds = currentDatabase.GetPackagesObjects(pageName);
+
+				if (ds != null)
+				{
+					if (ds.Tables.Count != 0)
+					{
+						if (ds.Tables[0].Rows.Count != 0)
 						{
-							if (ds.Tables[0].Rows.Count > i)
+							// In evaluation mode the loop runs a fixed 10 times. The row-count check
+							// below stops it early for shorter lists. Otherwise every row is listed.
+							int objects_no = this.isEvaluationVersion ? 10 : ds.Tables[0].Rows.Count;
+
+							sw.WriteLine("<div id=\"nstext\">");
+							sw.WriteLine("<div class=\"tablediv\">");
+							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
+							int iMethodetje = 0;
+							for (int i = 0; i < objects_no; i++)
 							{
-								sw.WriteLine("<tr><td>");
-								sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
-								// The '(' cut repeats the rule in AddObjectsPackagesNodesNoLink so
-								// these links reach the same member pages.
-								iMethodetje = ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().IndexOf('(');
-								if (iMethodetje < 0)
+								if (ds.Tables[0].Rows.Count > i)
 								{
-									iMethodetje = ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Length;
+									sw.WriteLine("<tr><td>");
+									sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
+									// The '(' cut repeats the rule in AddObjectsPackagesNodesNoLink so
+									// these links reach the same member pages.
+									iMethodetje = ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().IndexOf('(');
+									if (iMethodetje < 0)
+									{
+										iMethodetje = ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Length;
+									}
+	                                // The package part of the link comes from title, which callers set
+	                                // to the package name.
+	                                sw.WriteLine("<a target=\"_self\" href=\"DBManual." + type + "." + HttpUtility.UrlEncode(title.Replace(" ", "")) + "." + HttpUtility.UrlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Substring(0, iMethodetje).Replace(" ", "")) + ".html\" target=\"main\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "</a>");
+									sw.WriteLine("</td></tr>");
 								}
-                                // The package part of the link comes from title, which callers set
-                                // to the package name.
-                                sw.WriteLine("<a target=\"_self\" href=\"DBManual." + type + "." + HttpUtility.UrlEncode(title.Replace(" ", "")) + "." + HttpUtility.UrlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Substring(0, iMethodetje).Replace(" ", "")) + ".html\" target=\"main\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "</a>");
-								sw.WriteLine("</td></tr>");
 							}
+							sw.WriteLine("</div></table></div>");
 						}
-						sw.WriteLine("</div></table></div>");
 					}
 				}
-			}
-			if (ds != null)
-			{
-				ds.Dispose();
-			}
-			sw.WriteLine("<br><br>");
-			sw.WriteLine(GetFooterBar());
+				if (ds != null)
+				{
+					ds.Dispose();
+				}
+				sw.WriteLine("<br><br>");
+				sw.WriteLine(GetFooterBar());
 
-			sw.WriteLine("</body></html>");
-			sw.Close();
+				sw.WriteLine("</body></html>");
+			}
+			finally
+			{
+				sw.Close();
+			}
 
 		}
 
@@ -587,56 +606,61 @@ namespace DBManual.Templates
 			// The trigger file name is the trigger name with its spaces removed.
 			this.SetStatus("Creating DBManual.TR." + objectName.Replace(" ", "") + ".html");
 			System.IO.StreamWriter sw = new StreamWriter(this.OutputDirectory + "DBManual.TR." + objectName.Replace(" ", "") + ".html", false);
-
-			sw.WriteLine(this.GetHeaderBar(objectName));
-
-			sw.WriteLine("<div id=\"nstext\">");
-			sw.WriteLine("<h4 class=\"dtH4\">Table</h4>");
-			sw.WriteLine("<div class=\"tablediv\">");
-			sw.WriteLine(HttpUtility.HtmlEncode(TableName));
-			sw.WriteLine("</div></div>");
-
-			sw.WriteLine("<div id=\"nstext\">");
-			sw.WriteLine("<h4 class=\"dtH4\">Overview</h4>");
-			sw.WriteLine("<div class=\"tablediv\">");
-			sw.WriteLine(HttpUtility.HtmlEncode(currentDatabase.GetDescription(objectName)));
-			sw.WriteLine("</div></div>");
-			DataSet ds = currentDatabase.GetTrigger(objectName);
-			if (ds != null)
+			try
 			{
-				if (ds.Tables.Count != 0)
+				sw.WriteLine(this.GetHeaderBar(objectName));
+
+				sw.WriteLine("<div id=\"nstext\">");
+				sw.WriteLine("<h4 class=\"dtH4\">Table</h4>");
+				sw.WriteLine("<div class=\"tablediv\">");
+				sw.WriteLine(HttpUtility.HtmlEncode(TableName));
+				sw.WriteLine("</div></div>");
+
+				sw.WriteLine("<div id=\"nstext\">");
+				sw.WriteLine("<h4 class=\"dtH4\">Overview</h4>");
+				sw.WriteLine("<div class=\"tablediv\">");
+				sw.WriteLine(HttpUtility.HtmlEncode(currentDatabase.GetDescription(objectName)));
+				sw.WriteLine("</div></div>");
+				DataSet ds = currentDatabase.GetTrigger(objectName);
+				if (ds != null)
 				{
-					// Source is shown only when exactly one row comes back. Zero rows or several
-					// rows leave out the Syntax section.
-					if (ds.Tables[0].Rows.Count == 1)
+					if (ds.Tables.Count != 0)
 					{
-						sw.WriteLine("<div id=\"nstext\">");
-						sw.WriteLine("<h4 class=\"dtH4\">Syntax</h4>");
-						sw.WriteLine("<div class=\"syntax\">");
-						// The body is HTML-encoded before line breaks become <br>, so the inserted
-						// tags are not escaped.
-						sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["TriggerBody"].ToString()).Replace(System.Environment.NewLine, "<br>").Replace(" ", "&nbsp;"));
-						sw.WriteLine("</div></div>");
+						// Source is shown only when exactly one row comes back. Zero rows or several
+						// rows leave out the Syntax section.
+						if (ds.Tables[0].Rows.Count == 1)
+						{
+							sw.WriteLine("<div id=\"nstext\">");
+							sw.WriteLine("<h4 class=\"dtH4\">Syntax</h4>");
+							sw.WriteLine("<div class=\"syntax\">");
+							// The body is HTML-encoded before line breaks become <br>, so the inserted
+							// tags are not escaped.
+							sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[0]["TriggerBody"].ToString()).Replace(System.Environment.NewLine, "<br>").Replace(" ", "&nbsp;"));
+							sw.WriteLine("</div></div>");
+						}
 					}
 				}
+				sw.WriteLine("</div>");
+				if(ds != null )
+					ds.Dispose();
+
+				sw.WriteLine("<div id=\"nstext\">");
+				sw.WriteLine("<h4 class=\"dtH4\">See also</h4>");
+				sw.WriteLine("<div class=\"tablediv\">");
+				// The back link targets the table's detail page, named the same way
+				// CreateDetailHtmlPage names it.
+				sw.WriteLine("<a target=\"_self\" href=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(TableName.Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(TableName) + "</a>");
+				sw.WriteLine("</div>");
+				sw.WriteLine("</p></div>");
+
+				sw.WriteLine("<br><br>");
+				sw.WriteLine(this.GetFooterBar());
+				sw.WriteLine("</body></html>");
 			}
-			sw.WriteLine("</div>");
-			if(ds != null )
-				ds.Dispose();
-
-			sw.WriteLine("<div id=\"nstext\">");
-			sw.WriteLine("<h4 class=\"dtH4\">See also</h4>");
-			sw.WriteLine("<div class=\"tablediv\">");
-			// The back link targets the table's detail page, named the same way
-			// CreateDetailHtmlPage names it.
-			sw.WriteLine("<a target=\"_self\" href=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(TableName.Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(TableName) + "</a>");
-			sw.WriteLine("</div>");
-			sw.WriteLine("</p></div>");
-
-			sw.WriteLine("<br><br>");
-			sw.WriteLine(this.GetFooterBar());
-			sw.WriteLine("</body></html>");
-			sw.Close();
+			finally
+			{
+				sw.Close();
+			}
 
 		}
 
@@ -644,386 +668,391 @@ namespace DBManual.Templates
 		{
 			this.SetStatus("Creating DBManual." + type + "." + objectName.Replace(" ", "") + ".html");
 			System.IO.StreamWriter sw = new StreamWriter(this.OutputDirectory + "DBManual." + type + "." + objectName.Replace(" ", "") + ".html", false);
-
-			// SeeAlso is reset for each page, so entries gathered for an earlier object are not
-			// carried into this one.
-			currentDatabase.SeeAlso = new System.Collections.ArrayList();
-
-			sw.WriteLine(this.GetHeaderBar(objectName));
-
-			sw.WriteLine("<div id=\"nstext\">");
-			sw.WriteLine("<h4 class=\"dtH4\">Overview</h4>");
-			sw.WriteLine("<div class=\"tablediv\">");
-			sw.WriteLine(HttpUtility.HtmlEncode(currentDatabase.GetDescription(objectName)));
-			sw.WriteLine("</div>");
-
-			// Fields are requested with the page type, so one routine serves tables, views and
-			// procedures.
-			System.Data.DataSet ds = currentDatabase.GetFields(objectName, type);
-			if (ds != null)
+			try
 			{
-				if (ds.Tables.Count != 0)
-				{
-					if (ds.Tables[0].Rows.Count != 0)
-					{
-						sw.WriteLine("<h4 class=\"dtH4\">Fields</h4>");
-						sw.WriteLine("<div class=\"tablediv\">");
-						sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-						sw.WriteLine("<tr VALIGN=\"top\">");
-						sw.WriteLine("<td><b>Field</b></td>");
-						sw.WriteLine("<td><b>Key</b></td>");
-						sw.WriteLine("<td><b>Type</b></td>");
-						sw.WriteLine("<td><b>Lenght</b></td>");
-						sw.WriteLine("<td><b>Nulls</b></td>");
-						sw.WriteLine("<td><b>Description</b></td>");
-						sw.WriteLine("</tr>");
-						for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
-						{
-							sw.WriteLine("<tr VALIGN=\"top\">");
-							sw.WriteLine("<td width=\"30%\">");
-							sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-							sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_DETAIL_ColumnName"].ToString()));
-							sw.WriteLine("</td>");
-							sw.WriteLine("<td align=\"center\" width=\"5%\">");
-							// A key value of "1" shows the key icon and "0" shows nothing. Any
-							// other text is printed as it is.
-							if (ds.Tables[0].Rows[i]["OBJECT_FieldIsKey"].ToString().Trim() == "1")
-							{
-								sw.WriteLine("<img src=\"" + "key.gif\" />");
-							}
-							else if (ds.Tables[0].Rows[i]["OBJECT_FieldIsKey"].ToString().Trim() != "0")
-							{
-								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_FieldIsKey"].ToString()));
-							}
-							sw.WriteLine("</td>");
-							sw.WriteLine("<td align=\"left\" width=\"15%\">");
-							sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_FieldType"].ToString()));
-							sw.WriteLine("</td>");
-							sw.WriteLine("<td align=\"right\" width=\"10%\">");
-							sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_FieldLenght"].ToString()));
-							sw.WriteLine("</td>");
-							sw.WriteLine("<td align=\"center\">");
-							// A missing nullable column (a SqlServer2005 routine's parameters) or
-							// an empty value is skipped before Convert.ToInt32, which would throw
-							// on an empty string. Only exactly 1 shows the check mark.
-							if (ds.Tables[0].Columns.Contains("nullable") && ds.Tables[0].Rows[i]["nullable"] != null)
-							{
-								if (ds.Tables[0].Rows[i]["nullable"].ToString().Length != 0)
-								{
-									if (System.Convert.ToInt32(ds.Tables[0].Rows[i]["nullable"]) == 1)
-									{
-										sw.WriteLine("<img src=\"" + "checked.gif\" align=\"Middle\">");
-									}
-								}
-							}
-							sw.WriteLine("</td>");
-							// The description column is optional in the result. If it is missing,
-							// the cell stays empty. It is written as HTML: the database classes add
-							// the master table's link to a foreign key's description.
-							sw.WriteLine("<td align=\"left\" width=\"40%\">" + (ds.Tables[0].Columns.Contains("OBJECT_FieldDescription") ? ds.Tables[0].Rows[i]["OBJECT_FieldDescription"].ToString() : "") + "</td>");
-							sw.WriteLine("</tr>");
-						}
-						sw.WriteLine("</table>");
-						sw.WriteLine("</div>");
-					}
-				}
-			}
-			sw.WriteLine("</div>");
-			if (ds != null)
-				ds.Dispose();
+				// SeeAlso is reset for each page, so entries gathered for an earlier object are not
+				// carried into this one.
+				currentDatabase.SeeAlso = new System.Collections.ArrayList();
 
-			// Relationships, indexes and triggers each write a section only when rows come back.
-			// Otherwise nothing appears.
-			ds = currentDatabase.GetRelationships(objectName);
-			if (ds != null)
-			{
-				if (ds.Tables.Count != 0)
-				{
-					if (ds.Tables[0].Rows.Count != 0)
-					{
+				sw.WriteLine(this.GetHeaderBar(objectName));
 
-						sw.WriteLine("<div id=\"nstext\">");
-						sw.WriteLine("<h4 class=\"dtH4\">Relationships</h4>");
-						sw.WriteLine("<div class=\"tablediv\">");
-						sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-						sw.WriteLine("<tr VALIGN=\"top\">");
-						sw.WriteLine("<td><b>Table</b></td>");
-						sw.WriteLine("<td><b>Master column</b></td>");
-						sw.WriteLine("<td><b>Detail column</b></td>");
-						sw.WriteLine("</tr>");
-						for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
-						{
-							sw.WriteLine("<tr VALIGN=\"top\">");
-							sw.WriteLine("<td width=\"30%\">");
-							sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-							// Relationship targets always link to table pages (type U).
-							sw.WriteLine("<a target=\"_self\" href=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(ds.Tables[0].Rows[i]["LinkTable"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["LinkTable"].ToString()) + "</a>");
-							sw.WriteLine("</td>");
-							sw.WriteLine("<td align=\"center\" width=\"5%\">");
-							sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["MasterColumn"].ToString()) + "</a>");
-							sw.WriteLine("</td>");
-							sw.WriteLine("<td align=\"center\" width=\"5%\">");
-							sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["DetailColumn"].ToString()) + "</a>");
-							sw.WriteLine("</td>");
-						}
-						sw.WriteLine("</table>");
-						sw.WriteLine("</div></div></div>");
-						ds.Dispose();
-					}
-				}
-			}
-
-
-			ds = currentDatabase.GetIndexes(objectName);
-			if (ds != null)
-			{
-				if (ds.Tables.Count != 0)
-				{
-					if (ds.Tables[0].Rows.Count != 0)
-					{
-
-						sw.WriteLine("<div id=\"nstext\">");
-						sw.WriteLine("<h4 class=\"dtH4\">Indexes</h4>");
-						sw.WriteLine("<div class=\"tablediv\">");
-						sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-						for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
-						{
-							sw.WriteLine("<tr VALIGN=\"top\">");
-							sw.WriteLine("<td width=\"30%\">");
-							sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-							sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["IndexName"].ToString()) + "</a>");
-							sw.WriteLine("</td>");
-							sw.WriteLine("<td align=\"center\" width=\"5%\">");
-							sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["isUnique"].ToString()) + "</a>");
-							sw.WriteLine("</td>");
-						}
-						sw.WriteLine("</table>");
-						sw.WriteLine("</div></div></div>");
-						ds.Dispose();
-					}
-				}
-			}
-
-			ds = currentDatabase.GetTriggers(objectName);
-			if (ds != null)
-			{
-				if (ds.Tables.Count != 0)
-				{
-					if (ds.Tables[0].Rows.Count != 0)
-					{
-
-						sw.WriteLine("<div id=\"nstext\">");
-						sw.WriteLine("<h4 class=\"dtH4\">Triggers</h4>");
-						sw.WriteLine("<div class=\"tablediv\">");
-						sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-						for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
-						{
-							sw.WriteLine("<tr VALIGN=\"top\">");
-							sw.WriteLine("<td width=\"30%\">");
-							sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
-							sw.WriteLine("<a target=\"_self\" href=\"DBManual.TR." + HttpUtility.HtmlAttributeEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString()) + "</a>");
-							sw.WriteLine("</td>");
-							// A detail page is generated for each listed trigger while its row is
-							// written. The current object is passed as the trigger's table.
-							this.CreateDetailTriggerHTML(currentDatabase, objectName, ds.Tables[0].Rows[i]["TriggerName"].ToString());
-						}
-						sw.WriteLine("</table>");
-						sw.WriteLine("</div></div></div>");
-						ds.Dispose();
-					}
-				}
-			}
-
-
-			// The comment must not be null, because its Length is read.
-			string comment = currentDatabase.GetComment(objectName, type);
-			if (comment.Length != 0)
-			{
 				sw.WriteLine("<div id=\"nstext\">");
-				sw.WriteLine("<h4 class=\"dtH4\">Syntax</h4>");
-				sw.WriteLine("<div class=\"syntax\">");
-				// Tabs become spaces before encoding. Newlines become <br> after encoding, so the
-				// tags survive.
-				sw.WriteLine(HttpUtility.HtmlEncode(comment.Replace("\t", " ").Replace("&nbsp;", " ")).Replace(System.Environment.NewLine, "<br>"));
-				sw.WriteLine("</div></div>");
+				sw.WriteLine("<h4 class=\"dtH4\">Overview</h4>");
+				sw.WriteLine("<div class=\"tablediv\">");
+				sw.WriteLine(HttpUtility.HtmlEncode(currentDatabase.GetDescription(objectName)));
+				sw.WriteLine("</div>");
 
-			}
-
-			// One result feeds both directions. Rows are told apart by filtering on the dependsOn
-			// and depends columns.
-			ds = currentDatabase.GetDependsOnObject(objectName);
-			if (ds != null)
-			{
-				if (ds.Tables.Count != 0)
+				// Fields are requested with the page type, so one routine serves tables, views and
+				// procedures.
+				System.Data.DataSet ds = currentDatabase.GetFields(objectName, type);
+				if (ds != null)
 				{
-					if (ds.Tables[0].Rows.Count != 0)
+					if (ds.Tables.Count != 0)
 					{
-
-						// Single quotes are doubled so a name containing a quote stays a valid
-						// filter literal. Rows that name the object itself are excluded.
-						DataRow[] rows = ds.Tables[0].Select(" not dependsOn = '" + objectName.Replace("'", "''") + "'");
-						if ((rows != null) && (rows.Length != 0))
+						if (ds.Tables[0].Rows.Count != 0)
 						{
-							sw.WriteLine("<div id=\"nstext\">");
-							sw.WriteLine("<h4 class=\"dtH4\">Objects that depends on " + HttpUtility.HtmlEncode(objectName) + "</h4>");
+							sw.WriteLine("<h4 class=\"dtH4\">Fields</h4>");
 							sw.WriteLine("<div class=\"tablediv\">");
 							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-							string objectTypePage = "";
-							bool show_type = false;
-							for (int i = 0; i < rows.Length; i++)
+							sw.WriteLine("<tr VALIGN=\"top\">");
+							sw.WriteLine("<td><b>Field</b></td>");
+							sw.WriteLine("<td><b>Key</b></td>");
+							sw.WriteLine("<td><b>Type</b></td>");
+							sw.WriteLine("<td><b>Lenght</b></td>");
+							sw.WriteLine("<td><b>Nulls</b></td>");
+							sw.WriteLine("<td><b>Description</b></td>");
+							sw.WriteLine("</tr>");
+							for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
 							{
-								objectTypePage = "";
-								show_type = false;
-								// The codes are matched with surrounding spaces trimmed.
-								// Spelled-out type names are also accepted for procedures, views,
-								// functions, triggers and packages. An unmatched type leaves
-								// show_type false, and the row is skipped.
-								if (rows[i]["ObjectType"].ToString().Trim().Equals("U"))
+								sw.WriteLine("<tr VALIGN=\"top\">");
+								sw.WriteLine("<td width=\"30%\">");
+								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_DETAIL_ColumnName"].ToString()));
+								sw.WriteLine("</td>");
+								sw.WriteLine("<td align=\"center\" width=\"5%\">");
+								// A key value of "1" shows the key icon and "0" shows nothing. Any
+								// other text is printed as it is.
+								if (ds.Tables[0].Rows[i]["OBJECT_FieldIsKey"].ToString().Trim() == "1")
 								{
-									objectTypePage = DBManual.Constants.DBObjectsType.U;
-									show_type = this.ShowTables;
+									sw.WriteLine("<img src=\"" + "key.gif\" />");
 								}
-								else if (rows[i]["ObjectType"].ToString().Trim().Equals("P") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("PROCEDURE"))
+								else if (ds.Tables[0].Rows[i]["OBJECT_FieldIsKey"].ToString().Trim() != "0")
 								{
-									objectTypePage = DBManual.Constants.DBObjectsType.P;
-									show_type = this.ShowStoredProcedures;
+									sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_FieldIsKey"].ToString()));
 								}
-								else if (rows[i]["ObjectType"].ToString().Trim().Equals("V") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("VIEW"))
+								sw.WriteLine("</td>");
+								sw.WriteLine("<td align=\"left\" width=\"15%\">");
+								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_FieldType"].ToString()));
+								sw.WriteLine("</td>");
+								sw.WriteLine("<td align=\"right\" width=\"10%\">");
+								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_FieldLenght"].ToString()));
+								sw.WriteLine("</td>");
+								sw.WriteLine("<td align=\"center\">");
+								// A missing nullable column (a SqlServer2005 routine's parameters) or
+								// an empty value is skipped before Convert.ToInt32, which would throw
+								// on an empty string. Only exactly 1 shows the check mark.
+								if (ds.Tables[0].Columns.Contains("nullable") && ds.Tables[0].Rows[i]["nullable"] != null)
 								{
-									objectTypePage = DBManual.Constants.DBObjectsType.V;
-									show_type = this.ShowViews;
-								}
-								else if (rows[i]["ObjectType"].ToString().Trim().Equals("TF") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("FUNCTION"))
-								{
-									objectTypePage = DBManual.Constants.DBObjectsType.TF;
-									show_type = this.ShowFunctions;
-								}
-								else if (rows[i]["ObjectType"].ToString().Trim().Equals("TR") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("TRIGGER"))
-								{
-									objectTypePage = DBManual.Constants.DBObjectsType.TR;
-									// Trigger rows are always shown. No setting hides them.
-									show_type = true;
-								}
-								else if (rows[i]["ObjectType"].ToString().Trim().Equals("PACKAGE"))
-								{
-									objectTypePage = DBManual.Constants.DBObjectsType.PA;
-									show_type = this.ShowPackages;
-								}
-								if (show_type)
-								{
-									sw.WriteLine("<tr VALIGN=\"top\">");
-									sw.WriteLine("<td width=\"30%\">");
-									sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
-									//Table may have other owners not in DBManual.
-									//This is done to prevent hard links to other databases
-									if ((rows[i]["owner"].ToString().Length == 0) || (rows[i]["owner"].ToString().ToUpper().Equals(currentDatabase.InitialCatalog.ToUpper())))
+									if (ds.Tables[0].Rows[i]["nullable"].ToString().Length != 0)
 									{
-										sw.WriteLine("<a target=\"_self\" href=\"DBManual." + objectTypePage + "." + HttpUtility.HtmlAttributeEncode(rows[i]["dependsOn"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(rows[i]["dependsOn"].ToString()) + "</a>");
+										if (System.Convert.ToInt32(ds.Tables[0].Rows[i]["nullable"]) == 1)
+										{
+											sw.WriteLine("<img src=\"" + "checked.gif\" align=\"Middle\">");
+										}
 									}
-									else
-									{
-										sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["dependsOn"].ToString()));
-									}
-									sw.WriteLine("</td>");
 								}
+								sw.WriteLine("</td>");
+								// The description column is optional in the result. If it is missing,
+								// the cell stays empty. It is written as HTML: the database classes add
+								// the master table's link to a foreign key's description.
+								sw.WriteLine("<td align=\"left\" width=\"40%\">" + (ds.Tables[0].Columns.Contains("OBJECT_FieldDescription") ? ds.Tables[0].Rows[i]["OBJECT_FieldDescription"].ToString() : "") + "</td>");
+								sw.WriteLine("</tr>");
 							}
 							sw.WriteLine("</table>");
-							sw.WriteLine("</div></div></div>");
+							sw.WriteLine("</div>");
 						}
-
-						// The reverse list also drops rows whose depends value is empty.
-						rows = ds.Tables[0].Select(" not depends = '" + objectName.Replace("'", "''") + "' and not depends =''");
-						if ((rows != null) && (rows.Length != 0))
-						{
-							sw.WriteLine("<div id=\"nstext\">");
-							sw.WriteLine("<h4 class=\"dtH4\">Objects that " + HttpUtility.HtmlEncode(objectName) + " depends on</h4>");
-							sw.WriteLine("<div class=\"tablediv\">");
-							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-							string objectTypePage = "";
-							bool show_type = false;
-							for (int i = 0; i < rows.Length; i++)
-							{
-								objectTypePage = "";
-								show_type = false;
-								// Only short type codes are recognised in this direction. Anything
-								// else is skipped.
-								if (rows[i]["objectType2"].ToString().Trim().Equals("U"))
-								{
-									objectTypePage = DBManual.Constants.DBObjectsType.U;
-									show_type = this.ShowTables;
-								}
-								else if (rows[i]["objectType2"].ToString().Trim().Equals("P"))
-								{
-									objectTypePage = DBManual.Constants.DBObjectsType.P;
-									show_type = this.ShowStoredProcedures;
-								}
-								else if (rows[i]["objectType2"].ToString().Trim().Equals("V"))
-								{
-									objectTypePage = DBManual.Constants.DBObjectsType.V;
-									show_type = this.ShowViews;
-								}
-								else if (rows[i]["objectType2"].ToString().Trim().Equals("TF"))
-								{
-									objectTypePage = DBManual.Constants.DBObjectsType.TF;
-									show_type = this.ShowFunctions;
-								}
-								else if (rows[i]["objectType2"].ToString().Trim().Equals("TR"))
-								{
-									objectTypePage = DBManual.Constants.DBObjectsType.TR;
-									show_type = true;
-								}
-								if (show_type)
-								{
-
-									sw.WriteLine("<tr VALIGN=\"top\">");
-									sw.WriteLine("<td width=\"30%\">");
-									sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
-									sw.WriteLine("<a target=\"_self\" href=\"DBManual." + objectTypePage + "." + HttpUtility.HtmlAttributeEncode(rows[i]["depends"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(rows[i]["depends"].ToString()) + "</a>");
-									sw.WriteLine("</td>");
-								}
-							}
-							sw.WriteLine("</table>");
-							sw.WriteLine("</div></div></div>");
-						}
-
-						ds.Dispose();
 					}
 				}
-			}
+				sw.WriteLine("</div>");
+				if (ds != null)
+					ds.Dispose();
 
-			sw.WriteLine("<div id=\"nstext\">");
-			sw.WriteLine("<h4 class=\"dtH4\">See also</h4>");
-			sw.WriteLine("<p>");
-			// Functions and packages fall through to the default here and get no group link.
-			switch (type)
-			{
-				case DBManual.Constants.DBObjectsType.U:
-					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Tables.html\">Tables</a>");
-					break;
-				case DBManual.Constants.DBObjectsType.V:
-					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Views.html\">Views</a>");
-					break;
-				case DBManual.Constants.DBObjectsType.P:
-					sw.WriteLine("<a target=\"_self\" href=\"DBManual.StoredProcedures.html\">Stored Procedures</a>");
-					break;
-				default:
-					break;
-			}
-			if (currentDatabase.SeeAlso != null)
-			{
-				for (int i = 0; i < currentDatabase.SeeAlso.Count; i++)
+				// Relationships, indexes and triggers each write a section only when rows come back.
+				// Otherwise nothing appears.
+				ds = currentDatabase.GetRelationships(objectName);
+				if (ds != null)
 				{
-					// Each extra reference links to a table page.
-					sw.WriteLine("&nbsp;|&nbsp;<a target=\"_self\" href=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(currentDatabase.SeeAlso[i].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(currentDatabase.SeeAlso[i].ToString()) + "</a>");
+					if (ds.Tables.Count != 0)
+					{
+						if (ds.Tables[0].Rows.Count != 0)
+						{
+
+							sw.WriteLine("<div id=\"nstext\">");
+							sw.WriteLine("<h4 class=\"dtH4\">Relationships</h4>");
+							sw.WriteLine("<div class=\"tablediv\">");
+							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
+							sw.WriteLine("<tr VALIGN=\"top\">");
+							sw.WriteLine("<td><b>Table</b></td>");
+							sw.WriteLine("<td><b>Master column</b></td>");
+							sw.WriteLine("<td><b>Detail column</b></td>");
+							sw.WriteLine("</tr>");
+							for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+							{
+								sw.WriteLine("<tr VALIGN=\"top\">");
+								sw.WriteLine("<td width=\"30%\">");
+								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+								// Relationship targets always link to table pages (type U).
+								sw.WriteLine("<a target=\"_self\" href=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(ds.Tables[0].Rows[i]["LinkTable"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["LinkTable"].ToString()) + "</a>");
+								sw.WriteLine("</td>");
+								sw.WriteLine("<td align=\"center\" width=\"5%\">");
+								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["MasterColumn"].ToString()) + "</a>");
+								sw.WriteLine("</td>");
+								sw.WriteLine("<td align=\"center\" width=\"5%\">");
+								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["DetailColumn"].ToString()) + "</a>");
+								sw.WriteLine("</td>");
+							}
+							sw.WriteLine("</table>");
+							sw.WriteLine("</div></div></div>");
+							ds.Dispose();
+						}
+					}
 				}
+
+
+				ds = currentDatabase.GetIndexes(objectName);
+				if (ds != null)
+				{
+					if (ds.Tables.Count != 0)
+					{
+						if (ds.Tables[0].Rows.Count != 0)
+						{
+
+							sw.WriteLine("<div id=\"nstext\">");
+							sw.WriteLine("<h4 class=\"dtH4\">Indexes</h4>");
+							sw.WriteLine("<div class=\"tablediv\">");
+							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
+							for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+							{
+								sw.WriteLine("<tr VALIGN=\"top\">");
+								sw.WriteLine("<td width=\"30%\">");
+								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["IndexName"].ToString()) + "</a>");
+								sw.WriteLine("</td>");
+								sw.WriteLine("<td align=\"center\" width=\"5%\">");
+								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["isUnique"].ToString()) + "</a>");
+								sw.WriteLine("</td>");
+							}
+							sw.WriteLine("</table>");
+							sw.WriteLine("</div></div></div>");
+							ds.Dispose();
+						}
+					}
+				}
+
+				ds = currentDatabase.GetTriggers(objectName);
+				if (ds != null)
+				{
+					if (ds.Tables.Count != 0)
+					{
+						if (ds.Tables[0].Rows.Count != 0)
+						{
+
+							sw.WriteLine("<div id=\"nstext\">");
+							sw.WriteLine("<h4 class=\"dtH4\">Triggers</h4>");
+							sw.WriteLine("<div class=\"tablediv\">");
+							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
+							for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+							{
+								sw.WriteLine("<tr VALIGN=\"top\">");
+								sw.WriteLine("<td width=\"30%\">");
+								sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
+								sw.WriteLine("<a target=\"_self\" href=\"DBManual.TR." + HttpUtility.HtmlAttributeEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString()) + "</a>");
+								sw.WriteLine("</td>");
+								// A detail page is generated for each listed trigger while its row is
+								// written. The current object is passed as the trigger's table.
+								this.CreateDetailTriggerHTML(currentDatabase, objectName, ds.Tables[0].Rows[i]["TriggerName"].ToString());
+							}
+							sw.WriteLine("</table>");
+							sw.WriteLine("</div></div></div>");
+							ds.Dispose();
+						}
+					}
+				}
+
+
+				// The comment must not be null, because its Length is read.
+				string comment = currentDatabase.GetComment(objectName, type);
+				if (comment.Length != 0)
+				{
+					sw.WriteLine("<div id=\"nstext\">");
+					sw.WriteLine("<h4 class=\"dtH4\">Syntax</h4>");
+					sw.WriteLine("<div class=\"syntax\">");
+					// Tabs become spaces before encoding. Newlines become <br> after encoding, so the
+					// tags survive.
+					sw.WriteLine(HttpUtility.HtmlEncode(comment.Replace("\t", " ").Replace("&nbsp;", " ")).Replace(System.Environment.NewLine, "<br>"));
+					sw.WriteLine("</div></div>");
+
+				}
+
+				// One result feeds both directions. Rows are told apart by filtering on the dependsOn
+				// and depends columns.
+				ds = currentDatabase.GetDependsOnObject(objectName);
+				if (ds != null)
+				{
+					if (ds.Tables.Count != 0)
+					{
+						if (ds.Tables[0].Rows.Count != 0)
+						{
+
+							// Single quotes are doubled so a name containing a quote stays a valid
+							// filter literal. Rows that name the object itself are excluded.
+							DataRow[] rows = ds.Tables[0].Select(" not dependsOn = '" + objectName.Replace("'", "''") + "'");
+							if ((rows != null) && (rows.Length != 0))
+							{
+								sw.WriteLine("<div id=\"nstext\">");
+								sw.WriteLine("<h4 class=\"dtH4\">Objects that depends on " + HttpUtility.HtmlEncode(objectName) + "</h4>");
+								sw.WriteLine("<div class=\"tablediv\">");
+								sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
+								string objectTypePage = "";
+								bool show_type = false;
+								for (int i = 0; i < rows.Length; i++)
+								{
+									objectTypePage = "";
+									show_type = false;
+									// The codes are matched with surrounding spaces trimmed.
+									// Spelled-out type names are also accepted for procedures, views,
+									// functions, triggers and packages. An unmatched type leaves
+									// show_type false, and the row is skipped.
+									if (rows[i]["ObjectType"].ToString().Trim().Equals("U"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.U;
+										show_type = this.ShowTables;
+									}
+									else if (rows[i]["ObjectType"].ToString().Trim().Equals("P") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("PROCEDURE"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.P;
+										show_type = this.ShowStoredProcedures;
+									}
+									else if (rows[i]["ObjectType"].ToString().Trim().Equals("V") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("VIEW"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.V;
+										show_type = this.ShowViews;
+									}
+									else if (rows[i]["ObjectType"].ToString().Trim().Equals("TF") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("FUNCTION"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.TF;
+										show_type = this.ShowFunctions;
+									}
+									else if (rows[i]["ObjectType"].ToString().Trim().Equals("TR") || rows[i]["ObjectType"].ToString().ToUpper().Trim().Equals("TRIGGER"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.TR;
+										// Trigger rows are always shown. No setting hides them.
+										show_type = true;
+									}
+									else if (rows[i]["ObjectType"].ToString().Trim().Equals("PACKAGE"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.PA;
+										show_type = this.ShowPackages;
+									}
+									if (show_type)
+									{
+										sw.WriteLine("<tr VALIGN=\"top\">");
+										sw.WriteLine("<td width=\"30%\">");
+										sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
+										//Table may have other owners not in DBManual.
+										//This is done to prevent hard links to other databases
+										if ((rows[i]["owner"].ToString().Length == 0) || (rows[i]["owner"].ToString().ToUpper().Equals(currentDatabase.InitialCatalog.ToUpper())))
+										{
+											sw.WriteLine("<a target=\"_self\" href=\"DBManual." + objectTypePage + "." + HttpUtility.HtmlAttributeEncode(rows[i]["dependsOn"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(rows[i]["dependsOn"].ToString()) + "</a>");
+										}
+										else
+										{
+											sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["dependsOn"].ToString()));
+										}
+										sw.WriteLine("</td>");
+									}
+								}
+								sw.WriteLine("</table>");
+								sw.WriteLine("</div></div></div>");
+							}
+
+							// The reverse list also drops rows whose depends value is empty.
+							rows = ds.Tables[0].Select(" not depends = '" + objectName.Replace("'", "''") + "' and not depends =''");
+							if ((rows != null) && (rows.Length != 0))
+							{
+								sw.WriteLine("<div id=\"nstext\">");
+								sw.WriteLine("<h4 class=\"dtH4\">Objects that " + HttpUtility.HtmlEncode(objectName) + " depends on</h4>");
+								sw.WriteLine("<div class=\"tablediv\">");
+								sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
+								string objectTypePage = "";
+								bool show_type = false;
+								for (int i = 0; i < rows.Length; i++)
+								{
+									objectTypePage = "";
+									show_type = false;
+									// Only short type codes are recognised in this direction. Anything
+									// else is skipped.
+									if (rows[i]["objectType2"].ToString().Trim().Equals("U"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.U;
+										show_type = this.ShowTables;
+									}
+									else if (rows[i]["objectType2"].ToString().Trim().Equals("P"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.P;
+										show_type = this.ShowStoredProcedures;
+									}
+									else if (rows[i]["objectType2"].ToString().Trim().Equals("V"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.V;
+										show_type = this.ShowViews;
+									}
+									else if (rows[i]["objectType2"].ToString().Trim().Equals("TF"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.TF;
+										show_type = this.ShowFunctions;
+									}
+									else if (rows[i]["objectType2"].ToString().Trim().Equals("TR"))
+									{
+										objectTypePage = DBManual.Constants.DBObjectsType.TR;
+										show_type = true;
+									}
+									if (show_type)
+									{
+
+										sw.WriteLine("<tr VALIGN=\"top\">");
+										sw.WriteLine("<td width=\"30%\">");
+										sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
+										sw.WriteLine("<a target=\"_self\" href=\"DBManual." + objectTypePage + "." + HttpUtility.HtmlAttributeEncode(rows[i]["depends"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(rows[i]["depends"].ToString()) + "</a>");
+										sw.WriteLine("</td>");
+									}
+								}
+								sw.WriteLine("</table>");
+								sw.WriteLine("</div></div></div>");
+							}
+
+							ds.Dispose();
+						}
+					}
+				}
+
+				sw.WriteLine("<div id=\"nstext\">");
+				sw.WriteLine("<h4 class=\"dtH4\">See also</h4>");
+				sw.WriteLine("<p>");
+				// Functions and packages fall through to the default here and get no group link.
+				switch (type)
+				{
+					case DBManual.Constants.DBObjectsType.U:
+						sw.WriteLine("<a target=\"_self\" href=\"DBManual.Tables.html\">Tables</a>");
+						break;
+					case DBManual.Constants.DBObjectsType.V:
+						sw.WriteLine("<a target=\"_self\" href=\"DBManual.Views.html\">Views</a>");
+						break;
+					case DBManual.Constants.DBObjectsType.P:
+						sw.WriteLine("<a target=\"_self\" href=\"DBManual.StoredProcedures.html\">Stored Procedures</a>");
+						break;
+					default:
+						break;
+				}
+				if (currentDatabase.SeeAlso != null)
+				{
+					for (int i = 0; i < currentDatabase.SeeAlso.Count; i++)
+					{
+						// Each extra reference links to a table page.
+						sw.WriteLine("&nbsp;|&nbsp;<a target=\"_self\" href=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(currentDatabase.SeeAlso[i].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(currentDatabase.SeeAlso[i].ToString()) + "</a>");
+					}
+				}
+				sw.WriteLine("</p></div>");
+
+
+				sw.WriteLine("<br><br>");
+				sw.WriteLine(this.GetFooterBar());
+				sw.WriteLine("</body></html>");
 			}
-			sw.WriteLine("</p></div>");
-
-
-			sw.WriteLine("<br><br>");
-			sw.WriteLine(this.GetFooterBar());
-			sw.WriteLine("</body></html>");
-			sw.Close();
+			finally
+			{
+				sw.Close();
+			}
 		}
 
 		private void CreateDetailFunctionPage(BaseDatabase currentDatabase, string objectName)
@@ -1031,123 +1060,129 @@ namespace DBManual.Templates
 			// The file name follows the TF type and has the same space removal the tree link uses.
 			this.SetStatus("Creating DBManual.TF." + objectName.Replace(" ", "") + ".html");
 			System.IO.StreamWriter sw = new StreamWriter(this.OutputDirectory + "DBManual.TF." + objectName.Replace(" ", "") + ".html", false);
-			currentDatabase.SeeAlso = new System.Collections.ArrayList();
-
-			sw.WriteLine(this.GetHeaderBar(objectName));
-
-			sw.WriteLine("<div id=\"nstext\">");
-			sw.WriteLine("<h4 class=\"dtH4\">Overview</h4>");
-			sw.WriteLine("<div class=\"tablediv\">");
-			sw.WriteLine(HttpUtility.HtmlEncode(currentDatabase.GetDescription(objectName)));
-			sw.WriteLine("</div>");
-
-
-
-			//Fields
-			System.Data.DataSet ds = currentDatabase.GetFields(objectName, DBManual.Constants.DBObjectsType.TF);
-			if (ds != null)
+			try
 			{
-				if (ds.Tables.Count != 0)
-				{
-					if (ds.Tables[0].Rows.Count != 0)
-					{
-						// Input parameters are rows with isOutParam=0 and offset=0. The next
-						// filter takes the complement, so each row with non-null values falls into
-						// exactly one of the two tables.
-						DataRow[] rows = ds.Tables[0].Select("isOutParam=0 and offset=0");
-						if (0 != rows.Length)
-						{
-							sw.WriteLine("<h4 class=\"dtH4\">Function parameters</h4>");
-							sw.WriteLine("<div class=\"tablediv\">");
-							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-							for (int i = 0; i < rows.Length; i++)
-							{
-								sw.WriteLine("<tr VALIGN=\"top\">");
-								sw.WriteLine("<td width=\"30%\">");
-								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-								sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_DETAIL_ColumnName"].ToString()));
-								sw.WriteLine("<td align=\"left\" width=\"15%\">");
-								sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldType"].ToString()));
-								sw.WriteLine("</td>");
-								sw.WriteLine("<td align=\"right\" width=\"10%\">");
-								sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldLenght"].ToString()));
-								sw.WriteLine("</td>");
-								sw.WriteLine("<td align=\"left\" width=\"40%\">" + HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldDescription"].ToString()) + "</td>");
-								sw.WriteLine("</tr>");
-							}
-							sw.WriteLine("</table>");
-							sw.WriteLine("</div>");
-						}
+				currentDatabase.SeeAlso = new System.Collections.ArrayList();
 
-						// Output parameters and any row with a non-zero offset are shown as return
-						// fields.
-						rows = ds.Tables[0].Select("isOutParam=1 or offset<>0");
-						if (0 != rows.Length)
+				sw.WriteLine(this.GetHeaderBar(objectName));
+
+				sw.WriteLine("<div id=\"nstext\">");
+				sw.WriteLine("<h4 class=\"dtH4\">Overview</h4>");
+				sw.WriteLine("<div class=\"tablediv\">");
+				sw.WriteLine(HttpUtility.HtmlEncode(currentDatabase.GetDescription(objectName)));
+				sw.WriteLine("</div>");
+
+
+
+				//Fields
+				System.Data.DataSet ds = currentDatabase.GetFields(objectName, DBManual.Constants.DBObjectsType.TF);
+				if (ds != null)
+				{
+					if (ds.Tables.Count != 0)
+					{
+						if (ds.Tables[0].Rows.Count != 0)
 						{
-							sw.WriteLine("<h4 class=\"dtH4\">Return Fields</h4>");
-							sw.WriteLine("<div class=\"tablediv\">");
-							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-							for (int i = 0; i < rows.Length; i++)
+							// Input parameters are rows with isOutParam=0 and offset=0. The next
+							// filter takes the complement, so each row with non-null values falls into
+							// exactly one of the two tables.
+							DataRow[] rows = ds.Tables[0].Select("isOutParam=0 and offset=0");
+							if (0 != rows.Length)
 							{
-								sw.WriteLine("<tr VALIGN=\"top\">");
-								sw.WriteLine("<td width=\"30%\">");
-								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
-								sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_DETAIL_ColumnName"].ToString()));
-								sw.WriteLine("<td align=\"left\" width=\"15%\">");
-								sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldType"].ToString()));
-								sw.WriteLine("</td>");
-								sw.WriteLine("<td align=\"right\" width=\"10%\">");
-								sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldLenght"].ToString()));
-								sw.WriteLine("</td>");
-								sw.WriteLine("<td align=\"left\" width=\"40%\">" + HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldDescription"].ToString()) + "</td>");
-								sw.WriteLine("</tr>");
+								sw.WriteLine("<h4 class=\"dtH4\">Function parameters</h4>");
+								sw.WriteLine("<div class=\"tablediv\">");
+								sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
+								for (int i = 0; i < rows.Length; i++)
+								{
+									sw.WriteLine("<tr VALIGN=\"top\">");
+									sw.WriteLine("<td width=\"30%\">");
+									sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_DETAIL_ColumnName"].ToString()));
+									sw.WriteLine("<td align=\"left\" width=\"15%\">");
+									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldType"].ToString()));
+									sw.WriteLine("</td>");
+									sw.WriteLine("<td align=\"right\" width=\"10%\">");
+									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldLenght"].ToString()));
+									sw.WriteLine("</td>");
+									sw.WriteLine("<td align=\"left\" width=\"40%\">" + HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldDescription"].ToString()) + "</td>");
+									sw.WriteLine("</tr>");
+								}
+								sw.WriteLine("</table>");
+								sw.WriteLine("</div>");
 							}
-							sw.WriteLine("</table>");
-							sw.WriteLine("</div>");
+
+							// Output parameters and any row with a non-zero offset are shown as return
+							// fields.
+							rows = ds.Tables[0].Select("isOutParam=1 or offset<>0");
+							if (0 != rows.Length)
+							{
+								sw.WriteLine("<h4 class=\"dtH4\">Return Fields</h4>");
+								sw.WriteLine("<div class=\"tablediv\">");
+								sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
+								for (int i = 0; i < rows.Length; i++)
+								{
+									sw.WriteLine("<tr VALIGN=\"top\">");
+									sw.WriteLine("<td width=\"30%\">");
+									sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_DETAIL_ColumnName"].ToString()));
+									sw.WriteLine("<td align=\"left\" width=\"15%\">");
+									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldType"].ToString()));
+									sw.WriteLine("</td>");
+									sw.WriteLine("<td align=\"right\" width=\"10%\">");
+									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldLenght"].ToString()));
+									sw.WriteLine("</td>");
+									sw.WriteLine("<td align=\"left\" width=\"40%\">" + HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldDescription"].ToString()) + "</td>");
+									sw.WriteLine("</tr>");
+								}
+								sw.WriteLine("</table>");
+								sw.WriteLine("</div>");
+							}
 						}
 					}
 				}
-			}
-			sw.WriteLine("</div>");
-			if (ds != null)
-				ds.Dispose();
+				sw.WriteLine("</div>");
+				if (ds != null)
+					ds.Dispose();
 
-			string comment = currentDatabase.GetComment(objectName, DBManual.Constants.DBObjectsType.TF);
-			if (comment.Length != 0)
-			{
-				sw.WriteLine("<div id=\"nstext\">");
-				sw.WriteLine("<h4 class=\"dtH4\">Syntax</h4>");
-				sw.WriteLine("<div class=\"syntax\">");
-				// Tabs are replaced before HtmlEncode, and newlines are replaced after it, so the
-				// inserted <br> tags are not escaped.
-				comment = comment.Replace("\t", " ");
-				comment = comment.Replace("&nbsp;", " ");
-				comment = HttpUtility.HtmlEncode(comment);
-				comment = comment.Replace(System.Environment.NewLine, "<br>");
-				sw.WriteLine(comment);
-				sw.WriteLine("</div></div>");
-
-			}
-
-			//other objects
-			sw.WriteLine("<div id=\"nstext\">");
-			sw.WriteLine("<h4 class=\"dtH4\">See also</h4>");
-			sw.WriteLine("<p>");
-			sw.WriteLine("<a target=\"_self\" href=\"DBManual.Functions.html\">Functions</a>");
-			if (currentDatabase.SeeAlso != null)
-			{
-				for (int i = 0; i < currentDatabase.SeeAlso.Count; i++)
+				string comment = currentDatabase.GetComment(objectName, DBManual.Constants.DBObjectsType.TF);
+				if (comment.Length != 0)
 				{
-					sw.WriteLine("&nbsp;|&nbsp;<a target=\"_self\" href=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(currentDatabase.SeeAlso[i].ToString()) + ".html\">" + HttpUtility.HtmlEncode(currentDatabase.SeeAlso[i].ToString()) + "</a>");
+					sw.WriteLine("<div id=\"nstext\">");
+					sw.WriteLine("<h4 class=\"dtH4\">Syntax</h4>");
+					sw.WriteLine("<div class=\"syntax\">");
+					// Tabs are replaced before HtmlEncode, and newlines are replaced after it, so the
+					// inserted <br> tags are not escaped.
+					comment = comment.Replace("\t", " ");
+					comment = comment.Replace("&nbsp;", " ");
+					comment = HttpUtility.HtmlEncode(comment);
+					comment = comment.Replace(System.Environment.NewLine, "<br>");
+					sw.WriteLine(comment);
+					sw.WriteLine("</div></div>");
+
 				}
+
+				//other objects
+				sw.WriteLine("<div id=\"nstext\">");
+				sw.WriteLine("<h4 class=\"dtH4\">See also</h4>");
+				sw.WriteLine("<p>");
+				sw.WriteLine("<a target=\"_self\" href=\"DBManual.Functions.html\">Functions</a>");
+				if (currentDatabase.SeeAlso != null)
+				{
+					for (int i = 0; i < currentDatabase.SeeAlso.Count; i++)
+					{
+						sw.WriteLine("&nbsp;|&nbsp;<a target=\"_self\" href=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(currentDatabase.SeeAlso[i].ToString()) + ".html\">" + HttpUtility.HtmlEncode(currentDatabase.SeeAlso[i].ToString()) + "</a>");
+					}
+				}
+				sw.WriteLine("</p></div>");
+
+
+				sw.WriteLine("<br><br>");
+				sw.WriteLine(this.GetFooterBar());
+				sw.WriteLine("</body></html>");
 			}
-			sw.WriteLine("</p></div>");
-
-
-			sw.WriteLine("<br><br>");
-			sw.WriteLine(this.GetFooterBar());
-			sw.WriteLine("</body></html>");
-			sw.Close();
+			finally
+			{
+				sw.Close();
+			}
 		}
 
 
@@ -1165,38 +1200,43 @@ namespace DBManual.Templates
 			// The group name and the member name are both URL-encoded after spaces are removed,
 			// which matches the links built in the tree and the package overview.
 			System.IO.StreamWriter sw = new StreamWriter(this.OutputDirectory + "DBManual." + type + "." + System.Web.HttpUtility.UrlEncode(groupName.Replace(" ", "")) + "." + System.Web.HttpUtility.UrlEncode(objectName.Substring(0, iMethodetje).Replace(" ", "")) + ".html", false);
-
-			currentDatabase.SeeAlso = new System.Collections.ArrayList();
-
-			sw.WriteLine(this.GetHeaderBar(objectName.Substring(0, iMethodetje)));
-
-			sw.WriteLine("<div id=\"nstext\">");
-			sw.WriteLine("<h4 class=\"dtH4\">Syntax</h4>");
-			sw.WriteLine("<div class=\"tablediv\">");
-			sw.WriteLine(HttpUtility.HtmlEncode(objectName));
-			sw.WriteLine("</div></div>");
-
-			// Source is looked up by package and by the trimmed member name. An empty result
-			// leaves out the Code section, and a null result cannot be handled because Length is
-			// read.
-			string code = currentDatabase.GetSourceCode(groupName, objectName.Substring(0, iMethodetje).Trim());
-			if (code.Length != 0)
+			try
 			{
+				currentDatabase.SeeAlso = new System.Collections.ArrayList();
+
+				sw.WriteLine(this.GetHeaderBar(objectName.Substring(0, iMethodetje)));
+
 				sw.WriteLine("<div id=\"nstext\">");
-				sw.WriteLine("<h4 class=\"dtH4\">Code</h4>");
-				sw.WriteLine("<div class=\"syntax\">");
-				// The "&nbsp;" that GetSourceCode puts for spaces is undone, then encoding comes
-				// first, then newline replacement, so the code displays as text with its line
-				// breaks kept.
-				sw.WriteLine(HttpUtility.HtmlEncode(code.Replace("&nbsp;", " ")).Replace(System.Environment.NewLine, "<br>").Replace(" ", "&nbsp;"));
+				sw.WriteLine("<h4 class=\"dtH4\">Syntax</h4>");
+				sw.WriteLine("<div class=\"tablediv\">");
+				sw.WriteLine(HttpUtility.HtmlEncode(objectName));
 				sw.WriteLine("</div></div>");
 
-			}
+				// Source is looked up by package and by the trimmed member name. An empty result
+				// leaves out the Code section, and a null result cannot be handled because Length is
+				// read.
+				string code = currentDatabase.GetSourceCode(groupName, objectName.Substring(0, iMethodetje).Trim());
+				if (code.Length != 0)
+				{
+					sw.WriteLine("<div id=\"nstext\">");
+					sw.WriteLine("<h4 class=\"dtH4\">Code</h4>");
+					sw.WriteLine("<div class=\"syntax\">");
+					// The "&nbsp;" that GetSourceCode puts for spaces is undone, then encoding comes
+					// first, then newline replacement, so the code displays as text with its line
+					// breaks kept.
+					sw.WriteLine(HttpUtility.HtmlEncode(code.Replace("&nbsp;", " ")).Replace(System.Environment.NewLine, "<br>").Replace(" ", "&nbsp;"));
+					sw.WriteLine("</div></div>");
 
-			sw.WriteLine("<br><br>");
-			sw.WriteLine(this.GetFooterBar());
-			sw.WriteLine("</body></html>");
-			sw.Close();
+				}
+
+				sw.WriteLine("<br><br>");
+				sw.WriteLine(this.GetFooterBar());
+				sw.WriteLine("</body></html>");
+			}
+			finally
+			{
+				sw.Close();
+			}
 		}
 
 		
