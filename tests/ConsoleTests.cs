@@ -1,4 +1,5 @@
 using System.IO;
+using DBManual.Projects;
 using Xunit;
 
 namespace DBManual.Tests
@@ -34,6 +35,21 @@ namespace DBManual.Tests
 		{
 			string output = RunConsole("/DCS:examples/missing.dcs");
 			Assert.Contains("An error occured while reading the database configuration file.", output);
+			Assert.Contains("*** ERROR *** Filename examples/missing.dcs doesn't exist.", output);
+			Assert.DoesNotContain("Documentation created", output);
+		}
+
+		[Fact]
+		public void ADatabaseThatFailsIsReportedWithItsCause()
+		{
+			Project project = Repository.Open("SqlServer");
+			project.CurrentDatabase.DataSource = Path.Combine("stubs", "databases", "missing.sql");
+			project.CurrentTemplate.OutputDirectory = Path.Combine(Path.GetTempPath(), "dbmanual-failing");
+			string file = Path.GetTempFileName();
+			project.Save(file);
+			string output = RunConsole("/DCS:" + file);
+			Assert.Contains("*** ERROR ***", output);
+			Assert.Contains("missing.sql", output);
 			Assert.DoesNotContain("Documentation created", output);
 		}
 	}

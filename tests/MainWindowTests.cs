@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
+using DBManual.Base;
 using DBManual.Databases;
 using DBManual.Projects;
 using DBManual.Templates;
@@ -39,7 +40,13 @@ namespace DBManual.Tests
 			project.CurrentTemplate.OutputDirectory = "out";
 			string file = Path.GetTempFileName();
 			Assert.True(project.Save(file));
-			Project opened = new Project(file);
+			// It opens as the console opens it, with no error: SeeAlso, saved as its type's name, is
+			// not read back.
+			Project opened = new Project();
+			string error = null;
+			opened.OnError += delegate(object sender, DBDocumenterErrorEventArgs e) { error = e.Message; };
+			opened.OpenProject(file);
+			Assert.Null(error);
 			Assert.IsType<MsAccessDatabase>(opened.CurrentDatabase);
 			Assert.IsType<ChmTemplate>(opened.CurrentTemplate);
 			Assert.Equal("Shop", opened.CurrentDatabase.Name);

@@ -28,15 +28,16 @@ namespace DBManualConsole
 					//Open a DCS
 					commandString = commandString.Substring(5, commandString.Length - 5);
 
-					// A failure while loading the project or creating the documentation lands in
-					// the catch below and prints the same message about the configuration file.
+					// A failure while loading the project lands in the catch below and prints the
+					// message about the configuration file.
 					try
 					{
-						OpenProject(commandString);
-						// Handlers are attached only after OpenProject has replaced the project,
-						// so the new instance's errors and status messages reach the console.
+						// Handlers are attached before OpenProject loads the file into the
+						// project, so the errors of loading and the status messages reach the
+						// console.
 						CurrentAppSettings.CurrentProject.OnError += new Project.ProjectErrorEventHandler(ErrorOccured);
 						CurrentAppSettings.CurrentProject.OnStatusChanged += new Project.ProjectStatusEventHandler(StatusChanged);
+						OpenProject(commandString);
 						// Documentation runs only if the loaded file gave the database a non-empty
 						// name.
 						if(CurrentAppSettings.CurrentProject != null && CurrentAppSettings.CurrentProject.CurrentDatabase.Name.Length > 0)
@@ -44,8 +45,17 @@ namespace DBManualConsole
 							System.Console.Write("Database configuration file: OK" + System.Environment.NewLine + 
 								"Starting Creating documentation" +  System.Environment.NewLine +
 								"..." + System.Environment.NewLine);
-							CurrentAppSettings.CurrentProject.CreateDocumentation();
-							System.Console.Write("Documentation created" + System.Environment.NewLine);
+							// A failure while creating the documentation is shown with its own
+							// message.
+							try
+							{
+								CurrentAppSettings.CurrentProject.CreateDocumentation();
+								System.Console.Write("Documentation created" + System.Environment.NewLine);
+							}
+							catch (Exception exc)
+							{
+								ErrorOccured(null, new DBDocumenterErrorEventArgs(exc.Message));
+							}
 						}
 						else
 						{
@@ -151,9 +161,8 @@ namespace DBManualConsole
 
 		private static void OpenProject(string fileName)
 		{
-			// Replaces the shared project, so handlers attached to the previous instance no longer
-			// receive events.
-			CurrentAppSettings.CurrentProject = new Project(fileName);
+			// Loads the file into the shared project, whose handlers then receive its errors.
+			CurrentAppSettings.CurrentProject.OpenProject(fileName);
 		}
 
 

@@ -158,7 +158,7 @@ namespace DBManual.Projects
 			}
 		}
 
-		private void OpenProject(string fileName)
+		public void OpenProject(string fileName)
 		{
 			if(File.Exists(fileName))
 			{
@@ -194,13 +194,14 @@ namespace DBManual.Projects
 								for(int i=0; i<ds.Tables["DatabaseSettings"].Columns.Count; i++)
 								{
 									// Each column name is matched to a public property on
-									// BaseDatabase. Columns with no matching property, and
-									// read-only properties, are skipped without any error, so
+									// BaseDatabase. Columns with no matching property, read-only
+									// properties and those that no text sets (SeeAlso, which Save
+									// writes as its type name) are skipped without any error, so
 									// unknown keys in the file are ignored.
 									PropertyInfo pinfo = typeof(BaseDatabase).GetProperty(ds.Tables["DatabaseSettings"].Columns[i].ColumnName);
 									if(pinfo != null)
 									{
-										if(pinfo.CanWrite)
+										if(pinfo.CanWrite && (pinfo.PropertyType == typeof(System.String) || pinfo.PropertyType == typeof(System.Boolean)))
 										{
 											try
 											{
@@ -227,9 +228,8 @@ namespace DBManual.Projects
 							{
 								for(int i=0; i<ds.Tables["TemplateSettings"].Columns.Count; i++)
 								{
-									// Template property failures are ignored without any report,
-									// unlike database property failures, which are reported
-									// through OnError.
+									// Template property failures are reported through OnError,
+									// as database property failures are.
 									PropertyInfo pinfo = typeof(BaseTemplate).GetProperty(ds.Tables["TemplateSettings"].Columns[i].ColumnName);
 									if(pinfo != null)
 									{
@@ -243,8 +243,9 @@ namespace DBManual.Projects
 												else
 													pinfo.SetValue(this.currenttemplate, ds.Tables["TemplateSettings"].Rows[0][ds.Tables["TemplateSettings"].Columns[i].ColumnName], null);
 											}
-											catch
+											catch(Exception exc)
 											{
+												this.SetError(exc.Message);
 											}
 										}
 									}
@@ -294,7 +295,7 @@ namespace DBManual.Projects
 		{
 			// SetError and SetStatus do nothing when no handler is attached, so errors raised
 			// during the file-loading constructor are never seen, because no subscriber can exist
-			// yet.
+			// yet; a caller that wants them attaches its handlers and then calls OpenProject.
 			if(this.m_OnError != null)
 				m_OnError(this, new DBDocumenterErrorEventArgs(message));
 		}
