@@ -943,6 +943,11 @@ namespace DBManual
 				dt.Columns.Add("path");
 				dt.Dispose();
 			}
+			// An entry for the same file is dropped, so the file stands once, at the top.
+			foreach (System.Data.DataRow old in dsReccent.Tables[0].Select("path ='" + fileName.Replace("'", "''") + "'"))
+			{
+				dsReccent.Tables[0].Rows.Remove(old);
+			}
 			System.Data.DataRow dr = dsReccent.Tables[0].NewRow();
 			dr["name"]=CurrentAppSettings.CurrentProject.CurrentDatabase.Name;
 			dr["path"]=fileName;
