@@ -132,17 +132,17 @@ namespace DBManual.Base
 		private void UpdateListofProviders()
 		{			
 			//Reflection used to items from the DatabaseTypes struct
-			System.Reflection.FieldInfo[] i=typeof(DatabaseTypes).GetFields();
-			if (i!=null)
+			System.Reflection.FieldInfo[] fields=typeof(DatabaseTypes).GetFields();
+			if (fields!=null)
 			{
-				int ruleCount=i.Length;
+				int ruleCount=fields.Length;
 				// The array is sized from the field count, one slot per constant, so counter never
 				// runs past its end.
 				HE_GlobalVars._ListofRules=new string[ruleCount];
 				int counter=0;
-				foreach (System.Reflection.FieldInfo enumval in i)
+				foreach (System.Reflection.FieldInfo field in fields)
 				{
-					HE_GlobalVars._ListofRules[counter]= enumval.Name;
+					HE_GlobalVars._ListofRules[counter]= field.Name;
 					counter++;
 				}
 			}

@@ -1,7 +1,7 @@
 namespace DBManual.Base
 {
     //DatabaseTypes Struct.
-    public struct DatabaseTypes {  // Struct statement.
+    public struct DatabaseTypes {
 		/// <summary>
 		/// The field names, not these values, fill the Provider drop-down.
 		/// </summary>

@@ -3,7 +3,7 @@ using System;
 namespace DBManual.Base
 {
 	//Database_OLEDBProvider Type Struct.
-	public struct OleDBProviderTypes {  // Struct statement.
+	public struct OleDBProviderTypes {
 		/// <summary>
 		/// These values match the OleDBProviderName set in each database constructor.
 		/// </summary>

@@ -35,7 +35,7 @@ namespace DBManual.Base
 				// gets the extra filter.
 				const string storedProcedure= "P";        //Stored procedure
 				
-				string sql="select name as [OBJECT_Name] " + "FROM sysobjects as [DatabaseObjects]";
+				string sql="select name as [OBJECT_Name] FROM sysobjects as [DatabaseObjects]";
 					sql=sql+" where xtype=@type";					
 
 				//-------------------------------------------------					
