@@ -219,8 +219,7 @@ public abstract class BaseDatabase
 	/// </summary>
 	public bool TestDatabase()
 	{
-		EnvironmentPermission readPermission;
-		readPermission = new EnvironmentPermission(PermissionState.Unrestricted);
+		EnvironmentPermission readPermission = new EnvironmentPermission(PermissionState.Unrestricted);
 		// The assert lasts until this method returns. It is never reverted explicitly.
 		readPermission.Assert();
 
@@ -243,11 +242,6 @@ public abstract class BaseDatabase
 		catch(Exception ex)
 		{
 			SetError(ex.Message);
-			return false;
-		}
-		catch
-		{
-			SetError("An unknow error occured.");
 			return false;
 		}
 	}

@@ -72,7 +72,7 @@ namespace DBManual.Databases
 				cn.Open();
 				try
 				{
-					if(id_schema.ToString()!=Guid.Empty.ToString())
+					if(id_schema!=Guid.Empty)
 					{
 						DataSet ds=new DataSet();
 						ds.Tables.Add(cn.GetOleDbSchemaTable(id_schema,null));
@@ -103,7 +103,7 @@ namespace DBManual.Databases
 			}
 			return ret_value;
 		}
-		#endregion implement
+		#endregion
 
 		#region implement
 		//---------------------------------------------------------------------
@@ -113,7 +113,7 @@ namespace DBManual.Databases
 		{
 			return null;
 		}
-		#endregion implement
+		#endregion
 
 		#region implement
 		//---------------------------------------------------------------------
@@ -129,7 +129,7 @@ namespace DBManual.Databases
 			{
 				Guid id_schema=GetSchemaId(type);
 
-				if(id_schema.ToString()!=Guid.Empty.ToString())
+				if(id_schema!=Guid.Empty)
 				{
 					DataSet ds=new DataSet();
 					OleDbConnection cn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
@@ -280,24 +280,24 @@ namespace DBManual.Databases
 				}
 			}
 			
-			string ret_val=typeId.ToString();
+			string ret_val=typeId;
 			if(_ProviderTypes!=null && _ProviderTypes.Tables.Count>0 && _ProviderTypes.Tables[0].Rows.Count>0)
 			{
 				try
 				{
 					// Select errors, such as a typeId that is not a number, are swallowed and
 					// leave the raw typeId as the result.
-					DataRow[] Rows=_ProviderTypes.Tables[0].Select("Data_Type=" + typeId.ToString());
-					if(Rows.Length>0)
+					DataRow[] rows=_ProviderTypes.Tables[0].Select("Data_Type=" + typeId);
+					if(rows.Length>0)
 					{
-						ret_val=Rows[0]["Type_Name"].ToString();
+						ret_val=rows[0]["Type_Name"].ToString();
 					}
 				}
 				catch{}
 			}
 			return ret_val;
 		}
-		#endregion implement implement
+		#endregion
 
 		#region implement
 			
@@ -316,14 +316,14 @@ namespace DBManual.Databases
 			DataSet ret_value=null;
 			if(objectName!=null && objectName.Length>0)
 			{
-			DataSet cnn=new DataSet();
+			DataSet columns=new DataSet();
 			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 	
 			conn.Open();
 			try
 			{
-				cnn.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Columns,null));
-				if(cnn!=null && cnn.Tables.Count>0 && cnn.Tables[0].Rows.Count>0)
+				columns.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Columns,null));
+				if(columns!=null && columns.Tables.Count>0 && columns.Tables[0].Rows.Count>0)
 				{
 					ret_value=new DataSet();
 					ret_value.Tables.Add("Fields");
@@ -337,7 +337,7 @@ namespace DBManual.Databases
 					ret_value.Tables["Fields"].Columns.Add("isOutParam");
 					ret_value.Tables["Fields"].Columns.Add("offset");
 
-					DataRow[] rs=cnn.Tables[0].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'","ORDINAL_POSITION");
+					DataRow[] rs=columns.Tables[0].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'","ORDINAL_POSITION");
 					if(rs.Length>0)
 					{
 						for(int i=0;i<rs.Length;i++)
@@ -348,16 +348,16 @@ namespace DBManual.Databases
 							row["OBJECT_DETAIL_ColumnName"]=rs[i]["COLUMN_NAME"]==null?"":rs[i]["COLUMN_NAME"].ToString();
 							if(rs[i]["DATA_TYPE"]!=System.DBNull.Value)
 							{
-								// DATA_TYPE 3 with these flags is shown as Autonumber, and 130 with
-								// those flags as Memo. Anything else gets the provider type name.
-								// COLUMN_FLAGS is unboxed as long, so a different boxed type throws
-								// here.
-								if(Convert.ToInt32(rs[i]["DATA_TYPE"])==3 && ((long)rs[i]["COLUMN_FLAGS"])==90)
+								// An Integer DATA_TYPE with these flags is shown as Autonumber, and a
+								// WChar one with those flags as Memo. Anything else gets the provider
+								// type name. COLUMN_FLAGS is unboxed as long, so a different boxed type
+								// throws here.
+								if(Convert.ToInt32(rs[i]["DATA_TYPE"])==(int)OleDbType.Integer && ((long)rs[i]["COLUMN_FLAGS"])==90)
 								{
 									row["OBJECT_FieldType"] ="Autonumber";
 								}
 								else
-									if(Convert.ToInt32(rs[i]["DATA_TYPE"])==130 && ((long)rs[i]["COLUMN_FLAGS"])==234)
+									if(Convert.ToInt32(rs[i]["DATA_TYPE"])==(int)OleDbType.WChar && ((long)rs[i]["COLUMN_FLAGS"])==234)
 								{
 									row["OBJECT_FieldType"] ="Memo";
 								}
@@ -418,8 +418,8 @@ namespace DBManual.Databases
 					}
 				}
 				// delete and free memory
-				if(cnn!=null)
-					cnn.Dispose();
+				if(columns!=null)
+					columns.Dispose();
 
 			}
 			finally
@@ -429,7 +429,7 @@ namespace DBManual.Databases
 			}
 			return ret_value;
 		}
-		#endregion implement implement
+		#endregion
 
 		#region implement
 		//---------------------------------------------------------------------
@@ -439,7 +439,7 @@ namespace DBManual.Databases
 		{
 			return null;
 		}
-		#endregion implement
+		#endregion
 
 		#region implement
 		//---------------------------------------------------------------------
@@ -449,7 +449,7 @@ namespace DBManual.Databases
 		{
 			return null;
 		}
-		#endregion implement
+		#endregion
 
 		#region implement
 		//---------------------------------------------------------------------
@@ -496,7 +496,7 @@ namespace DBManual.Databases
 			}
 			return ret_val;
 		}
-		#endregion Get_Comment
+		#endregion
 
 		#region implement
 			
@@ -507,30 +507,30 @@ namespace DBManual.Databases
 		{
 			// Returns an empty DataSet with no tables when nothing matches, so callers must check
 			// Tables.Count.
-			DataSet ret_set=new DataSet();
-			DataSet cnn=new DataSet();
+			DataSet rowset=new DataSet();
+			DataSet result=new DataSet();
 		
 			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 			conn.Open();
 			try
 			{
-				ret_set.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Indexes,null));
-				if(ret_set!=null && ret_set.Tables.Count>0 && ret_set.Tables[0].Rows.Count>0)
+				rowset.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Indexes,null));
+				if(rowset!=null && rowset.Tables.Count>0 && rowset.Tables[0].Rows.Count>0)
 				{
 
-				DataRow[] rs=ret_set.Tables[0].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'","INDEX_NAME");
+				DataRow[] rs=rowset.Tables[0].Select("TABLE_NAME='" + objectName.Replace("'","''") + "'","INDEX_NAME");
 				if(rs.Length>0  )
 				{	
-					cnn.Tables.Add("Indexes");		
-					cnn.Tables[0].Columns.Add("IndexName");
-					cnn.Tables[0].Columns.Add("isUnique");
+					result.Tables.Add("Indexes");		
+					result.Tables[0].Columns.Add("IndexName");
+					result.Tables[0].Columns.Add("isUnique");
 					for(int i=0;i<rs.Length;i++)
 					{
-						DataRow row=cnn.Tables[0].NewRow();
+						DataRow row=result.Tables[0].NewRow();
 						row["IndexName"]=rs[i]["INDEX_NAME"].ToString();
 						// Any UNIQUE text other than "false", in any case, is shown as "Unique".
 						row["isUnique"]=string.Compare(rs[i]["UNIQUE"].ToString(),"false",true)==0?"":"Unique";
-						cnn.Tables[0].Rows.Add(row);
+						result.Tables[0].Rows.Add(row);
 					}
 				}
 				}
@@ -540,10 +540,10 @@ namespace DBManual.Databases
 				conn.Close();
 			}
 			
-			return cnn;
+			return result;
 		}
 
-		#endregion implement
+		#endregion
 
 		#region implement
 		//---------------------------------------------------------------------
@@ -551,17 +551,17 @@ namespace DBManual.Databases
 		//---------------------------------------------------------------------
 		public override DataSet GetRelationships(string objectName)
 		{
-			DataSet ret_set=new DataSet();
-			DataSet cnn=new DataSet();
+			DataSet rowset=new DataSet();
+			DataSet result=new DataSet();
 		
 			OleDbConnection conn=new OleDbConnection("Provider="+ OleDBProviderName+ ";"+ConnectionString);
 			conn.Open();
 			try
 			{
-				ret_set.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys,null));
-				if(ret_set!=null && ret_set.Tables.Count>0 && ret_set.Tables[0].Rows.Count>0)
+				rowset.Tables.Add(conn.GetOleDbSchemaTable(OleDbSchemaGuid.Foreign_Keys,null));
+				if(rowset!=null && rowset.Tables.Count>0 && rowset.Tables[0].Rows.Count>0)
 				{
-					DataTable table=ret_set.Tables[0];
+					DataTable table=rowset.Tables[0];
 					// Matches both directions. LinkTable is the other end of each relationship, while
 					// master and detail keep the PK and FK columns.
 					DataRow[] rs=table.Select("FK_TABLE_NAME='" + objectName.Replace("'","''") + 
@@ -569,13 +569,13 @@ namespace DBManual.Databases
 					
 					if(rs.Length>0)
 					{	
-						cnn.Tables.Add("RelationShips");		
-						cnn.Tables[0].Columns.Add("LinkTable");
-						cnn.Tables[0].Columns.Add("MasterColumn");
-						cnn.Tables[0].Columns.Add("DetailColumn");
+						result.Tables.Add("RelationShips");		
+						result.Tables[0].Columns.Add("LinkTable");
+						result.Tables[0].Columns.Add("MasterColumn");
+						result.Tables[0].Columns.Add("DetailColumn");
 						for(int i=0;i<rs.Length;i++)
 						{
-							DataRow row=cnn.Tables[0].NewRow();
+							DataRow row=result.Tables[0].NewRow();
 							// When a table references itself, the PK side wins and LinkTable is the
 							// same table.
 							if(string.Compare(objectName,rs[i]["PK_TABLE_NAME"].ToString(),true)==0)
@@ -588,7 +588,7 @@ namespace DBManual.Databases
 							}
 							row["MasterColumn"]=rs[i]["PK_COLUMN_NAME"].ToString();
 							row["DetailColumn"]=rs[i]["FK_COLUMN_NAME"].ToString();
-							cnn.Tables[0].Rows.Add(row);
+							result.Tables[0].Rows.Add(row);
 						}
 					}
 				}
@@ -598,9 +598,9 @@ namespace DBManual.Databases
 				conn.Close();
 			}
 			
-			return cnn;
+			return result;
 		}
-		#endregion Get_RelationShips
+		#endregion
 
 		#region implement
 		//---------------------------------------------------------------------
@@ -649,7 +649,7 @@ namespace DBManual.Databases
 				return ret_val;
 
 		}
-		#endregion implement
+		#endregion
 
 		#region implement
 		//---------------------------------------------------------------------
@@ -694,7 +694,7 @@ namespace DBManual.Databases
 			return ds;
 		}
 
-		#endregion implement
+		#endregion
 
 		#region implement
 		//---------------------------------------------------------------------

@@ -54,8 +54,6 @@ namespace DBManual.Databases
 		private int ExecuteScalar(string strSQL, params OracleParameter[] parameters)
 		{
 			decimal res=0;
-			DataSet dsResult=new DataSet();
-			dsResult.Locale = System.Globalization.CultureInfo.InvariantCulture;
 			OracleConnection myConn=new OracleConnection(this.ConnectionString);
 			myConn.Open();
 			
@@ -126,9 +124,9 @@ namespace DBManual.Databases
 			// excluded so a package is listed once through its spec.
 			sql="select distinct Name as DependsOn, Type as ObjectType, '' as Depends, '' as ObjectType2 , owner from ALL_DEPENDENCIES";
 			sql+=" WHERE upper(REFERENCED_NAME)=:objName";
-			sql+=" AND " + "upper(REFERENCED_OWNER)=:ownerName";
-			sql+=" AND NOT " + "TYPE='PACKAGE BODY'";
-			sql+=" ORDER BY " + "Name";
+			sql+=" AND upper(REFERENCED_OWNER)=:ownerName";
+			sql+=" AND NOT TYPE='PACKAGE BODY'";
+			sql+=" ORDER BY Name";
 			
 			// Owner and object names are upper-cased because the catalog views store unquoted
 			// identifiers in upper case.
@@ -166,14 +164,14 @@ namespace DBManual.Databases
 		public override DataSet GetTrigger(string objectName)
 		{
 			string sql="select TRIGGER_Name as TriggerName, Trigger_Body as TriggerBody from ALL_TRIGGERS where owner = :ownerName";
-			sql+=" AND " + "upper(TRIGGER_NAME)=:objName";
+			sql+=" AND upper(TRIGGER_NAME)=:objName";
 			
 			return ExecuteDataSet(sql, new OracleParameter("ownerName", this.InitialCatalog.ToUpper()), new OracleParameter("objName", objectName.ToUpper()));
 		}
 		public override DataSet GetTriggers(string objectName)
 		{
 			string sql="select TRIGGER_Name as TriggerName from ALL_TRIGGERS where owner = :ownerName";
-			sql+=" AND " + "upper(TABLE_NAME)=:objName";
+			sql+=" AND upper(TABLE_NAME)=:objName";
 			
 			return ExecuteDataSet(sql, new OracleParameter("ownerName", this.InitialCatalog.ToUpper()), new OracleParameter("objName", objectName.ToUpper()));
 		}
@@ -196,9 +194,7 @@ namespace DBManual.Databases
 		public override string GetDescription(string objectName)
 		{
 			
-			string strsql;
-			
-			strsql="select comments from ALL_TAB_COMMENTS where upper(table_name)=:objName and owner=:ownerName";
+			string strsql="select comments from ALL_TAB_COMMENTS where upper(table_name)=:objName and owner=:ownerName";
 			DataTable dtbl=ExecuteDataSet(strsql, new OracleParameter("objName", objectName.ToUpper()), new OracleParameter("ownerName", this.InitialCatalog.ToUpper())).Tables[0];
 			if(dtbl!=null && dtbl.Rows.Count>0)
 			{
@@ -276,11 +272,9 @@ namespace DBManual.Databases
 			string strsql="select text from ALL_SOURCE WHERE OWNER=:ownerName";
 			strsql+=" AND NAME=:objName";
 			strsql+=" ORDER BY line";
-			DataSet ds=new DataSet();
-			ds.Locale = System.Globalization.CultureInfo.InvariantCulture;
 			// NAME is compared as given, without upper(), so objectName must match the stored case
 			// of the object name.
-			ds=ExecuteDataSet(strsql, new OracleParameter("ownerName", this.InitialCatalog.ToUpper()), new OracleParameter("objName", objectName));
+			DataSet ds=ExecuteDataSet(strsql, new OracleParameter("ownerName", this.InitialCatalog.ToUpper()), new OracleParameter("objName", objectName));
 			if(ds!=null && ds.Tables.Count!=0 && ds.Tables[0].Rows.Count!=0)
 			{
 				for(int i=0;i<ds.Tables[0].Rows.Count;i++)
@@ -452,7 +446,7 @@ namespace DBManual.Databases
 							{
 								length=text.Length;
 							}
-							string functionName=text.Substring(0,length).Trim().ToUpper().Trim();
+							string functionName=text.Substring(0,length).Trim().ToUpper();
 							if( functionName.Equals(objectName.ToUpper()))
 							{
 								sbsql.Append(text.Replace(" ","&nbsp;") + Environment.NewLine);

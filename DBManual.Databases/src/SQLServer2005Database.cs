@@ -63,7 +63,7 @@ namespace DBManual.Databases
 		/// </summary>
 		public override DataSet GetDependsOnObject(string objectName)
 		{
-            string[] strMyObjectName = objectName.Split('.');			
+            string[] nameParts = objectName.Split('.');			
             string strSQL = "select (VIEW_Schema + '.' + View_Name) as dependsOn, 'V' as ObjectType , (TABLE_Schema + '.' + TABLE_Name) as depends ,'U' as ObjectType2, '' as owner";
 
             strSQL += " FROM information_schema.VIEW_TABLE_USAGE ";
@@ -71,8 +71,8 @@ namespace DBManual.Databases
             strSQL += " AND (TABLE_Name=@objectName or VIEW_Name=@objectName)";
 
             return SqlHelper.ExecuteDataset(ConnectionString, CommandType.Text, strSQL,
-                NewParameter("@schemaName", strMyObjectName[0]),
-                NewParameter("@objectName", strMyObjectName[1]));
+                NewParameter("@schemaName", nameParts[0]),
+                NewParameter("@objectName", nameParts[1]));
 		}
 
 		/// <summary>
@@ -113,10 +113,10 @@ namespace DBManual.Databases
 		/// </summary>
 		public override string GetDescription(string objectName)
 		{
-            string[] strMyObjectName = objectName.Split('.');
+            string[] nameParts = objectName.Split('.');
             // Split always returns at least one element, so this test is always true; a name
             // without a dot fails at index 1 instead.
-            if (strMyObjectName.Length != 0)
+            if (nameParts.Length != 0)
             {
                 string strSQL = "SELECT  * FROM  ::fn_listextendedproperty('MS_Description', 'SCHEMA'," +
                    "@schemaName," +
@@ -124,10 +124,9 @@ namespace DBManual.Databases
                    "@objectName" +
                    ", null, null)";
 
-                DataTable dtValue;
-                dtValue = SqlHelper.ExecuteDataset(ConnectionString, CommandType.Text, strSQL,
-                    NewParameter("@schemaName", strMyObjectName[0]),
-                    NewParameter("@objectName", strMyObjectName[1])).Tables[0];
+                DataTable dtValue = SqlHelper.ExecuteDataset(ConnectionString, CommandType.Text, strSQL,
+                    NewParameter("@schemaName", nameParts[0]),
+                    NewParameter("@objectName", nameParts[1])).Tables[0];
                 if ((dtValue != null) && (dtValue.Rows.Count != 0) && (dtValue.Columns.Contains("value")))
                 {
                     return dtValue.Rows[0]["value"].ToString();
@@ -146,7 +145,7 @@ namespace DBManual.Databases
 		{
 			if (objectName != null)
 			{
-                string[] strMyObjectName = objectName.Split('.');
+                string[] nameParts = objectName.Split('.');
 				string strSQL;				
 				if (objectType == "P" || objectType == "TF")
 				{
@@ -190,8 +189,8 @@ namespace DBManual.Databases
 				}
 
                 DataSet result = SqlHelper.ExecuteDataset(ConnectionString, CommandType.Text, strSQL,
-                    NewParameter("@schemaName", strMyObjectName[0]),
-                    NewParameter("@objectName", strMyObjectName[1]));
+                    NewParameter("@schemaName", nameParts[0]),
+                    NewParameter("@objectName", nameParts[1]));
                 // Locale is set here before the null check below, so a null result would already
                 // throw on this line.
                 result.Locale = CultureInfo.InvariantCulture;
@@ -199,19 +198,19 @@ namespace DBManual.Databases
                 {
                     // Added only when table 0 has rows; a routine or table with no columns comes
                     // back without OBJECT_FieldDescription or key flags.
-                    result.Tables[0].Columns.Add("OBJECT_FieldDescription", System.Type.GetType("System.String"));
-                    for (int iff = 0; iff < result.Tables[1].Rows.Count; iff++)
+                    result.Tables[0].Columns.Add("OBJECT_FieldDescription", typeof(string));
+                    for (int i = 0; i < result.Tables[1].Rows.Count; i++)
                     {
                         // Single quotes in the column name are doubled so it stays one filter
                         // literal. A description whose column is not in table 0 is passed over.
-                        DataRow[] rows = result.Tables[0].Select("OBJECT_DETAIL_ColumnName ='" + result.Tables[1].Rows[iff]["objName"].ToString().Replace("'", "''") + "'");
+                        DataRow[] rows = result.Tables[0].Select("OBJECT_DETAIL_ColumnName ='" + result.Tables[1].Rows[i]["objName"].ToString().Replace("'", "''") + "'");
                         if (rows != null && rows.Length > 0)
-                            rows[0]["OBJECT_FieldDescription"] = result.Tables[1].Rows[iff]["Column_Description"].ToString();
+                            rows[0]["OBJECT_FieldDescription"] = result.Tables[1].Rows[i]["Column_Description"].ToString();
                     }
 
                     // GetKeys returns the same DataSet after setting key flags and calling
                     // AcceptChanges.
-                    result = GetKeys(result, strMyObjectName[0], strMyObjectName[1]);
+                    result = GetKeys(result, nameParts[0], nameParts[1]);
                 }
 
                 return result;
@@ -232,7 +231,7 @@ namespace DBManual.Databases
 
 		public override string GetComment(string objectName, string objectType)
 		{
-            string[] strMyObjectName = objectName.Split('.');
+            string[] nameParts = objectName.Split('.');
 			string strSQL;
 			if (objectType == "P" || objectType == "TF")
 			{
@@ -242,10 +241,9 @@ namespace DBManual.Databases
 				strSQL = "select VIEW_Definition AS SourceCode from information_schema.VIEWS WHERE TABLE_Schema=@schemaName AND TABLE_Name=@objectName";
 			}
             
-			DataTable dtResult;
-            dtResult = SqlHelper.ExecuteDataset(this.ConnectionString, CommandType.Text, strSQL,
-                NewParameter("@schemaName", strMyObjectName[0]),
-                NewParameter("@objectName", strMyObjectName[1])).Tables[0];
+			DataTable dtResult = SqlHelper.ExecuteDataset(this.ConnectionString, CommandType.Text, strSQL,
+                NewParameter("@schemaName", nameParts[0]),
+                NewParameter("@objectName", nameParts[1])).Tables[0];
             if ((dtResult != null) && (dtResult.Rows.Count != 0))
             {
                 // The source is returned as it is: the template encodes it and turns its line
@@ -267,7 +265,7 @@ namespace DBManual.Databases
 		/// </summary>
 		public override DataSet GetRelationships(string objectName)
 		{
-            string[] strMyObjectName = objectName.Split('.');
+            string[] nameParts = objectName.Split('.');
 			string strSQL = "select (UC.Table_Schema + '.' + UC.TABLE_Name) as MasterTable, UC.COLUMN_Name as MasterColumn, (FKC.Table_Schema + '.' + FKC.Table_Name) as DetailTable ,  FKC.Column_Name as DetailColumn ";
 
 			strSQL += " from information_schema.REFERENTIAL_CONSTRAINTS RC";
@@ -279,8 +277,8 @@ namespace DBManual.Databases
 			strSQL += " AND (UC.TABLE_Name=@objectName OR FKC.TABLE_Name=@objectName)";
 
             DataSet result = SqlHelper.ExecuteDataset(this.ConnectionString, CommandType.Text, strSQL,
-                NewParameter("@schemaName", strMyObjectName[0]),
-                NewParameter("@objectName", strMyObjectName[1]));
+                NewParameter("@schemaName", nameParts[0]),
+                NewParameter("@objectName", nameParts[1]));
             if ((result != null) && (result.Tables.Count != 0) && (result.Tables[0].Rows.Count != 0))
             {
                 result.Locale = CultureInfo.InvariantCulture;
@@ -364,7 +362,7 @@ namespace DBManual.Databases
         /// </summary>
         private static SqlParameter NewParameter(string name, string value)
         {
-            return new SqlParameter(name, (object)value ?? string.Empty);
+            return new SqlParameter(name, value ?? string.Empty);
         }
 		#endregion
 	}

@@ -52,9 +52,7 @@ namespace DBManual.Databases
         {
             if ((type != null) && (type.Length != 0))
             {
-                string strSQL = String.Empty;
-
-                strSQL = "select name as [OBJECT_Name] FROM sysobjects as [DatabaseObjects] where xtype=@type";
+                string strSQL = "select name as [OBJECT_Name] FROM sysobjects as [DatabaseObjects] where xtype=@type";
                 // Category=0 drops system procedures from the list; other types are not filtered
                 // this way.
                 if (type.CompareTo("P") == 0)
@@ -278,7 +276,7 @@ namespace DBManual.Databases
 
         private static SqlParameter NewParameter(string name, string value)
         {
-            return new SqlParameter(name, (object)value ?? string.Empty);
+            return new SqlParameter(name, value ?? string.Empty);
         }
     }
 }
