@@ -28,7 +28,7 @@ namespace DBManual.Templates
 		private bool _showPackages;
 		private bool _showFunctions;
 		private bool _isEvaluationVersion;
-		private string _ChmPath;
+		private string _chmPath;
 
 		public delegate void DBDocumenterStatusEventHandler(object sender, DBDocumentorStatusEventArgs e);
 		public event DBDocumenterStatusEventHandler OnStatusChange; 
@@ -160,8 +160,8 @@ namespace DBManual.Templates
 		[System.ComponentModel.Browsable(false)]
 		public string ChmPath
 		{
-			get {return _ChmPath;}
-			set {_ChmPath=value;}
+			get {return _chmPath;}
+			set {_chmPath=value;}
 		}
 
 		protected abstract void CopyDefaultFiles();
@@ -204,8 +204,7 @@ namespace DBManual.Templates
 			configTable.Locale = System.Globalization.CultureInfo.InvariantCulture;
 			DataRow configRow;
 
-			PropertyInfo[] objPropertyInfo;
-			objPropertyInfo=typeof(BaseTemplate).GetProperties();
+			PropertyInfo[] objPropertyInfo=typeof(BaseTemplate).GetProperties();
 			if(objPropertyInfo!=null && objPropertyInfo.Length>0)
 			{
 				foreach (PropertyInfo oPropertyInfo in objPropertyInfo)

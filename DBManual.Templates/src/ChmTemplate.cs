@@ -95,8 +95,7 @@ namespace DBManual.Templates
 						textfile.WriteLine("<ul>"); 
 
 
-						int i;
-						for (i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
+						for (int i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
 						{
 							textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
 							// The name is encoded for the attribute, so a double quote in an object name
@@ -105,7 +104,7 @@ namespace DBManual.Templates
 							// The link target is DBManual.<kind letter>.<name with spaces
 							// removed>.html, so it must match the page names the MsdnTemplate writes.
 							// Two names that differ only by spaces lead to the same page.
-							textfile.WriteLine("<param name=\"Local\" value=\"DBManual." + "U." + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\">");
+							textfile.WriteLine("<param name=\"Local\" value=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\">");
 							textfile.WriteLine("</OBJECT>");
 						}
 						textfile.WriteLine("</ul>" + Environment.NewLine); 
@@ -128,12 +127,11 @@ namespace DBManual.Templates
 						textfile.WriteLine("</OBJECT>");
 						textfile.WriteLine("<ul>"); 
 
-						int i;
-						for (i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
+						for (int i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
 						{
 							textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
 							textfile.WriteLine("<param name=\"Name\" value=\"" + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "\">");
-							textfile.WriteLine("<param name=\"Local\" value=\"DBManual." + "V." + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\">");
+							textfile.WriteLine("<param name=\"Local\" value=\"DBManual.V." + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\">");
 							textfile.WriteLine("</OBJECT>");
 						}
 						textfile.WriteLine("</ul>" + Environment.NewLine); 
@@ -156,12 +154,11 @@ namespace DBManual.Templates
 						textfile.WriteLine("</OBJECT>");
 						textfile.WriteLine("<ul>"); 
 
-						int i;
-						for (i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
+						for (int i = 0; i < dsDocumentData.Tables[0].Rows.Count; i++)
 						{
 							textfile.WriteLine("<LI><OBJECT type=\"text/sitemap\">");
 							textfile.WriteLine("<param name=\"Name\" value=\"" + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "\">");
-							textfile.WriteLine("<param name=\"Local\" value=\"DBManual." + "P." + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\">");
+							textfile.WriteLine("<param name=\"Local\" value=\"DBManual.P." + HttpUtility.HtmlAttributeEncode(dsDocumentData.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\">");
 							textfile.WriteLine("</OBJECT>");
 						}
 						textfile.WriteLine("</ul>" + Environment.NewLine); 

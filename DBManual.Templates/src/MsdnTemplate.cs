@@ -136,16 +136,16 @@ namespace DBManual.Templates
 					// A member's page and link are keyed on the part of its name before the first
 					// '('. A name without '(' is used whole. For example, "GetTotal(p NUMBER)"
 					// becomes "GetTotal".
-					int iMethodetje = dsObject.Tables[0].Rows[i]["OBJECT_Name"].ToString().IndexOf('(');
-					if (iMethodetje < 0)
+					int nameLength = dsObject.Tables[0].Rows[i]["OBJECT_Name"].ToString().IndexOf('(');
+					if (nameLength < 0)
 					{
-						iMethodetje = dsObject.Tables[0].Rows[i]["OBJECT_Name"].ToString().Length;
+						nameLength = dsObject.Tables[0].Rows[i]["OBJECT_Name"].ToString().Length;
 					}
 
                     // Spaces are removed and the result is URL-encoded.
                     // CreatePackageDetailHtmlPage names its file the same way, and the two must
                     // stay in step or the link breaks.
-                    sbResult.Append("<a href=\"DBManual." + type + "." + HttpUtility.UrlEncode(dsObject.Tables[0].Rows[i]["PACKAGE_Name"].ToString().Replace(" ", "")) + "." + HttpUtility.UrlEncode(dsObject.Tables[0].Rows[i]["OBJECT_Name"].ToString().Substring(0, iMethodetje).Replace(" ", "")) + ".html\" target=\"main\" class=\"treeUnselected\" onclick=\"clickAnchor(this)\">");
+                    sbResult.Append("<a href=\"DBManual." + type + "." + HttpUtility.UrlEncode(dsObject.Tables[0].Rows[i]["PACKAGE_Name"].ToString().Replace(" ", "")) + "." + HttpUtility.UrlEncode(dsObject.Tables[0].Rows[i]["OBJECT_Name"].ToString().Substring(0, nameLength).Replace(" ", "")) + ".html\" target=\"main\" class=\"treeUnselected\" onclick=\"clickAnchor(this)\">");
 					// The visible label keeps the full signature. Slashes and backslashes become
 					// '-'.
 					sbResult.Append(HttpUtility.HtmlEncode(dsObject.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace("/", "-").Replace("\\", "-")) + "</a>" + System.Environment.NewLine);
@@ -225,10 +225,6 @@ namespace DBManual.Templates
 		/// </summary>
 		private void CreateContentsHtml(BaseDatabase currentDatabase)
 		{
-			// The invariant culture keeps DataSet operations independent of the machine's regional
-			// settings.
-			System.Data.DataSet ds = new System.Data.DataSet();
-			ds.Locale = System.Globalization.CultureInfo.InvariantCulture;
 			StreamWriter sw = null;
 			try
 			{
@@ -307,18 +303,12 @@ namespace DBManual.Templates
 
 				sw.WriteLine(" </body></html>");
 			}
-			catch (Exception)
-			{
-				// The error goes on to the caller, so a build that stops midway is not reported as
-				// done; the finally block still closes the file.
-				throw;
-			}
 			finally
 			{
+				// An error goes on to the caller, so a build that stops midway is not reported as
+				// done; the file is still closed.
 				if (sw != null)
 					sw.Close();
-				if (ds != null)
-					ds.Dispose();
 
 			}
 		}
@@ -343,7 +333,7 @@ namespace DBManual.Templates
 				{
 					sw.WriteLine("<tr VALIGN=\"top\">");
 					sw.WriteLine("<td width=\"50%\">");
-					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<img src=\"pubproperty.gif\" />");
 					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Tables.html\">Tables</a>");
 					sw.WriteLine("</td>");
 					// Each count comes straight from the database. In evaluation mode it can be larger
@@ -355,7 +345,7 @@ namespace DBManual.Templates
 				{
 					sw.WriteLine("<tr VALIGN=\"top\">");
 					sw.WriteLine("<td width=\"50%\">");
-					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<img src=\"pubproperty.gif\" />");
 					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Views.html\">Views</a>");
 					sw.WriteLine("</td>");
 					sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.V) + "</td>");
@@ -366,7 +356,7 @@ namespace DBManual.Templates
 				{
 					sw.WriteLine("<tr VALIGN=\"top\">");
 					sw.WriteLine("<td width=\"50%\">");
-					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<img src=\"pubproperty.gif\" />");
 					sw.WriteLine("<a target=\"_self\" href=\"DBManual.StoredProcedures.html\">Stored Procedures</a>");
 					sw.WriteLine("</td>");
 					sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.P) + "</td>");
@@ -376,7 +366,7 @@ namespace DBManual.Templates
 				{
 					sw.WriteLine("<tr VALIGN=\"top\">");
 					sw.WriteLine("<td width=\"50%\">");
-					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<img src=\"pubproperty.gif\" />");
 					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Functions.html\">Functions</a>");
 					sw.WriteLine("</td>");
 					sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.TF) + "</td>");
@@ -386,7 +376,7 @@ namespace DBManual.Templates
 				{
 					sw.WriteLine("<tr VALIGN=\"top\">");
 					sw.WriteLine("<td width=\"50%\">");
-					sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+					sw.WriteLine("<img src=\"pubproperty.gif\" />");
 					sw.WriteLine("<a target=\"_self\" href=\"DBManual.Packages.html\">Packages</a>");
 					sw.WriteLine("</td>");
 					sw.WriteLine("<td>" + currentDatabase.GetNumberOfObjects(DBManual.Constants.DBObjectsType.PA) + "</td>");
@@ -441,7 +431,7 @@ namespace DBManual.Templates
 							for (int i = 0; i < obj_no; i++)
 							{
 								sw.WriteLine("<tr><td width=\"50%\">");
-								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+								sw.WriteLine("<img src=\"pubproperty.gif\" />");
 								// Spaces are removed from the link target so it matches the detail
 								// file name.
 								sw.WriteLine("<a target=\"_self\" href=\"DBManual." + type + "." + HttpUtility.UrlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Replace(" ", "")) + ".html\" target=\"main\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "</a>");
@@ -493,23 +483,23 @@ namespace DBManual.Templates
 							sw.WriteLine("<div id=\"nstext\">");
 							sw.WriteLine("<div class=\"tablediv\">");
 							sw.WriteLine("<table class=\"dtTABLE\" cellspacing=\"0\">");
-							int iMethodetje = 0;
+							int nameLength = 0;
 							for (int i = 0; i < objects_no; i++)
 							{
 								if (ds.Tables[0].Rows.Count > i)
 								{
 									sw.WriteLine("<tr><td>");
-									sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
+									sw.WriteLine("<img src=\"pubmethod.gif\" />");
 									// The '(' cut repeats the rule in AddObjectsPackagesNodesNoLink so
 									// these links reach the same member pages.
-									iMethodetje = ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().IndexOf('(');
-									if (iMethodetje < 0)
+									nameLength = ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().IndexOf('(');
+									if (nameLength < 0)
 									{
-										iMethodetje = ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Length;
+										nameLength = ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Length;
 									}
 	                                // The package part of the link comes from title, which callers set
 	                                // to the package name.
-	                                sw.WriteLine("<a target=\"_self\" href=\"DBManual." + type + "." + HttpUtility.UrlEncode(title.Replace(" ", "")) + "." + HttpUtility.UrlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Substring(0, iMethodetje).Replace(" ", "")) + ".html\" target=\"main\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "</a>");
+	                                sw.WriteLine("<a target=\"_self\" href=\"DBManual." + type + "." + HttpUtility.UrlEncode(title.Replace(" ", "")) + "." + HttpUtility.UrlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString().Substring(0, nameLength).Replace(" ", "")) + ".html\" target=\"main\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_Name"].ToString()) + "</a>");
 									sw.WriteLine("</td></tr>");
 								}
 							}
@@ -591,7 +581,7 @@ namespace DBManual.Templates
 
 			if (CopyrightHref.Length != 0)
 			{
-				sbResult.Append("<a href=\"" + CopyrightHref.ToString() + "\">Disclaimer</a>");
+				sbResult.Append("<a href=\"" + CopyrightHref + "\">Disclaimer</a>");
 
 			}
 			sbResult.Append("</font></td>");
@@ -706,7 +696,7 @@ namespace DBManual.Templates
 							{
 								sw.WriteLine("<tr VALIGN=\"top\">");
 								sw.WriteLine("<td width=\"30%\">");
-								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+								sw.WriteLine("<img src=\"pubproperty.gif\" />");
 								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["OBJECT_DETAIL_ColumnName"].ToString()));
 								sw.WriteLine("</td>");
 								sw.WriteLine("<td align=\"center\" width=\"5%\">");
@@ -714,7 +704,7 @@ namespace DBManual.Templates
 								// other text is printed as it is.
 								if (ds.Tables[0].Rows[i]["OBJECT_FieldIsKey"].ToString().Trim() == "1")
 								{
-									sw.WriteLine("<img src=\"" + "key.gif\" />");
+									sw.WriteLine("<img src=\"key.gif\" />");
 								}
 								else if (ds.Tables[0].Rows[i]["OBJECT_FieldIsKey"].ToString().Trim() != "0")
 								{
@@ -737,7 +727,7 @@ namespace DBManual.Templates
 									{
 										if (System.Convert.ToInt32(ds.Tables[0].Rows[i]["nullable"]) == 1)
 										{
-											sw.WriteLine("<img src=\"" + "checked.gif\" align=\"Middle\">");
+											sw.WriteLine("<img src=\"checked.gif\" align=\"Middle\">");
 										}
 									}
 								}
@@ -780,7 +770,7 @@ namespace DBManual.Templates
 							{
 								sw.WriteLine("<tr VALIGN=\"top\">");
 								sw.WriteLine("<td width=\"30%\">");
-								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+								sw.WriteLine("<img src=\"pubproperty.gif\" />");
 								// Relationship targets always link to table pages (type U).
 								sw.WriteLine("<a target=\"_self\" href=\"DBManual.U." + HttpUtility.HtmlAttributeEncode(ds.Tables[0].Rows[i]["LinkTable"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["LinkTable"].ToString()) + "</a>");
 								sw.WriteLine("</td>");
@@ -815,7 +805,7 @@ namespace DBManual.Templates
 							{
 								sw.WriteLine("<tr VALIGN=\"top\">");
 								sw.WriteLine("<td width=\"30%\">");
-								sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+								sw.WriteLine("<img src=\"pubproperty.gif\" />");
 								sw.WriteLine(HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["IndexName"].ToString()) + "</a>");
 								sw.WriteLine("</td>");
 								sw.WriteLine("<td align=\"center\" width=\"5%\">");
@@ -845,7 +835,7 @@ namespace DBManual.Templates
 							{
 								sw.WriteLine("<tr VALIGN=\"top\">");
 								sw.WriteLine("<td width=\"30%\">");
-								sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
+								sw.WriteLine("<img src=\"pubmethod.gif\" />");
 								sw.WriteLine("<a target=\"_self\" href=\"DBManual.TR." + HttpUtility.HtmlAttributeEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["TriggerName"].ToString()) + "</a>");
 								sw.WriteLine("</td>");
 								// A detail page is generated for each listed trigger while its row is
@@ -938,7 +928,7 @@ namespace DBManual.Templates
 									{
 										sw.WriteLine("<tr VALIGN=\"top\">");
 										sw.WriteLine("<td width=\"30%\">");
-										sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
+										sw.WriteLine("<img src=\"pubmethod.gif\" />");
 										//Table may have other owners not in DBManual.
 										//This is done to prevent hard links to other databases
 										if ((rows[i]["owner"].ToString().Length == 0) || (rows[i]["owner"].ToString().ToUpper().Equals(currentDatabase.InitialCatalog.ToUpper())))
@@ -1002,7 +992,7 @@ namespace DBManual.Templates
 
 										sw.WriteLine("<tr VALIGN=\"top\">");
 										sw.WriteLine("<td width=\"30%\">");
-										sw.WriteLine("<img src=\"" + "pubmethod.gif\" />");
+										sw.WriteLine("<img src=\"pubmethod.gif\" />");
 										sw.WriteLine("<a target=\"_self\" href=\"DBManual." + objectTypePage + "." + HttpUtility.HtmlAttributeEncode(rows[i]["depends"].ToString().Replace(" ", "")) + ".html\">" + HttpUtility.HtmlEncode(rows[i]["depends"].ToString()) + "</a>");
 										sw.WriteLine("</td>");
 									}
@@ -1095,7 +1085,7 @@ namespace DBManual.Templates
 								{
 									sw.WriteLine("<tr VALIGN=\"top\">");
 									sw.WriteLine("<td width=\"30%\">");
-									sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+									sw.WriteLine("<img src=\"pubproperty.gif\" />");
 									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_DETAIL_ColumnName"].ToString()));
 									sw.WriteLine("<td align=\"left\" width=\"15%\">");
 									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldType"].ToString()));
@@ -1122,7 +1112,7 @@ namespace DBManual.Templates
 								{
 									sw.WriteLine("<tr VALIGN=\"top\">");
 									sw.WriteLine("<td width=\"30%\">");
-									sw.WriteLine("<img src=\"" + "pubproperty.gif\" />");
+									sw.WriteLine("<img src=\"pubproperty.gif\" />");
 									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_DETAIL_ColumnName"].ToString()));
 									sw.WriteLine("<td align=\"left\" width=\"15%\">");
 									sw.WriteLine(HttpUtility.HtmlEncode(rows[i]["OBJECT_FieldType"].ToString()));
@@ -1191,20 +1181,20 @@ namespace DBManual.Templates
             // The member name is cut at its first '(' for the file name, the title and the source
             // lookup. The full signature is still shown under Syntax. For example, "Calc(a
             // NUMBER)" gives the key "Calc".
-            int iMethodetje = objectName.IndexOf('(');
-			if (iMethodetje < 0)
+            int nameLength = objectName.IndexOf('(');
+			if (nameLength < 0)
 			{
-				iMethodetje = objectName.Length;
+				nameLength = objectName.Length;
 			}
-			SetStatus("Creating DBManual." + type + "." + groupName.Replace(" ", "") + "." + System.Web.HttpUtility.UrlEncode(objectName.Substring(0, iMethodetje).Replace(" ", "")) + ".html");
+			SetStatus("Creating DBManual." + type + "." + groupName.Replace(" ", "") + "." + System.Web.HttpUtility.UrlEncode(objectName.Substring(0, nameLength).Replace(" ", "")) + ".html");
 			// The group name and the member name are both URL-encoded after spaces are removed,
 			// which matches the links built in the tree and the package overview.
-			System.IO.StreamWriter sw = new StreamWriter(this.OutputDirectory + "DBManual." + type + "." + System.Web.HttpUtility.UrlEncode(groupName.Replace(" ", "")) + "." + System.Web.HttpUtility.UrlEncode(objectName.Substring(0, iMethodetje).Replace(" ", "")) + ".html", false);
+			System.IO.StreamWriter sw = new StreamWriter(this.OutputDirectory + "DBManual." + type + "." + System.Web.HttpUtility.UrlEncode(groupName.Replace(" ", "")) + "." + System.Web.HttpUtility.UrlEncode(objectName.Substring(0, nameLength).Replace(" ", "")) + ".html", false);
 			try
 			{
 				currentDatabase.SeeAlso = new System.Collections.ArrayList();
 
-				sw.WriteLine(this.GetHeaderBar(objectName.Substring(0, iMethodetje)));
+				sw.WriteLine(this.GetHeaderBar(objectName.Substring(0, nameLength)));
 
 				sw.WriteLine("<div id=\"nstext\">");
 				sw.WriteLine("<h4 class=\"dtH4\">Syntax</h4>");
@@ -1215,7 +1205,7 @@ namespace DBManual.Templates
 				// Source is looked up by package and by the trimmed member name. An empty result
 				// leaves out the Code section, and a null result cannot be handled because Length is
 				// read.
-				string code = currentDatabase.GetSourceCode(groupName, objectName.Substring(0, iMethodetje).Trim());
+				string code = currentDatabase.GetSourceCode(groupName, objectName.Substring(0, nameLength).Trim());
 				if (code.Length != 0)
 				{
 					sw.WriteLine("<div id=\"nstext\">");
