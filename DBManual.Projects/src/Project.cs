@@ -51,38 +51,14 @@ namespace DBManual.Projects
 			get{ return currenttemplate;}
 		}
 
-		private event DBManual.Projects.Project.ProjectErrorEventHandler m_OnError;
 		/// <summary>
 		/// Event that triggers when an error is triggered
 		/// </summary>
-		public event DBManual.Projects.Project.ProjectErrorEventHandler OnError
-		{
-			// The custom add and remove accessors only combine and remove delegates. They give the
-			// same behaviour as a field-like event.
-			add
-			{
-				m_OnError = (DBManual.Projects.Project.ProjectErrorEventHandler) System.Delegate.Combine(m_OnError, value);
-			}
-			remove
-			{
-				m_OnError = (DBManual.Projects.Project.ProjectErrorEventHandler) System.Delegate.Remove(m_OnError, value);
-			}
-		}
-		private event DBManual.Projects.Project.ProjectStatusEventHandler m_OnStatusChanged;
+		public event ProjectErrorEventHandler OnError;
 		/// <summary>
 		/// Event that triggers on status changes
 		/// </summary>
-		public event DBManual.Projects.Project.ProjectStatusEventHandler OnStatusChanged
-		{
-			add
-			{
-				m_OnStatusChanged = (DBManual.Projects.Project.ProjectStatusEventHandler) System.Delegate.Combine(m_OnStatusChanged, value);
-			}
-			remove
-			{
-				m_OnStatusChanged = (DBManual.Projects.Project.ProjectStatusEventHandler) System.Delegate.Remove(m_OnStatusChanged, value);
-			}
-		}
+		public event ProjectStatusEventHandler OnStatusChanged;
 		/// <summary>
 		/// Default constructor
 		/// </summary>
@@ -215,10 +191,6 @@ namespace DBManual.Projects
 											{
 												this.SetError(exc.Message);
 											}
-											catch
-											{
-												this.SetError("An unknown error occured.");
-											}
 										}
 									}
 								}
@@ -296,8 +268,8 @@ namespace DBManual.Projects
 			// SetError and SetStatus do nothing when no handler is attached, so errors raised
 			// during the file-loading constructor are never seen, because no subscriber can exist
 			// yet; a caller that wants them attaches its handlers and then calls OpenProject.
-			if(this.m_OnError != null)
-				m_OnError(this, new DBDocumenterErrorEventArgs(message));
+			if(this.OnError != null)
+				OnError(this, new DBDocumenterErrorEventArgs(message));
 		}
 
 		/// <summary>
@@ -305,8 +277,8 @@ namespace DBManual.Projects
 		/// </summary>
 		private void SetStatus(string message)
 		{
-			if(this.m_OnStatusChanged != null)
-				m_OnStatusChanged(this, new DBDocumentorStatusEventArgs(message));
+			if(this.OnStatusChanged != null)
+				OnStatusChanged(this, new DBDocumentorStatusEventArgs(message));
 		}
 
 		/// <summary>
