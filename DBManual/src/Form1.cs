@@ -59,9 +59,6 @@ namespace DBManual
 		private System.Windows.Forms.ToolBarButton toolBarButton7;
 		private System.Windows.Forms.MenuItem menuItem6;
 		private System.ComponentModel.IContainer components;
-		#endregion
-
-		#region designer stuff 2 - add new components
 		private System.Windows.Forms.MenuItem mnuFile;
 		private System.Windows.Forms.MenuItem mnuRecentProjects;
 		private System.Windows.Forms.MenuItem menuItem1;
@@ -298,7 +295,7 @@ namespace DBManual
 			this.mnuOpenDatabaseDoc.Enabled = false;
 			this.mnuOpenDatabaseDoc.Index = 0;
 			this.mnuOpenDatabaseDoc.Text = "&Open Database Documentation";
-			this.mnuOpenDatabaseDoc.Click += new System.EventHandler(this.menuItem9_Click);
+			this.mnuOpenDatabaseDoc.Click += new System.EventHandler(this.mnuOpenDatabaseDoc_Click);
 			// 
 			// mnuBuildWindow
 			// 
@@ -629,7 +626,7 @@ namespace DBManual
 		
 		private DataSet ReadRecentXMLFile()
 		{
-			DataSet dsPub = new DataSet();
+			DataSet dsRecent = new DataSet();
 			if (File.Exists(Path.Combine(Application.StartupPath, "Recent.xml")))
 			{
 				XmlReaderSettings settings = new XmlReaderSettings();
@@ -639,16 +636,16 @@ namespace DBManual
 				settings.XmlResolver = null;
 				using (XmlReader reader = XmlReader.Create(Application.StartupPath + @"\Recent.xml", settings))
 				{
-					dsPub.ReadXml(reader);
+					dsRecent.ReadXml(reader);
 				}
 				// Callers treat null as "no recent list"; an empty file never yields an empty
 				// DataSet.
-				if (dsPub !=null && dsPub.Tables.Count !=0  && dsPub.Tables[0].Rows.Count !=0)
+				if (dsRecent !=null && dsRecent.Tables.Count !=0  && dsRecent.Tables[0].Rows.Count !=0)
 				{
 					// An invariant locale makes the name comparison in Select independent of the
 					// user's culture.
-					dsPub.Locale = System.Globalization.CultureInfo.InvariantCulture;
-					return dsPub;
+					dsRecent.Locale = System.Globalization.CultureInfo.InvariantCulture;
+					return dsRecent;
 				}
 				else return null;
 			}
@@ -932,42 +929,41 @@ namespace DBManual
 
 		private void UpdateRecentprojects(string fileName)
 		{
-			DataSet dsReccent;
-			dsReccent=ReadRecentXMLFile();
+			DataSet dsRecent=ReadRecentXMLFile();
 			System.Data.DataTable dt;
-			if (dsReccent==null)
+			if (dsRecent==null)
 			{
-				dsReccent =new System.Data.DataSet();
-				dt=dsReccent.Tables.Add("recent");
+				dsRecent =new System.Data.DataSet();
+				dt=dsRecent.Tables.Add("recent");
 				dt.Columns.Add("name");
 				dt.Columns.Add("path");
 				dt.Dispose();
 			}
 			// An entry for the same file is dropped, so the file stands once, at the top.
-			foreach (System.Data.DataRow old in dsReccent.Tables[0].Select("path ='" + fileName.Replace("'", "''") + "'"))
+			foreach (System.Data.DataRow old in dsRecent.Tables[0].Select("path ='" + fileName.Replace("'", "''") + "'"))
 			{
-				dsReccent.Tables[0].Rows.Remove(old);
+				dsRecent.Tables[0].Rows.Remove(old);
 			}
-			System.Data.DataRow dr = dsReccent.Tables[0].NewRow();
+			System.Data.DataRow dr = dsRecent.Tables[0].NewRow();
 			dr["name"]=CurrentAppSettings.CurrentProject.CurrentDatabase.Name;
 			dr["path"]=fileName;
 			// The newest entry goes first, so the Recent Projects menu lists the latest project at
 			// the top.
-			dsReccent.Tables[0].Rows.InsertAt(dr,0);
-			dsReccent.AcceptChanges();
+			dsRecent.Tables[0].Rows.InsertAt(dr,0);
+			dsRecent.AcceptChanges();
 			// The file holds at most three rows, so the insert makes four and one pass removes the
 			// oldest, leaving three.
-			if (dsReccent.Tables[0].Rows.Count >3)
+			if (dsRecent.Tables[0].Rows.Count >3)
 			{
-				for(int i = 0;i<dsReccent.Tables[0].Rows.Count-3;i++)
+				for(int i = 0;i<dsRecent.Tables[0].Rows.Count-3;i++)
 				{
-					dsReccent.Tables[0].Rows.RemoveAt(dsReccent.Tables[0].Rows.Count-1);
-					dsReccent.AcceptChanges();
+					dsRecent.Tables[0].Rows.RemoveAt(dsRecent.Tables[0].Rows.Count-1);
+					dsRecent.AcceptChanges();
 				}
 			}
 			try
 			{
-				dsReccent.WriteXml(Application.StartupPath + @"\Recent.xml");
+				dsRecent.WriteXml(Application.StartupPath + @"\Recent.xml");
 			}
 			catch
 			{
@@ -975,7 +971,7 @@ namespace DBManual
 			}
 			finally
 			{
-				dsReccent.Dispose();
+				dsRecent.Dispose();
 			}
 		}
 
@@ -1049,7 +1045,7 @@ namespace DBManual
 			}
 		}
 
-		private void menuItem9_Click(object sender, System.EventArgs e)
+		private void mnuOpenDatabaseDoc_Click(object sender, System.EventArgs e)
 		{
 			OpenDatabaseDocumentation();
 		}

@@ -16,7 +16,7 @@ namespace DBManualConsole
 			{
 				// Index 0 of GetCommandLineArgs is the program name, so index 1 is the first user
 				// argument and any further arguments are ignored.
-				commandString = System.Environment.GetCommandLineArgs().GetValue(1).ToString();
+				commandString = System.Environment.GetCommandLineArgs()[1];
 				// The length check keeps Substring from throwing on a one-character argument; only
 				// the first two characters are compared.
 				if(commandString.Length >= 2 && commandString.Substring(0,2).ToUpper().Equals("/?"))
